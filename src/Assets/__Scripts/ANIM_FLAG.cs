@@ -1,0 +1,4 @@
+internal struct ANIM_FLAG
+{
+	public static int ANIMFLAG_LOOP			= 0x01;
+}

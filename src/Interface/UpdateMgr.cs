@@ -1,0 +1,5 @@
+public interface UpdateMgr
+{
+	void	AddUpdateReceiver( UpdateReceiver Recv );	
+	void	RemoveUpdateReceiver( UpdateReceiver Recv );
+}

@@ -1,0 +1,4 @@
+public interface UpdateReceiver
+{	
+	void Update( float fDeltaTime );
+};

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WS_ProfileHandlerOnline : MonoBehaviour
+{
+
+}

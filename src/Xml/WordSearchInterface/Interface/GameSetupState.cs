@@ -1,0 +1,11 @@
+public enum GameSetupState :int
+{
+	CATEGORY_SELECTION = 0,
+	GAME_SELECTION ,
+	HIGHSCORE_DISPLAY ,
+	IDLE ,
+	MULTIPLAYER ,
+	CASUAL ,
+	SUDOKU ,
+	GAME_PURCHASE 	
+}

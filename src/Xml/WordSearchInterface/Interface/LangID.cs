@@ -1,0 +1,15 @@
+internal enum LangID
+{
+	ENG,
+	GER,
+	FRE,
+	SPA,
+	ITA,
+	TUR,
+	RUS,
+	DUT,
+	POL,
+	JAP,
+	CHI,
+	UNDEFINED
+}
