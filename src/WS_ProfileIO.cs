@@ -207,7 +207,7 @@ public class WS_ProfileIO
 
         XmlWriterSettings settings = new XmlWriterSettings()
         {
-            ConformanceLevel = ConformanceLevel.Fragment,
+            ConformanceLevel = ConformanceLevel.Document,
             Indent = true,
             IndentChars = " ",
             OmitXmlDeclaration = true

@@ -90,7 +90,7 @@ public class FollowCamScript : MonoBehaviour {
 					if (Vector3.Dot(m_CamTransform.position, m_vMaxRotate) < 0.0f)
 					{
 						m_bRotate = false;
-						m_CallbackComponent.SendMessage("RotationReached");
+						m_CallbackComponent.SendMessage("PositionReached");
 						m_fElapsedTime = 0f;
 					}
 					else
@@ -109,7 +109,7 @@ public class FollowCamScript : MonoBehaviour {
 					if (Vector3.Dot(m_CamTransform.position, m_vMaxRotate) > 0.0f)
 					{
 						m_bRotate = false;
-						m_CallbackComponent.SendMessage("RotationReached");
+						m_CallbackComponent.SendMessage("PositionReached");
 						m_fElapsedTime = 0f;
 					}
 					else

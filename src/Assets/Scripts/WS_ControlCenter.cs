@@ -3043,6 +3043,31 @@ public class WS_ControlCenter : MonoBehaviour
         }
     }
 
+    // GameLogicBase.KillExit: a running game is killed for a profile change (quit menu); like LeaveGame keep
+    // its difficulty and end its mode, but quietly: the profile change does the menu and idle transitions itself
+    public void LeaveGameAfterKill()
+    {
+        m_MouseScript.SetAnswerButtonsActive(true);
+        if (m_GameSetup.GetCurrentGameMgr() != null && m_State != WS_STATE.WS_ONLINE_CHALLENGE && m_State != WS_STATE.WS_ONLINE_SESSION)
+        {
+            m_ProfileHandler.SetDifficultyArea(m_GameSetup.GetCurrentGameIdent(), m_GameSetup.GetCurrentGameMgr().GetDifficulty());
+            if (m_State != WS_STATE.WS_HOTSEAT)
+            {
+                m_ProfileHandler.SetHighestDA(m_GameSetup.GetCurrentGameIdent(), m_GameSetup.GetCurrentGameMgr().GetHighestDA());
+            }
+        }
+        if (m_State == WS_STATE.WS_DAILY_TEST)
+        {
+            m_DailyTest.AbortDailyTest();
+        }
+        else if (m_State == WS_STATE.WS_HOTSEAT)
+        {
+            m_Hotseat.EndScene();
+        }
+        m_GameSetup.SetGameMgr(null);
+        m_State = WS_STATE.WS_IDLE;
+    }
+
     public void ReturnToIdle()
     {
         SetState(WS_STATE.WS_IDLE);

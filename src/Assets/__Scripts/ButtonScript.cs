@@ -2,6 +2,9 @@ using UnityEngine;
 
 public class ButtonScript : MonoBehaviour {	
 		
+	// index of the normal, hover and pressed texture in a button's texture set
+	public enum BUTTONSTATES { NONE, HOVER, PRESSED };
+	
 	private const float FADING_IN_OUT		=	0.1f;
 	private const float TRUE_FALSE_DELAY 	=	0.3f;	
 	

@@ -21,7 +21,7 @@ public class EinsteinControl : CharacterControl
         {
             case "Einstein":
             case "Prof":
-                if (m_ControlCenter && m_ControlCenter.GetState() != WS_STATE.WS_NONE && !m_ControlCenter.IsSequenceState() && !m_ControlCenter.IsGameState())
+                if (m_ControlCenter && m_ControlCenter.GetState() != WS_STATE.WS_EMPTY && !m_ControlCenter.IsSequenceState() && !m_ControlCenter.IsGameState())
                 {
                     m_ControlCenter.EnterStatisticScreen();
                     m_ControlCenter.TriggerEvent("ProfKlicked");

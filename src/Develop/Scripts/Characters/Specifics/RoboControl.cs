@@ -20,7 +20,7 @@ public class RoboControl : CharacterControl
         switch (strIdent)
         {
             case "Robo":
-                if (m_ControlCenter && m_ControlCenter.GetState() != WS_STATE.WS_NONE && !m_ControlCenter.IsSequenceState() && !m_ControlCenter.IsGameState())
+                if (m_ControlCenter && m_ControlCenter.GetState() != WS_STATE.WS_EMPTY && !m_ControlCenter.IsSequenceState() && !m_ControlCenter.IsGameState())
                 {
                     m_ControlCenter.EnterCategorylist();
                     m_ControlCenter.TriggerEvent("RoboKlicked");
@@ -33,7 +33,7 @@ public class RoboControl : CharacterControl
                 m_ControlCenter.EnterInviteMenu();
                 break;
             case "GAMESLIST":
-                if (m_ControlCenter && m_ControlCenter.GetState() != WS_STATE.WS_NONE && !m_ControlCenter.IsSequenceState() && !m_ControlCenter.IsGameState())
+                if (m_ControlCenter && m_ControlCenter.GetState() != WS_STATE.WS_EMPTY && !m_ControlCenter.IsSequenceState() && !m_ControlCenter.IsGameState())
                 {
                     m_ControlCenter.EnterCategorylist();
                     m_ControlCenter.TriggerEvent("RoboKlicked");

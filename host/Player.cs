@@ -1,0 +1,174 @@
+// Plays Unity's part for one run: the frame loop at a fixed step, the typed commands as touches and keys, and the
+// screen as printed lines (texts shown on TextMeshes, scenes loaded, URLs opened).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+namespace BrainHost {
+	public class Player {
+		public const float STEP = 1f / 30f, SETTLE = 1f;
+		public const string HELP = "commands: touch <name, path, shown text, button param or character>, type <text>, key <KeyCode>, wait <seconds>, buttons, quit";
+		public bool Quit;
+		public int Errors;	// exceptions thrown by the project's code
+		public Action<string> Echo = s => { };
+		List<string> m_Out = new List<string>();
+		Dictionary<TextMesh, string> m_Texts = new Dictionary<TextMesh, string>();
+
+		public Player() {
+			Engine.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+			Engine.LevelLoader = name => { if (Scenes.Load(name)) Print("[scene] " + name); };
+			Engine.UrlOpened = url => Print("[url] " + url);
+			Engine.Quitting = () => Quit = true;
+			Engine.PlaceholderComponentCreated = Scenes.Fill;
+			Engine.ExceptionLogged = Log;
+		}
+
+		// Unity logs an exception and goes on
+		void Log(Exception e) {
+			Errors++;
+			Console.Error.WriteLine(e);
+		}
+
+		// the main scene, then the frames until the start has settled
+		public List<string> Start() {
+			Scenes.BuildMain();
+			Run(2 * SETTLE);
+			return Flush();
+		}
+
+		public List<string> Do(string line) {
+			string[] p = line.Trim().Split(' ', 2);
+			string arg = p.Length > 1 ? p[1].Trim() : "";
+			switch (p[0]) {
+				case "touch":
+					GameObject go = Touchables().FirstOrDefault(g => Matches(g, arg));
+					if (go != null) Touch(go); else Print("nothing to touch: " + arg);
+					break;
+				case "type": foreach (char ch in arg) Type(ch); break;
+				case "key":
+					if (Enum.TryParse(arg, true, out KeyCode key)) Key(key); else Print("no key " + arg);
+					break;
+				case "wait": Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "buttons": foreach (GameObject g in Touchables()) Print("[button] " + PathOf(g) + Label(g)); break;
+				case "quit": Quit = true; break;
+				case "": break;
+				default: Print(HELP); break;
+			}
+			if (p[0] != "wait" && p[0] != "buttons") Run(SETTLE);
+			if (Quit) Frame(Engine.SendQuit);
+			return Flush();
+		}
+
+		void Run(float seconds) {
+			for (float t = 0f; t < seconds && !Quit; t += STEP) Frame(() => Engine.Step(STEP));
+		}
+
+		void Frame(Action a) {
+			try { a(); }
+			catch (Exception e) { Log(e); }
+			ScanTexts();
+		}
+
+		// as on a phone: a finger down on the object for a frame (MouseScript.cs:106 raycasts while touched), then up
+		void Touch(GameObject go) {
+			Engine.PointerTarget = go;
+			Engine.SetPointer(true);
+			Frame(() => Engine.Step(STEP));
+			Engine.SetPointer(false);
+			Frame(() => Engine.Step(STEP));
+			Engine.PointerTarget = null;
+		}
+
+		void Key(KeyCode key, char ch = '\0') {
+			Engine.PressKey(key);
+			Frame(() => Engine.SendGui(new Event { type = EventType.KeyDown, keyCode = key, character = ch }));
+			Frame(() => Engine.SendGui(new Event { type = EventType.KeyUp, keyCode = key }));
+			Frame(() => Engine.Step(STEP));
+		}
+
+		// a letter on the on-screen keyboard when it is out (WS_ControlCenter.ShowKbd), else a key of the hardware keyboard
+		void Type(char ch) {
+			WS_ControlCenter cc = (WS_ControlCenter)GameObject.Find("WS_ControlCenter")?.GetComponent(typeof(WS_ControlCenter));
+			if (cc != null && cc.KbdVisible()) {
+				GameObject key = KbdKey(ch.ToString(), false);
+				if (key == null && KbdKey(ch.ToString(), true) != null) {
+					Touch(KbdKey("UP", false));
+					key = KbdKey(ch.ToString(), false);
+				}
+				if (key != null) { Touch(key); return; }
+			}
+			char low = char.ToLowerInvariant(ch);
+			Key(Enum.IsDefined(typeof(KeyCode), (int)low) ? (KeyCode)low : KeyCode.None, ch);
+		}
+
+		GameObject KbdKey(string param, bool ignoreCase) => Touchables().FirstOrDefault(g => Own<ButtonScript>(g) is ButtonScript b
+			&& b.m_strIdent == "WS_KEYBOARD" && string.Equals(b.m_strCallbackParam, param, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
+
+		// components of the shown objects (active in hierarchy), by object
+		static ILookup<GameObject, Component> Shown() => Engine.AllObjects().Where(g => g.transform.parent == null)
+			.SelectMany(g => g.GetComponentsInChildren(typeof(Component))).ToLookup(c => c.gameObject);
+
+		// what MouseScript acts on: a collider (a placeholder makes one when hit) with a ButtonScript on it or its
+		// parent, or a CharacterControl on its parent (MouseScript.cs:382-440)
+		List<GameObject> Touchables() {
+			ILookup<GameObject, Component> shown = Shown();
+			return shown.Where(g => {
+				Collider c = g.OfType<Collider>().FirstOrDefault();
+				Transform parent = g.Key.transform.parent;
+				if (g.OfType<ButtonScript>().Any()) return c == null ? Engine.IsPlaceholder(g.Key) : c.enabled;
+				return c != null && c.enabled && parent != null && shown[parent.gameObject].Any(x => x is ButtonScript || x is CharacterControl);
+			}).Select(g => g.Key).ToList();
+		}
+
+		// a component on the object itself, without making one on a placeholder
+		static T Own<T>(GameObject go) where T : Component => (T)go.GetComponentsInChildren(typeof(T)).FirstOrDefault(x => x.gameObject == go);
+
+		static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+
+		static IEnumerable<string> TextsUnder(GameObject go) => go.GetComponentsInChildren(typeof(TextMesh)).Select(t => ((TextMesh)t).text).Where(t => t != "");
+
+		// a button's ident and param, or a character's ident
+		static string Ident(GameObject go) => Own<ButtonScript>(go) is ButtonScript b ? b.m_strIdent + " " + b.m_strCallbackParam
+			: Own<CharacterControl>(go.transform.parent.gameObject)?.m_strCharacterIdent;
+
+		static string Label(GameObject go) => " [" + Ident(go) + "]" + string.Concat(TextsUnder(go).Select(t => " \"" + OneLine(t) + "\""));
+
+		// by name, path, shown text, the button's callback param or the character's ident
+		static bool Matches(GameObject go, string arg) => go.name == arg || ("/" + PathOf(go)).EndsWith("/" + arg)
+			|| TextsUnder(go).Append(Ident(go).Split(' ').Last()).Any(t => string.Equals(OneLine(t), arg, StringComparison.OrdinalIgnoreCase));
+
+		static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
+
+		// each text that appears or changes on a shown TextMesh (active in hierarchy, renderer enabled)
+		void ScanTexts() {
+			var seen = new HashSet<TextMesh>();
+			foreach (IGrouping<GameObject, Component> g in Shown()) {
+				Renderer r = g.OfType<Renderer>().FirstOrDefault();
+				if (r != null && !r.enabled) continue;
+				foreach (TextMesh tm in g.OfType<TextMesh>()) {
+					if (tm.transform.parent?.parent?.name == "KeyboardScaler") continue;	// the keys' letters ("buttons" lists them)
+					seen.Add(tm);
+					if (m_Texts.TryGetValue(tm, out string old) && old == tm.text) continue;
+					m_Texts[tm] = tm.text;
+					if (!string.IsNullOrEmpty(tm.text)) Print("[text] " + tm.name + ": " + OneLine(tm.text));
+				}
+			}
+			foreach (TextMesh tm in m_Texts.Keys.Where(k => !seen.Contains(k)).ToList()) m_Texts.Remove(tm);
+		}
+
+		void Print(string line) {
+			if (m_Out.Contains(line)) return;
+			m_Out.Add(line);
+			Echo(line);
+		}
+
+		List<string> Flush() {
+			List<string> lines = m_Out;
+			m_Out = new List<string>();
+			return lines;
+		}
+	}
+}

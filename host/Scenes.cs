@@ -1,0 +1,346 @@
+// The unwritten scenes and prefabs: builds the main scene and each scene Application.LoadLevelAdditive names from
+// tables, and gives each inspector field still null a blank placeholder, as the scene files would have set it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace BrainHost {
+	static class Scenes {
+		static readonly Assembly s_Game = typeof(WS_ControlCenter).Assembly;
+		// scripts the tables place: a field of such a type gets that instance, or stays null for the code's own lookup
+		static readonly Dictionary<Type, Component> s_Placed = new Dictionary<Type, Component>();
+
+		// "path: Component ... field=value ... @Type.field" (the object goes into that field of the placed Type).
+		// Objects the code finds by name and the managers reached through inspector fields (notes/frame.md 1.1).
+		static readonly string[] Main = {
+			"WS_ControlCenter: WS_ControlCenter MouseScript WS_ControlCenterGui WS_ControlCenterEvents WS_ControlCenterNavi WS_ControlCenterStates WS_AppStart SoundManager",
+			"WS_ControlCenter/WS_GameSetup: WS_GameSetup",	// GameMgr.cs:406 BroadcastMessage("GetGameSettings") reaches it as a child
+			"WS_ProfileHandler: WS_ProfileHandler",
+			"WS_ProfileManager: WS_ProfileManager",
+			"WS_GamesChainScript: WS_GamesChainScript",
+			"WS_Managers: WS_StatisticsManager WS_BrainWorkout WS_DailyTest WS_HotSeat WS_CharacterManager m_CharacterList=Einstein,Robo WS_TutorialScript WSTutorialScript WS_TrophyRoom WS_InviteMenu WS_FontMaterialArrayAssigner ProfileQuitMenu",
+			"WS_Timer: WS_Timer",
+			"CountdownRoot: GameCountdownScript",
+			"ResultScreenRoot: ResultScreenScript",
+			"PlayerAwarenessRoot: PlayerAwarenessScript",
+			"SequenceRoot: SequenceScript",
+			"TimerBubble",
+			"WS_GameWindow: MeshRenderer @WS_ControlCenter.m_GameWindow",
+			"WhiteSpaceRoot: @WS_ControlCenter.m_WhiteSpace",	// WS_ControlCenter.cs:346-403 finds these children
+			"WhiteSpaceRoot/WhiteSpace: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Armchair: MeshRenderer @WS_ControlCenter.m_Chair",
+			"WhiteSpaceRoot/PropsProf/Floorlamp: @WS_ControlCenter.m_Lamp",
+			"WhiteSpaceRoot/PropsProf/Floorlamp/pr_floorlamp: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Floorlamp/pr_floorlamp_top: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Floorlamp/Light: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Books/Stack01/pr_book: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Books/Stack01/pr_book04: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Books/Stack01/pr_book05: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Books/Stack01/pr_book06: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Books/Stack01/pr_book07: MeshRenderer",
+			"WhiteSpaceRoot/PropsProf/Books/Stack01/pr_book08: MeshRenderer",
+			"WhiteSpaceRoot/PropsRobo/Ball: MeshRenderer",
+			// the characters (WS_CharacterManager.cs:10 m_CharacterList [0] Prof, [1] Robo; :99 looks them up by ident)
+			"WhiteSpaceRoot/Einstein: EinsteinControl m_strCharacterIdent=Einstein",
+			"WhiteSpaceRoot/Einstein/Object01: SkinnedMeshRenderer",	// WS_CharacterManager.cs:52
+			"WhiteSpaceRoot/Einstein/Collider: Collider @EinsteinControl.m_CharacterCollider",	// MouseScript.cs:392 the collider's parent
+			"WhiteSpaceRoot/Robo: RoboControl m_strCharacterIdent=Robo",
+			"WhiteSpaceRoot/Robo/ch_robo_body01: SkinnedMeshRenderer",	// WS_CharacterManager.cs:61
+			"WhiteSpaceRoot/Robo/Collider: Collider @RoboControl.m_CharacterCollider",
+			// buttons of the room (WS_ControlCenterGui.cs:12-20 tells them apart by param)
+			"WS_ControlCenter/ButtonQuit: ButtonScript m_strCallbackParam=QUIT @WS_ControlCenter.m_QuitMenuButton",
+			"WS_ControlCenter/ButtonSound: ButtonScript m_strCallbackParam=SOUND @WS_ControlCenter.m_SoundButton",
+			"WS_ControlCenter/ButtonWSBack: ButtonScript m_strCallbackParam=WS_BACK @WS_ControlCenter.m_WSBackButton",
+			// the on-screen keyboard: GenerateKeyboard (WS_ControlCenter.cs:475) clones KeyboardButton; WS_ControlCenterGui.cs:28-44
+			"WS_ControlCenter/KeyboardScaler",
+			"WS_ControlCenter/KeyboardScaler/KeyboardButton: ButtonScript m_strIdent=WS_KEYBOARD",
+			"WS_ControlCenter/KeyboardScaler/KeyboardButton/LetterPlane: TextMesh MeshRenderer",
+			"WS_ControlCenter/KeyboardScaler/KeyboardButton_DEL: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=DEL",
+			"WS_ControlCenter/KeyboardScaler/KeyboardButton_OK: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=OK",
+			"WS_ControlCenter/KeyboardScaler/KeyboardButton_UP: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=UP",
+			// the room's events (WS_EventMgr.cs:160 finds them by m_strEventName)
+			"WS_EventMgr: WS_EventMgr",
+			// (a speech bubble says the text of the loca key of the event's name; EventCharTexChange with no texture does nothing)
+			"WS_EventMgr/Chars_EnterZoom: EventCharTexChange m_strEventName=Chars_EnterZoom m_strCallbackFunction=Chars_EnterZoom",	// WS_ControlCenter.cs:3400, receiver :1884
+			"WS_EventMgr/Chars_Enter: EventCharTexChange m_strEventName=Chars_Enter m_strCallbackFunction=Chars_Enter",	// :3396, receiver :1880
+			"WS_EventMgr/Prof_Introduction: EventSpeechBubble m_strEventName=Prof_Introduction m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_Introduction",	// ProfileDisplayScript.cs:1325, its end opens the name screen (:1222)
+			"WS_EventMgr/Prof_ProfileCreation: EventSequenceInput m_strEventName=Prof_ProfileCreation m_Events=Prof_CreateName,Prof_CreateGender,Prof_CreateIcon",	// :1234, a step per creation screen (:1560-1577)
+			"WS_EventMgr/Prof_CreateName: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_ProfileCreation",
+			"WS_EventMgr/Prof_CreateGender: EventCharTexChange", "WS_EventMgr/Prof_CreateIcon: EventCharTexChange",
+			"WS_EventMgr/Chars_Out2: EventCharTexChange m_strEventName=Chars_Out2 m_FollowUpEvent=Chars_Out2_Restart",	// ProfileDisplayScript.cs:2946 profile change
+			"WS_EventMgr/Chars_Out2_Restart: EventCharTexChange m_strCallbackFunction=RestartBrainGame",	// WS_ControlCenter.cs:3774, reached by name only
+			"WS_EventMgr/Prof_FirstDaily: EventSequenceAuto m_strEventName=Prof_FirstDaily m_Events=Prof_FirstDaily_Say m_Durations=60 m_strCallbackFunction=LeaveFirstDailyEvent",	// :2776, SequenceScript.cs:52-247 pages it, receiver :2920
+			"WS_EventMgr/Prof_FirstDaily_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_FirstDaily",
+		};
+
+		// each scene LoadLevelAdditive names: its root object and scripts (notes/frame.md 1.1)
+		static readonly Dictionary<string, string[]> Loaded = new Dictionary<string, string[]> {
+			["profile_display"] = new[] { "ProfileRoot/ScriptObject: ProfileDisplayScript" },
+			["GameSetupDisplay"] = new[] { "GamesListLogic: GameSetupDisplay" },
+			["PlayerStatistics"] = new[] { "PlayerStatisticsLogic: PlayerStatistics" },
+			["TrophyRoom"] = new[] { "TrophyRoomRoot: TrophyRoomScript" },
+			["InviteMenu"] = new[] { "InviteMenuRoot: InviteScript" },
+			["hotseat"] = new[] { "HotseatRoot: HotseatScript", "HotseatRoot/PlayerCount/Header/Title: TextMesh MeshRenderer" },
+		};
+
+		// game ident (scene name) -> its GameLogicBase class (notes/games.md section 2)
+		static readonly Dictionary<string, string> Games = new Dictionary<string, string> {
+			["01_daily_stroop_test"] = "StroopTestGameLogic", ["02_daily_scales"] = "Logic_Scales",
+			["04_daily_count_cubes"] = "Logic_count_cubes", ["05_daily_word_memorization"] = "WordMemorizationGameLogic",
+			["06_daily_counting_test"] = "Counting_Test", ["01_calc_simple_calc"] = "simple_calc",
+			["02_calc_nearest_neighbour"] = "NearestNeighbourGameLogic", ["03_calc_change"] = "Calc_Change",
+			["03_calc_change_jap"] = "Calc_Change_Jap", ["04_calc_sc_progression"] = "Calc_SC_Progression",
+			["05_calc_empty_equations"] = "Calc_Empty_Equations", ["06_calc_number_order"] = "Number_Order",
+			["01_vis_car_race"] = "GameLogicCarRace", ["02_vis_multiples"] = "MultiplesLogic",
+			["03_vis_gents_club"] = "GentsClubGameLogic", ["04_vis_colordots"] = "Vision_Colordots",
+			["05_vis_point_of_view"] = "Point_Of_View", ["06_vis_gordian_knot"] = "Vis_Guardian_Knot",
+			["01_mem_unit_tracker"] = "Mem_Unit_Tracker", ["02_mem_people_people"] = "Mem_People",
+			["03_mem_picture_sequence"] = "vision_picture_sequence", ["04_mem_catch_me_if_you_can"] = "GameLogicCatchMeIfYouCan",
+			["05_mem_way_home"] = "Mem_Way_Home", ["06_mem_smallest_tallest"] = "Mem_Smallest_Tallest",
+			["01_logic_rock_paper_scissors"] = "RockPaperScissorGameLogic", ["02_logic_form_counting"] = "form_counting_game_logic",
+			["03_logic_cogwheel_trails"] = "Logic_Cogwheel_Trails", ["04_logic_evolution_revolution"] = "GameLogic",
+			["05_logic_rune_riddle"] = "RuneRiddleGameLogic", ["06_logic_magic_dice"] = "Logic_Magic_Dice",
+		};
+
+		// array lengths the code's own use implies ("Type.field")
+		static readonly Dictionary<string, int> Lengths = new Dictionary<string, int> {
+			["WS_ControlCenter.m_ScreenDot2Textures"] = 2, ["WS_ControlCenter.m_ScreenDot3Textures"] = 3,	// WS_ControlCenter.cs:3178-3195, m_CamPos 0..2
+			["WS_ControlCenter.m_SoundOnTextures"] = 3, ["WS_ControlCenter.m_SoundOffTextures"] = 3, ["WS_ControlCenter.m_SoundOff2Textures"] = 3,	// :2338 BUTTONSTATES
+			["WS_ProfileHandler.m_PlayerRankIcons"] = 16, ["WS_ProfileHandler.m_PlayerIcons"] = 8,	// ranks 0..15; icons as ProfileDisplayScript's
+			["ProfileDisplayScript.m_IconButtonArray"] = 8, ["ProfileDisplayScript.m_PlayerIcons"] = 8, ["ProfileDisplayScript.m_RankIcons"] = 16,
+			["ProfileDisplayScript.m_EvenStartAnchor"] = 5, ["ProfileDisplayScript.m_EvenEndAnchor"] = 5,	// ProfileDisplayScript.cs:849 [4]
+			["ProfileDisplayScript.m_BGNames"] = 6, ["ProfileDisplayScript.m_FGNames"] = 6,	// ProfileDisplayScript.cs:1635 [5]
+			["ProfileDisplayScript.m_OddStartAnchor"] = 3, ["ProfileDisplayScript.m_OddEndAnchor"] = 3,	// :872 [2]
+			["WS_CharacterManager.m_SpeechBubblesLeft"] = 2, ["WS_CharacterManager.m_SpeechBubblesRight"] = 2,
+			["WS_CharacterManager.m_ThoughtBubbleLeft"] = 1, ["WS_CharacterManager.m_ThoughtBubbleRight"] = 1,
+			["WS_CharacterManager.m_SpeechBubbleTextureNamesBroad"] = 7, ["WS_CharacterManager.m_SpeechBubbleTextureNamesNarrow"] = 7,	// WS_CharacterManager.cs:437 [iLineCnt-3], iLineCnt < 10
+			["WS_CharacterManager.m_SpeechBubbleTextureNamesTight"] = 7,
+			["CharacterControl.m_TBubbleMovementScript"] = 14,	// CharacterControl.cs TBUBBLE_ANIM_4TO5 = 13
+			["SequenceScript.m_TexContinue"] = 3, ["SequenceScript.m_TexReturn"] = 3,
+			["PlayerAwarenessScript.m_AnswerButtons"] = 4, ["WS_DailyTest.m_GameIcons"] = 4,
+			["AnimFading.m_FadeObjects"] = 1,	// AnimFading.cs:68 [0]
+			["ResultScreenScript.m_Root"] = 4, ["ResultScreenScript.m_ResultWindowsBG"] = 4, ["ResultScreenScript.m_ResultWindowsFG"] = 4,	// ResultScreenScript.cs:19-22 SCREEN_* 0..3
+			["ResultScreenScript.m_ResultTextureNamesBG"] = 4, ["ResultScreenScript.m_ResultTextureNamesFG"] = 4,
+			["PlayerStatistics.m_TextHighscorePositions"] = 11, ["PlayerStatistics.m_TextHighscoreNames"] = 11, ["PlayerStatistics.m_TextHighscoreValues"] = 11,	// PlayerStatistics.cs:695 [10]
+			["PlayerStatistics.m_DiagramAncors"] = 9, ["PlayerStatistics.m_CaldenderDays"] = 7, ["PlayerStatistics.m_CalendarBoxTex"] = 3,	// :997, :1097, :1139
+			["PlayerStatistics.m_CalendarAnchorX"] = 7, ["PlayerStatistics.m_CalendarAnchorY"] = 6,	// :1148 DayOfWeek, six week rows
+			["ResultScreenScript.m_TrophyTextures"] = 3, ["ResultScreenScript.m_PlayerRankIcons128"] = 16,
+		};
+
+		// fields the code sets at run time, not in the scene
+		static readonly HashSet<string> Skip = new HashSet<string> {
+			"MouseScript.m_Hovering", "MouseScript.m_currentCollider",
+			"MouseScript.m_RenderTextureCam",	// set by GameSetupDisplay.SetGameCamera (GameSetupDisplay.cs:357) when a game window shows
+		};
+
+		// where the scene put a field's object: under another field's object of the same script, which the code
+		// activates and deactivates ("Type.parentField: fields"; "!": the scene holds it inactive)
+		static readonly string[] Under = {
+			"ProfileDisplayScript.m_DeletionPlane!: m_DeleteText",	// ProfileDisplayScript.cs:1594 shows it for a deletion
+			"ProfileDisplayScript.m_CreationNamePlane!: m_EnterNameTitle m_InputNameText m_PlayerInputText m_PlayerInputTextNote m_Cursor m_NameInput_Clear_Button m_InputContinueButton m_NameCancelButton m_NameBG m_NameFG",	// :1528
+			"ProfileDisplayScript.m_CreationGenderPlane!: m_GenderTitle m_GenderText m_FemaleButton m_MaleButton m_GenderBG m_GenderFG",	// :1779
+			"ProfileDisplayScript.m_CreationPlayerIconPlane!: m_IconTitle m_IconText m_IconButtonArray m_IconBG m_IconFG",	// :1838
+			"GameSetupDisplay.m_CategorySelectionPlane: m_BrainworkText m_OnlinePlayText m_CalcText m_VisionText m_LogicText m_MemoryText m_CategoriesText",	// GameSetupDisplay.cs:295
+			"GameSetupDisplay.m_GameSelectionPlane: m_TrainingGameTitle", "GameSetupDisplay.m_HighscoreScreen: m_HighscoreTitle",
+			"PlayerStatistics.m_SectionOverview!: m_CalendarText m_PlayerDataText m_BrainCapacityText m_BrainDevelopmentText",	// PlayerStatistics.cs:249-254, :763 shows the overview
+			"PlayerStatistics.m_SectionBrainCapacity: m_CapacityHeader", "PlayerStatistics.m_SectionCalender: m_CalendarPlayerScore",
+			"PlayerStatistics.m_ProfileCardTransform: m_PlayerRankName",
+		};
+		static readonly Dictionary<string, string> s_Under = Under.SelectMany(l => l.Split(':')[1].Split(' ', StringSplitOptions.RemoveEmptyEntries)
+			.Select(f => (l.Split('.')[0] + "." + f, l.Split(':')[0].Split('.')[1]))).ToDictionary(p => p.Item1, p => p.Item2);
+
+		// what the prefab behind a field held ("Type.field[/child]": tokens as in the tables)
+		static readonly Dictionary<string, string> Data = new Dictionary<string, string> {
+			["ProfileDisplayScript.m_CreationButtonOriginal"] = "ButtonScript m_strIdent=ProfileCreationButton",	// ProfileDisplayScript.cs:1035
+			["ProfileDisplayScript.m_SelectionButton"] = "ButtonScript",	// :800, ident and param set there
+			["ProfileDisplayScript.m_SelectionButton/Button_Delete"] = "ButtonScript m_strIdent=ProfileDeletionButton",	// :835, :1060
+			["ProfileDisplayScript.m_InputContinueButton"] = "ButtonScript m_strIdent=create m_strCallbackParam=create",	// :1039-1058
+			["ProfileDisplayScript.m_NameCancelButton"] = "ButtonScript m_strIdent=create m_strCallbackParam=cancel",
+			["ProfileDisplayScript.m_NameInput_Clear_Button"] = "ButtonScript m_strIdent=create m_strCallbackParam=delete",
+			["ProfileDisplayScript.m_FemaleButton"] = "ButtonScript m_strIdent=gender m_strCallbackParam=female",	// :1121-1140
+			["ProfileDisplayScript.m_MaleButton"] = "ButtonScript m_strIdent=gender m_strCallbackParam=male",
+			["ProfileDisplayScript.m_IconButtonArray"] = "ButtonScript m_strIdent=icon m_strCallbackParam=#",	// :1142-1158
+			["SequenceScript.m_BackButton"] = "ButtonScript m_strIdent=BackButton",	// SequenceScript.cs:5-7, :151-236
+			["SequenceScript.m_ForwardButton"] = "ButtonScript m_strIdent=ForwardButton",
+			["SequenceScript.m_CloseButton"] = "ButtonScript m_strIdent=CloseButton",
+			["ProfileDisplayScript.m_DeletionPlane/ButtonOk"] = "ButtonScript m_strIdent=ProfileDeletionButton m_strCallbackParam=ProfileDeletionOk",	// :1062-1080
+			["ProfileDisplayScript.m_DeletionPlane/ButtonAbort"] = "ButtonScript m_strIdent=ProfileDeletionButton m_strCallbackParam=ProfileDeletionAbort",
+		};
+
+		static readonly HashSet<string> s_SceneTypes = Loaded.Values.SelectMany(t => t).Select(l => l.Split(':')[1].Trim().Split(' ')[0])
+			.Concat(Games.Values).Append("GameMgr").ToHashSet();
+
+		static Type TypeOf(string name) => s_Game.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
+
+		public static void BuildMain() {
+			s_Placed.Clear();
+			Build(Main);
+			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
+			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
+			Engine.EndScene();
+		}
+
+		// a scene named by Application.LoadLevelAdditive; a name with no scene loads nothing, as in Unity
+		public static bool Load(string name) {
+			string[] table = Loaded.TryGetValue(name, out table) ? table
+				: Games.TryGetValue(name, out string logic) ? new[] { "GameRoot: GameMgr " + logic } : null;
+			if (table == null) return false;
+			Build(table);
+			Engine.EndScene();
+			return true;
+		}
+
+		static void Build(string[] table) {
+			Engine.BeginScene();
+			var roots = new List<GameObject>();
+			var made = new List<Component>();
+			var refs = new List<(Component, FieldInfo, string)>();
+			foreach (string line in table) {
+				int colon = line.IndexOf(':');
+				GameObject go = Path(roots, colon < 0 ? line : line.Substring(0, colon));
+				if (colon >= 0) Apply(go, line.Substring(colon + 1), 0, made, refs);
+			}
+			var objs = roots.SelectMany(r => r.GetComponentsInChildren(typeof(Transform))).ToList();
+			foreach ((Component c, FieldInfo f, string names) in refs) {
+				string[] n = names.Split(',');
+				if (f.FieldType.IsArray) {
+					Array a = Array.CreateInstance(f.FieldType.GetElementType(), n.Length);
+					for (int i = 0; i < n.Length; i++) a.SetValue(Ref(objs, n[i], f.FieldType.GetElementType()), i);
+					f.SetValue(c, a);
+				} else f.SetValue(c, Ref(objs, names, f.FieldType));
+			}
+			foreach (Component c in made) {
+				if (c is Renderer r) r.materials = new[] { new Material(), new Material(), new Material(), new Material() };	// as a placeholder's
+				Fill(c, 0);
+			}
+		}
+
+		static object Ref(List<Component> objs, string name, Type t) {
+			GameObject go = objs.First(o => o.name == name).gameObject;
+			return t == typeof(GameObject) ? go : go.GetComponent(t);
+		}
+
+		// tokens of a table line: a component to add, field=value on the last added component having that field
+		// ("a,b" for arrays; other objects of the scene by name; "#" is the index in an array), @Type.field: the
+		// object goes into that field of the placed script
+		static void Apply(GameObject go, string tokens, int index, List<Component> made, List<(Component, FieldInfo, string)> refs) {
+			var mine = new List<Component>();
+			foreach (string tok in tokens.Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
+				if (tok.StartsWith("@")) {
+					string[] tf = tok.Substring(1).Split('.');
+					Component owner = s_Placed[s_Game.GetType(tf[0])];
+					FieldInfo f = owner.GetType().GetField(tf[1]);
+					f.SetValue(owner, f.FieldType == typeof(GameObject) ? go : go.GetComponent(f.FieldType));
+				} else if (tok.Contains('=')) {
+					string[] kv = tok.Split('=');
+					Component c = mine.Last(x => x.GetType().GetField(kv[0]) != null);
+					FieldInfo f = c.GetType().GetField(kv[0]);
+					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+					string v = kv[1].Replace("#", index.ToString());
+					if (typeof(Object).IsAssignableFrom(et)) refs.Add((c, f, v));
+					else if (f.FieldType.IsArray) {
+						string[] n = v.Split(',');
+						Array a = Array.CreateInstance(et, n.Length);
+						for (int i = 0; i < n.Length; i++) a.SetValue(Value(n[i], et), i);
+						f.SetValue(c, a);
+					} else f.SetValue(c, Value(v, et));
+				} else {
+					Type t = TypeOf(tok);
+					Component c = go.GetComponent(t) ?? go.AddComponent(t);
+					mine.Add(c);
+					made?.Add(c);
+					if (c is ButtonScript && go.GetComponent(typeof(Collider)) == null) {
+						go.AddComponent(typeof(MeshRenderer));
+						go.AddComponent(typeof(Collider));
+					}
+					if (c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase)) s_Placed[c.GetType()] = c;
+				}
+			}
+		}
+
+		static object Value(string v, Type t) => t.IsEnum ? Enum.Parse(t, v) : Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
+
+		static GameObject Path(List<GameObject> roots, string path) {
+			GameObject go = null;
+			foreach (string name in path.Trim().Split('/')) {
+				Transform t = go == null ? roots.FirstOrDefault(r => r.name == name)?.transform : go.transform.Find(name);
+				if (t == null) {
+					GameObject n = new GameObject(name);
+					if (go == null) roots.Add(n); else n.transform.parent = go.transform;
+					t = n.transform;
+				}
+				go = t.gameObject;
+			}
+			return go;
+		}
+
+		public static void Fill(Component c) => Fill(c, 0);
+
+		// each public field of a script still null gets what the scene held: "" for strings (Unity's serializer),
+		// a placeholder for a Unity object, arrays of the length the code implies
+		static void Fill(Component c, int depth) {
+			if (depth > 6) return;
+			for (Type t = c.GetType(); t.Assembly == s_Game; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
+					string key = t.Name + "." + f.Name;
+					if (f.IsNotSerialized || f.IsInitOnly || Skip.Contains(key)) continue;
+					object v = f.GetValue(c);
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) { if (v == null) f.SetValue(c, ""); }
+					else if (ft.IsArray) {
+						Type et = ft.GetElementType();
+						bool obj = typeof(Object).IsAssignableFrom(et);
+						Array a = (Array)v ?? Array.CreateInstance(et, Lengths.TryGetValue(key, out int n) ? n : 0);
+						for (int i = 0; i < a.Length; i++)
+							if (obj && (Object)a.GetValue(i) == null) a.SetValue(Make(et, f.Name + i, At(c, t, f.Name, depth), depth, false, key, i), i);
+							else if (et == typeof(string) && a.GetValue(i) == null) a.SetValue("", i);
+						f.SetValue(c, a);
+					}
+					else if (typeof(Object).IsAssignableFrom(ft) && (Object)v == null) f.SetValue(c, Make(ft, f.Name, At(c, t, f.Name, depth), depth, true, key, 0));
+				}
+		}
+
+		static Transform At(Component c, Type t, string field, int depth) {
+			if (!s_Under.TryGetValue(t.Name + "." + field, out string parent)) return c.transform;
+			FieldInfo f = t.GetField(parent.TrimEnd('!'));
+			if ((Object)f.GetValue(c) == null) {
+				Component p = (Component)Make(f.FieldType, f.Name, c.transform, depth, true, t.Name + "." + f.Name, 0);
+				p.gameObject.SetActive(!parent.EndsWith("!"));
+				f.SetValue(c, p);
+			}
+			return ((Component)f.GetValue(c)).transform;
+		}
+
+		static Object Make(Type t, string name, Transform at, int depth, bool single, string key, int index) {
+			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
+				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t, true);	// blank Texture, Material, Font, AudioClip...
+			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18)
+				Transform r = at;
+				while (r.parent != null) r = r.parent;
+				return r.gameObject;
+			}
+			if (t.Assembly == s_Game && single) {
+				if (s_Placed.TryGetValue(t, out Component placed)) return placed;
+				if (t.IsAbstract && typeof(LANBEVIAInterface).IsAssignableFrom(t))	// a callback the scene wires to the script the object belongs to (a button's m_CallbackComponent)
+					for (Transform a = at; a != null; a = a.parent)
+						if ((a.GetComponent(t) ?? (a.parent == null ? a.GetComponentInChildren(t) : null)) is Component found) return found;
+			}
+			if (t.IsAbstract || t.Assembly == s_Game && s_SceneTypes.Contains(t.Name) || s_Placed.Keys.Any(p => t.IsAssignableFrom(p))) return null;
+			GameObject go = new GameObject(name);
+			Engine.MarkPlaceholder(go);
+			go.transform.parent = at;
+			Component c = t == typeof(GameObject) ? go.transform : t == typeof(Transform) ? go.transform : go.AddComponent(t == typeof(Renderer) ? typeof(MeshRenderer) : t);
+			if (c is TextMesh) go.AddComponent(typeof(MeshRenderer));
+			var made = new List<Component> { c };
+			foreach (var d in Data.Where(d => d.Key == key || d.Key.StartsWith(key + "/"))) {
+				GameObject dgo = d.Key == key ? go : go.transform.Find(d.Key.Substring(key.Length + 1)).gameObject;
+				Apply(dgo, d.Value, index, made, null);
+			}
+			foreach (Component m in made) Fill(m, depth + 1);
+			return t == typeof(GameObject) ? go : c;
+		}
+	}
+}

@@ -1,0 +1,44 @@
+// Issue 5: the program, started as the host starts it, reaches the profile screen, and the profile screen works.
+using System.Collections.Generic;
+using System.IO;
+using BrainHost;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : EngineTest {
+	static WS_ControlCenter ControlCenter() => (WS_ControlCenter)GameObject.Find("WS_ControlCenter").GetComponent(typeof(WS_ControlCenter));
+
+	List<string> Play(Player player, params string[] commands) {
+		List<string> lines = player.Start();
+		foreach (string c in commands) lines.AddRange(player.Do(c));
+		Assert.Equal(0, player.Errors);
+		return lines;
+	}
+
+	[Fact]
+	public void StartReachesProfileSelection() {
+		var player = new Player();
+		List<string> lines = Play(player);
+		Assert.Contains("[scene] GameSetupDisplay", lines);
+		Assert.Contains("[scene] PlayerStatistics", lines);
+		Assert.Contains("[scene] profile_display", lines);
+		Assert.Contains("[text] PlayerName: Create profile", lines);
+		Assert.False(ControlCenter().m_bLoadingApp);
+		Assert.Equal(WS_STATE.WS_PROFILE_SELECT, ControlCenter().GetState());
+		Assert.True(File.Exists(Path.Combine(m_strDataPath, "Save", "profiles.sav")));
+		player.Do("quit");
+		Assert.True(player.Quit);
+	}
+
+	[Fact]
+	public void CreateProfileThenSelectIt() {
+		List<string> lines = Play(new Player(), "touch Create profile", "type Anna", "touch m_InputContinueButton", "touch female", "touch m_IconButtonArray2");
+		Assert.Contains("[text] m_InputNameText: Anna", lines);
+		Assert.True(File.Exists(Path.Combine(m_strDataPath, "Save", "Anna", "profile_priv.sav")));
+
+		Engine.Reset();	// the next start finds the profile
+		lines = Play(new Player(), "touch Anna");
+		Assert.Contains("[text] m_TextTransform: Anna", lines);	// the profile card
+		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
+	}
+}

@@ -1,0 +1,33 @@
+// Test settings: the engine stand-in is global, so tests run one at a time, each as a fresh start: a fresh engine
+// and an empty persistent-data folder. The folder is one per test process, set before any test runs, as
+// WS_ProfileIO.cs:23 keeps its path in a static field for the whole process; the settings cache that a new
+// process would start without is cleared.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class TestProcess {
+	[ModuleInitializer]
+	internal static void Init() =>
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "braintest_" + Environment.ProcessId));
+}
+
+public abstract class EngineTest : IDisposable {
+	protected readonly string m_strDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+
+	protected EngineTest() {
+		if (Directory.Exists(m_strDataPath)) Directory.Delete(m_strDataPath, true);
+		Engine.Reset();
+		typeof(WS_ProfileHandler).GetField("m_GeneralSettings", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+	}
+
+	public void Dispose() {
+		Engine.Reset();
+		if (Directory.Exists(m_strDataPath)) Directory.Delete(m_strDataPath, true);
+	}
+}
