@@ -8,7 +8,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 namespace BrainHost {
-	static class Scenes {
+	static partial class Scenes {
 		static readonly Assembly s_Game = typeof(WS_ControlCenter).Assembly;
 		// scripts the tables place: a field of such a type gets that instance, or stays null for the code's own lookup
 		static readonly Dictionary<Type, Component> s_Placed = new Dictionary<Type, Component>();
@@ -105,6 +105,13 @@ namespace BrainHost {
 			["05_logic_rune_riddle"] = "RuneRiddleGameLogic", ["06_logic_magic_dice"] = "Logic_Magic_Dice",
 		};
 
+		// what a game's scene held beside its GameRoot (game ident -> table lines), per category in host/Games/*.cs
+		static readonly Dictionary<string, string[]> GameLines = new Dictionary<string, string[]>();
+
+		static Scenes() {
+			AddDailyGames(); AddCalcGames(); AddVisionGames(); AddMemoryGames(); AddLogicGames();
+		}
+
 		// array lengths the code's own use implies ("Type.field")
 		static readonly Dictionary<string, int> Lengths = new Dictionary<string, int> {
 			["WS_ControlCenter.m_ScreenDot2Textures"] = 2, ["WS_ControlCenter.m_ScreenDot3Textures"] = 3,	// WS_ControlCenter.cs:3178-3195, m_CamPos 0..2
@@ -186,7 +193,7 @@ namespace BrainHost {
 		// a scene named by Application.LoadLevelAdditive; a name with no scene loads nothing, as in Unity
 		public static bool Load(string name) {
 			string[] table = Loaded.TryGetValue(name, out table) ? table
-				: Games.TryGetValue(name, out string logic) ? new[] { "GameRoot: GameMgr " + logic } : null;
+				: Games.TryGetValue(name, out string logic) ? GameLines.GetValueOrDefault(name, new string[0]).Prepend("GameRoot: GameMgr " + logic).ToArray() : null;
 			if (table == null) return false;
 			Build(table);
 			Engine.EndScene();
