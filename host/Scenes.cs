@@ -247,7 +247,8 @@ namespace BrainHost {
 					FieldInfo f = c.GetType().GetField(kv[0]);
 					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					string v = kv[1].Replace("#", index.ToString());
-					if (typeof(Object).IsAssignableFrom(et)) refs.Add((c, f, v));
+					if (et == typeof(AnimationClip)) f.SetValue(c, new AnimationClip { name = v });	// a prefab's clip, by name
+					else if (typeof(Object).IsAssignableFrom(et)) refs.Add((c, f, v));
 					else if (f.FieldType.IsArray) {
 						string[] n = v.Split(',');
 						Array a = Array.CreateInstance(et, n.Length);

@@ -2,6 +2,21 @@
 namespace BrainHost {
 	static partial class Scenes {
 		static void AddMemoryGames() {
+			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds the main scene's WS_Timer itself, then starts the default timer
+			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends (and calls back) only through an object of its list
+
+			// Mem_UnitTracker.cs:64 the numpad, NumpadScript.cs:252 reports to the game; :74 the abort button (ButtonDown "abort" :814)
+			GameLines["01_mem_unit_tracker"] = new[] {
+				"GameRoot: Mem_Unit_Tracker m_RootObj=GameRoot m_NumPad=m_NumPad",	// GameLogicBase.cs:477 destroys the game's root; UnitTrackerApple.cs:30 finds AllFruits under it
+				"GameRoot/AllFruits",
+				"GameRoot/m_NumPad: NumpadScript m_CallbackTarget=GameRoot",
+			};
+			Data["Mem_Unit_Tracker.m_ButtonRestart"] = "ButtonScript m_strIdent=abort";
+			// UnitTrackerApple.cs:29-62 clones a fall or drop prefab and plays its clip
+			Data["Mem_Unit_Tracker.m_FruitFall"] = "Animation clip=fall"; Data["Mem_Unit_Tracker.m_FruitDrop"] = "Animation clip=drop";
+			Lengths["Mem_Unit_Tracker.m_FruitFall"] = 3;	// UnitTrackerApple.cs:28 a slot below Used_Fall_Slots (at most 3)
+			Lengths["Mem_Unit_Tracker.m_FruitDrop"] = 2;	// UnitTrackerApple.cs:48-52 left and right
+			Lengths["Mem_Unit_Tracker.m_FruitTextures"] = 3;	// Mem_UnitTracker.cs:730 picks Different_Fruits (at most 3) of them
 		}
 	}
 }
