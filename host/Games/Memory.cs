@@ -17,6 +17,13 @@ namespace BrainHost {
 			Lengths["Mem_Unit_Tracker.m_FruitFall"] = 3;	// UnitTrackerApple.cs:28 a slot below Used_Fall_Slots (at most 3)
 			Lengths["Mem_Unit_Tracker.m_FruitDrop"] = 2;	// UnitTrackerApple.cs:48-52 left and right
 			Lengths["Mem_Unit_Tracker.m_FruitTextures"] = 3;	// Mem_UnitTracker.cs:730 picks Different_Fruits (at most 3) of them
+
+			// Mem_People.cs:351 people at positions 0..1, 2..4 or 5..8, :199-228 their move-in animations; :719 seven buttons
+			// at their positions; :251-287 window textures 0..7; :501 up to three clue icons; :539 two question lines
+			GameLines["02_mem_people_people"] = new[] { "GameRoot: Mem_People m_RootObj=GameRoot" };
+			Lengths["Mem_People.m_PersonPositions"] = 9; Lengths["Mem_People.m_TransInPersons"] = 9;
+			Lengths["Mem_People.m_ButtonPos"] = 7; Lengths["Mem_People.m_WindowTex"] = 8;
+			Lengths["Mem_People.m_Icons"] = 3; Lengths["Mem_People.m_QuestionText"] = 2;
 		}
 	}
 }
