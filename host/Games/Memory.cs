@@ -24,6 +24,16 @@ namespace BrainHost {
 			Lengths["Mem_People.m_PersonPositions"] = 9; Lengths["Mem_People.m_TransInPersons"] = 9;
 			Lengths["Mem_People.m_ButtonPos"] = 7; Lengths["Mem_People.m_WindowTex"] = 8;
 			Lengths["Mem_People.m_Icons"] = 3; Lengths["Mem_People.m_QuestionText"] = 2;
+
+			// vision_picture_sequence.cs:6 its renderer; PictureRenderer.cs:224,307 clones buttons and icons under the game's root,
+			// :241-275 places 3..6 input buttons at middle 0..2, top 0..4, bottom 0..4
+			GameLines["03_mem_picture_sequence"] = new[] {
+				"GameRoot: vision_picture_sequence m_RootObj=GameRoot m_PicRenderScript=PictureRenderer",
+				"GameRoot/PictureRenderer: PictureRenderer m_RootObj=GameRoot",
+			};
+			Data["PictureRenderer.m_InstanzeButton"] = "ButtonScript";	// :226 the scene's template button, calling back the game
+			Data["PictureRenderer.m_Icon/AnimScaleIn"] = "AnimScaling"; Data["PictureRenderer.m_InstanzeButton/AnimScaleIn"] = "AnimScaling";	// :386, :393, :430 BroadcastMessage("StartAnimation")
+			Lengths["PictureRenderer.m_AnchorMiddle"] = 3; Lengths["PictureRenderer.m_AnchorTop"] = 5; Lengths["PictureRenderer.m_AnchorBottom"] = 5;
 		}
 	}
 }
