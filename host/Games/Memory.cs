@@ -34,6 +34,24 @@ namespace BrainHost {
 			Data["PictureRenderer.m_InstanzeButton"] = "ButtonScript";	// :226 the scene's template button, calling back the game
 			Data["PictureRenderer.m_Icon/AnimScaleIn"] = "AnimScaling"; Data["PictureRenderer.m_InstanzeButton/AnimScaleIn"] = "AnimScaling";	// :386, :393, :430 BroadcastMessage("StartAnimation")
 			Lengths["PictureRenderer.m_AnchorMiddle"] = 3; Lengths["PictureRenderer.m_AnchorTop"] = 5; Lengths["PictureRenderer.m_AnchorBottom"] = 5;
+
+			// GameLogicCatchMeIfYouCan.cs:72 finds TileRoot, :260 clones m_tTile into the grid, :349,386 TileRoot into the start and
+			// end markers, CatchMeIfYouCanRobo.cs:72 into the robot; each finds Tile, Robo and EndMarker (:266-269, Robo.cs:59-84);
+			// TileScript.cs:64,226 the tile's button (param row, column, state), :88-277 the tile's icon and animations
+			GameLines["04_mem_catch_me_if_you_can"] = new[] {
+				"GameRoot: GameLogicCatchMeIfYouCan m_RootObj=GameRoot m_tTile=TileRoot",
+				"GameRoot/TileRoot: TileScript m_TileMesh=Tile m_TileRobo=Robo m_TileEndMarker=EndMarker",
+				"GameRoot/TileRoot/Tile: ButtonScript", "GameRoot/TileRoot/Tile/IconPlane: MeshRenderer",
+				"GameRoot/TileRoot/Tile/AnimFadeIn_Icon: AnimFading", "GameRoot/TileRoot/Tile/AnimScaleIn_Icon: AnimScaling",
+				"GameRoot/TileRoot/Tile/AnimFadeOut_Icon: AnimFading", "GameRoot/TileRoot/Tile/AnimFadeIn_Field: AnimFading",
+				"GameRoot/TileRoot/Tile/AnimScaleIn_Field: AnimScaling", "GameRoot/TileRoot/Tile/AnimFadeOut_Field: AnimFading",
+				"GameRoot/TileRoot/Tile/AnimScaleOut_Field: AnimScaling",
+				"GameRoot/TileRoot/Robo: MeshRenderer", "GameRoot/TileRoot/Robo/AnimMove_Robo: AnimPosition",
+				"GameRoot/TileRoot/Robo/AnimFadeIn_Robo: AnimFading AnimScaling",
+				"GameRoot/TileRoot/EndMarker: MeshRenderer",
+			};
+			Lengths["GameLogicCatchMeIfYouCan.m_AnchorsOdd"] = 4; Lengths["GameLogicCatchMeIfYouCan.m_AnchorsEven"] = 4;	// :196 [2], [3]
+			Lengths["TileScript.m_TexObstacle"] = 3; Lengths["TileScript.m_TexHighlighted"] = 5;	// :108 a random one; :293 steps of a highlight
 		}
 	}
 }
