@@ -132,7 +132,7 @@ namespace BrainHost {
 
 		// a button's ident and param, or a character's ident
 		static string Ident(GameObject go) => Own<ButtonScript>(go) is ButtonScript b ? b.m_strIdent + " " + b.m_strCallbackParam
-			: Own<CharacterControl>(go.transform.parent.gameObject)?.m_strCharacterIdent;
+			: Own<CharacterControl>(go.transform.parent.gameObject)?.m_strCharacterIdent ?? "";	// "": a collider under a button (a tooltip)
 
 		static string Label(GameObject go) => " [" + Ident(go) + "]" + string.Concat(TextsUnder(go).Select(t => " \"" + OneLine(t) + "\""));
 

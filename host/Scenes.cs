@@ -175,7 +175,11 @@ namespace BrainHost {
 			["SequenceScript.m_CloseButton"] = "ButtonScript m_strIdent=CloseButton",
 			["ProfileDisplayScript.m_DeletionPlane/ButtonOk"] = "ButtonScript m_strIdent=ProfileDeletionButton m_strCallbackParam=ProfileDeletionOk",	// :1062-1080
 			["ProfileDisplayScript.m_DeletionPlane/ButtonAbort"] = "ButtonScript m_strIdent=ProfileDeletionButton m_strCallbackParam=ProfileDeletionAbort",
+			["ProfileDisplayScript.m_QuitMenu/ButtonProfile"] = "ButtonScript m_strIdent=QuitMenuButton m_strCallbackParam=Profile",	// ProfileDisplayScript.cs:3158 profile change
 		};
+
+		// fields holding a prefab, not a scene object: the code instantiates it (ProfileDisplayScript.cs:760, :791)
+		static readonly HashSet<string> Prefabs = new HashSet<string> { "ProfileDisplayScript.m_SelectionButton", "ProfileDisplayScript.m_CreationButtonOriginal" };
 
 		static readonly HashSet<string> s_SceneTypes = Loaded.Values.SelectMany(t => t).Select(l => l.Split(':')[1].Trim().Split(' ')[0])
 			.Concat(Games.Values).Append("GameMgr").ToHashSet();
@@ -347,6 +351,7 @@ namespace BrainHost {
 				Apply(dgo, d.Value, index, made, null);
 			}
 			foreach (Component m in made) Fill(m, depth + 1);
+			if (Prefabs.Contains(key)) { go.transform.parent = null; Engine.MakeAsset(go); }
 			return t == typeof(GameObject) ? go : c;
 		}
 	}

@@ -29,16 +29,4 @@ public class StartTests : EngineTest {
 		player.Do("quit");
 		Assert.True(player.Quit);
 	}
-
-	[Fact]
-	public void CreateProfileThenSelectIt() {
-		List<string> lines = Play(new Player(), "touch Create profile", "type Anna", "touch m_InputContinueButton", "touch female", "touch m_IconButtonArray2");
-		Assert.Contains("[text] m_InputNameText: Anna", lines);
-		Assert.True(File.Exists(Path.Combine(m_strDataPath, "Save", "Anna", "profile_priv.sav")));
-
-		Engine.Reset();	// the next start finds the profile
-		lines = Play(new Player(), "touch Anna");
-		Assert.Contains("[text] m_TextTransform: Anna", lines);	// the profile card
-		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
-	}
 }

@@ -58,6 +58,12 @@ namespace UnityEngine {
 
 		public static void MarkPlaceholder(GameObject go) { go.m_bPlaceholder = true; }
 		public static bool IsPlaceholder(GameObject go) => go.m_bPlaceholder;
+		// a prefab the scene refers to: kept out of the scene (not found, drawn or touched); Instantiate gives scene copies
+		public static void MakeAsset(GameObject go) {
+			go.m_bAsset = true;
+			s_Objects.Remove(go);
+			foreach (Transform child in go.transform.m_Children) MakeAsset(child.gameObject);
+		}
 		public static List<GameObject> AllObjects() => s_Objects.Where(g => !g.m_bDestroyed).ToList();
 
 		public static void Reset() {
