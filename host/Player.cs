@@ -136,9 +136,9 @@ namespace BrainHost {
 
 		static string Label(GameObject go) => " [" + Ident(go) + "]" + string.Concat(TextsUnder(go).Select(t => " \"" + OneLine(t) + "\""));
 
-		// by name, path, shown text, the button's callback param or the character's ident
+		// by name, path, shown text, the button's callback param (or "ident param", as "buttons" lists it) or the character's ident
 		static bool Matches(GameObject go, string arg) => go.name == arg || ("/" + PathOf(go)).EndsWith("/" + arg)
-			|| TextsUnder(go).Append(Ident(go).Split(' ').Last()).Any(t => string.Equals(OneLine(t), arg, StringComparison.OrdinalIgnoreCase));
+			|| TextsUnder(go).Append(Ident(go).Split(' ').Last()).Append(Ident(go)).Any(t => string.Equals(OneLine(t), arg, StringComparison.OrdinalIgnoreCase));
 
 		static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
 

@@ -65,13 +65,17 @@ public class ProfileTests : EngineTest {
 	[Fact]
 	public void DeleteAsksFirstThenRemovesTheProfile() {
 		Start(Create("Anna", "female", 2));
-		List<string> lines = Start("touch Button_Delete", "touch ProfileDeletionAbort");
-		Assert.Contains("[text] m_DeleteText: Do you really want to / delete the profile Anna?", lines);
+		Start(Create("Bob", "male", 5));
+		List<string> lines = Start("touch ProfileDeletionButton 1", "touch ProfileDeletionAbort");	// Bob's card
+		Assert.Contains("[text] m_DeleteText: Do you really want to / delete the profile Bob?", lines);
+		Assert.True(Directory.Exists(Save("Bob")));
+		lines = Do("touch ProfileDeletionButton 1", "touch ProfileDeletionOk", "touch Bob");
+		Assert.Contains("nothing to touch: Bob", lines);
+		Assert.False(Directory.Exists(Save("Bob")));
 		Assert.True(Directory.Exists(Save("Anna")));
-		lines = Start("touch Button_Delete", "touch ProfileDeletionOk", "touch Anna");
-		Assert.False(Directory.Exists(Save("Anna")));
-		Assert.Equal("<num_profiles />", File.ReadAllText(Save("profiles.sav")).Trim('\uFEFF'));
-		Assert.Contains("nothing to touch: Anna", lines);
+		string sav = File.ReadAllText(Save("profiles.sav"));
+		Assert.Contains("filename=\"Anna\"", sav);
+		Assert.DoesNotContain("Bob", sav);
 	}
 
 	[Fact]
@@ -79,6 +83,7 @@ public class ProfileTests : EngineTest {
 		Start(Create("Bob", "male", 5));
 		Handler().SetDaily(5300);	// as the daily test's end does (WS_DailyTest.cs)
 		string rank = Handler().GetPlayerRankName();
+		Assert.NotEqual("Sleepyhead", rank);
 		List<string> lines = Start();	// the cards load each profile (ProfileDisplayScript.cs:801)
 		Assert.Contains("[text] m_TextTransform: Bob", lines);	// the card: name, daily best, rank
 		Assert.Contains("[text] BrainCapacity: 5300", lines);
