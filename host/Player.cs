@@ -132,13 +132,13 @@ namespace BrainHost {
 
 		// a button's ident and param, or a character's ident
 		static string Ident(GameObject go) => Own<ButtonScript>(go) is ButtonScript b ? b.m_strIdent + " " + b.m_strCallbackParam
-			: Own<CharacterControl>(go.transform.parent.gameObject)?.m_strCharacterIdent;
+			: Own<CharacterControl>(go.transform.parent.gameObject)?.m_strCharacterIdent ?? "";	// "": a collider under a button (a tooltip)
 
 		static string Label(GameObject go) => " [" + Ident(go) + "]" + string.Concat(TextsUnder(go).Select(t => " \"" + OneLine(t) + "\""));
 
-		// by name, path, shown text, the button's callback param or the character's ident
+		// by name, path, shown text, the button's callback param (or "ident param", as "buttons" lists it) or the character's ident
 		static bool Matches(GameObject go, string arg) => go.name == arg || ("/" + PathOf(go)).EndsWith("/" + arg)
-			|| TextsUnder(go).Append((Ident(go) ?? "").Split(' ').Last()).Any(t => string.Equals(OneLine(t), arg, StringComparison.OrdinalIgnoreCase));
+			|| TextsUnder(go).Append(Ident(go).Split(' ').Last()).Append(Ident(go)).Any(t => string.Equals(OneLine(t), arg, StringComparison.OrdinalIgnoreCase));
 
 		static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
 
