@@ -52,6 +52,15 @@ namespace BrainHost {
 			};
 			Lengths["GameLogicCatchMeIfYouCan.m_AnchorsOdd"] = 4; Lengths["GameLogicCatchMeIfYouCan.m_AnchorsEven"] = 4;	// :196 [2], [3]
 			Lengths["TileScript.m_TexObstacle"] = 3; Lengths["TileScript.m_TexHighlighted"] = 5;	// :108 a random one; :293 steps of a highlight
+
+			// Mem_Way_Home.cs:526-530 the three answer buttons by param, :323 landmarks under m_Root; :343,358 question pictures for
+			// landmarks 1..6 of m_ObstacleTex (0 a dummy), :365-368 pairs of similar ones; :232,277-278 BroadcastMessage("StartAnimation")
+			GameLines["05_mem_way_home"] = new[] { "GameRoot: Mem_Way_Home m_RootObj=GameRoot m_Root=GameRoot" };
+			Data["Mem_Way_Home.m_ButtonLeft"] = "ButtonScript m_strCallbackParam=1"; Data["Mem_Way_Home.m_ButtonMiddle"] = "ButtonScript m_strCallbackParam=0";
+			Data["Mem_Way_Home.m_ButtonRight"] = "ButtonScript m_strCallbackParam=2";
+			Data["Mem_Way_Home.m_TextField"] = "TextMesh"; Data["Mem_Way_Home.m_TextField/AnimFadeIn"] = "AnimFading"; Data["Mem_Way_Home.m_QuestionObject/AnimFadeIn"] = "AnimFading";
+			Lengths["Mem_Way_Home.m_ObstacleTex"] = 7; Lengths["Mem_Way_Home.m_QuestionTex"] = 6;
+			foreach (string f in new[] { "m_SimilarObstacle1Tex", "m_SimilarObstacle2Tex", "m_QuestionSimilar1Tex", "m_QuestionSimilar2Tex" }) Lengths["Mem_Way_Home." + f] = 2;
 		}
 	}
 }
