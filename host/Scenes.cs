@@ -328,7 +328,7 @@ namespace BrainHost {
 
 		static Object Make(Type t, string name, Transform at, int depth, bool single, string key, int index) {
 			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
-				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t, true);	// blank Texture, Material, Font, AudioClip...
+				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);	// blank Texture (an imported image is a Texture2D), Material, Font, AudioClip...
 			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18)
 				Transform r = at;
 				while (r.parent != null) r = r.parent;

@@ -61,6 +61,15 @@ namespace BrainHost {
 			Data["Mem_Way_Home.m_TextField"] = "TextMesh"; Data["Mem_Way_Home.m_TextField/AnimFadeIn"] = "AnimFading"; Data["Mem_Way_Home.m_QuestionObject/AnimFadeIn"] = "AnimFading";
 			Lengths["Mem_Way_Home.m_ObstacleTex"] = 7; Lengths["Mem_Way_Home.m_QuestionTex"] = 6;
 			foreach (string f in new[] { "m_SimilarObstacle1Tex", "m_SimilarObstacle2Tex", "m_QuestionSimilar1Tex", "m_QuestionSimilar2Tex" }) Lengths["Mem_Way_Home." + f] = 2;
+
+			// Mem_Smallest_Tallest.cs:195 clones the button prefab (its callback set at :266) and finds its animations (:506-518);
+			// :332 anchors below Max_Anchors (at most 8); :172-178 copies a set of 7 pictures
+			GameLines["06_mem_smallest_tallest"] = new[] { "GameRoot: Mem_Smallest_Tallest m_RootObj=GameRoot" };
+			Lengths["Mem_Smallest_Tallest.m_Anchors"] = 8;
+			foreach (string f in new[] { "m_TextureSet1", "m_TextureSet2", "m_TextureSet3" }) Lengths["Mem_Smallest_Tallest." + f] = 7;
+			// prefabs the code clones, kept out of the scene
+			foreach (string f in new[] { "Mem_Unit_Tracker.m_FruitFall", "Mem_Unit_Tracker.m_FruitDrop", "Mem_People.m_PersonReference", "Mem_People.m_ButtonRef",
+				"PictureRenderer.m_Icon", "Mem_Way_Home.m_Obstacle", "Mem_Way_Home.m_Reflection", "Mem_Smallest_Tallest.m_Button" }) Prefabs.Add(f);
 		}
 	}
 }
