@@ -2,9 +2,6 @@
 namespace BrainHost {
 	static partial class Scenes {
 		static void AddMemoryGames() {
-			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds the main scene's WS_Timer itself, then starts the default timer
-			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends (and calls back) only through an object of its list
-
 			// Mem_UnitTracker.cs:64 the numpad, NumpadScript.cs:252 reports to the game; :74 the abort button (ButtonDown "abort" :814)
 			GameLines["01_mem_unit_tracker"] = new[] {
 				"GameRoot: Mem_Unit_Tracker m_RootObj=GameRoot m_NumPad=m_NumPad",	// GameLogicBase.cs:477 destroys the game's root; UnitTrackerApple.cs:30 finds AllFruits under it
