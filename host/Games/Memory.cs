@@ -65,9 +65,9 @@ namespace BrainHost {
 			GameLines["06_mem_smallest_tallest"] = new[] { "GameRoot: Mem_Smallest_Tallest m_RootObj=GameRoot" };
 			Lengths["Mem_Smallest_Tallest.m_Anchors"] = 8;
 			foreach (string f in new[] { "m_TextureSet1", "m_TextureSet2", "m_TextureSet3" }) Lengths["Mem_Smallest_Tallest." + f] = 7;
-			// prefabs the code clones, kept out of the scene
+			// prefabs the code clones (and the picture buttons' template, out of view), kept out of the scene
 			foreach (string f in new[] { "Mem_Unit_Tracker.m_FruitFall", "Mem_Unit_Tracker.m_FruitDrop", "Mem_People.m_PersonReference", "Mem_People.m_ButtonRef",
-				"PictureRenderer.m_Icon", "Mem_Way_Home.m_Obstacle", "Mem_Way_Home.m_Reflection", "Mem_Smallest_Tallest.m_Button" }) Prefabs.Add(f);
+				"PictureRenderer.m_Icon", "PictureRenderer.m_InstanzeButton", "Mem_Way_Home.m_Obstacle", "Mem_Way_Home.m_Reflection", "Mem_Smallest_Tallest.m_Button" }) Prefabs.Add(f);
 		}
 	}
 }
