@@ -16,6 +16,7 @@ namespace BrainHost {
 		public Action<string> Echo = s => { };
 		List<string> m_Out = new List<string>();
 		Dictionary<TextMesh, string> m_Texts = new Dictionary<TextMesh, string>();
+		Dictionary<TextMesh, string> m_Inks = new Dictionary<TextMesh, string>();
 
 		public Player() {
 			Engine.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -130,8 +131,8 @@ namespace BrainHost {
 
 		static IEnumerable<string> TextsUnder(GameObject go) => go.GetComponentsInChildren(typeof(TextMesh)).Select(t => ((TextMesh)t).text).Where(t => t != "");
 
-		// a button's ident and param, or a character's ident
-		static string Ident(GameObject go) => Own<ButtonScript>(go) is ButtonScript b ? b.m_strIdent + " " + b.m_strCallbackParam
+		// a button's ident and param (the collider's or its parent's), or a character's ident
+		static string Ident(GameObject go) => (Own<ButtonScript>(go) ?? Own<ButtonScript>(go.transform.parent.gameObject)) is ButtonScript b ? b.m_strIdent + " " + b.m_strCallbackParam
 			: Own<CharacterControl>(go.transform.parent.gameObject)?.m_strCharacterIdent;
 
 		static string Label(GameObject go) => " [" + Ident(go) + "]" + string.Concat(TextsUnder(go).Select(t => " \"" + OneLine(t) + "\""));
@@ -151,12 +152,20 @@ namespace BrainHost {
 				foreach (TextMesh tm in g.OfType<TextMesh>()) {
 					if (tm.transform.parent?.parent?.name == "KeyboardScaler") continue;	// the keys' letters ("buttons" lists them)
 					seen.Add(tm);
-					if (m_Texts.TryGetValue(tm, out string old) && old == tm.text) continue;
-					m_Texts[tm] = tm.text;
-					if (!string.IsNullOrEmpty(tm.text)) Print("[text] " + tm.name + ": " + OneLine(tm.text));
+					if (!m_Texts.TryGetValue(tm, out string old) || old != tm.text) {
+						m_Texts[tm] = tm.text;
+						if (!string.IsNullOrEmpty(tm.text)) Print("[text] " + tm.name + ": " + OneLine(tm.text));
+					}
+					// in a game, a text's colour can be the challenge (StroopTestGameLogic.cs:578) or the judgement (NumpadScript.cs:221)
+					Color c = r == null || !PathOf(tm.gameObject).StartsWith("GameRoot/") ? Color.white : r.material.color;
+					string ink = c.r == 1f && c.g == 1f && c.b == 1f ? "" : string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", c.r, c.g, c.b);
+					if (ink == "" || tm.text == "" || m_Inks.GetValueOrDefault(tm) == ink + tm.text) continue;
+					m_Inks[tm] = ink + tm.text;
+					m_Out.Add("[colour] " + tm.name + ": " + OneLine(tm.text) + " in " + ink);	// each, in the objects' order
+					Echo(m_Out.Last());
 				}
 			}
-			foreach (TextMesh tm in m_Texts.Keys.Where(k => !seen.Contains(k)).ToList()) m_Texts.Remove(tm);
+			foreach (TextMesh tm in m_Texts.Keys.Where(k => !seen.Contains(k)).ToList()) { m_Texts.Remove(tm); m_Inks.Remove(tm); }
 		}
 
 		void Print(string line) {

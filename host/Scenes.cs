@@ -268,7 +268,8 @@ namespace BrainHost {
 			}
 		}
 
-		static object Value(string v, Type t) => t.IsEnum ? Enum.Parse(t, v) : Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
+		static object Value(string v, Type t) => t.IsEnum ? Enum.Parse(t, v) : t == typeof(Color) ? Activator.CreateInstance(t, v.Split(';').Select(f => Value(f, typeof(float))).ToArray())	// "r;g;b;a"
+			: Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
 
 		static GameObject Path(List<GameObject> roots, string path) {
 			GameObject go = null;

@@ -2,6 +2,19 @@
 namespace BrainHost {
 	static partial class Scenes {
 		static void AddDailyGames() {
+			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds the main scene's timer and starts it then
+			// Stroop test (Scripts/GameModes/StroopTestGameLogic.cs)
+			GameLines["01_daily_stroop_test"] = new[] {
+				"GameRoot: GameMgr m_strGameIdent=01_daily_stroop_test",	// GameMgr.cs:105 reads it in Start, before GetGameSettings (:166)
+				"GameRoot: StroopTestGameLogic m_ColorArray=1;0;0;1,0;0;1;1,0;1;0;1,1;0;1;1",	// red, blue, green, pink: the ink colours that ButtonDown (:368-410) compares
+			};
+			Lengths["StroopTestGameLogic.m_ButtonArray"] = 7;	// :425 buttons 0..3 for four colours, 4..6 for three
+			Lengths["StroopTestGameLogic.m_BGTex"] = 2;	// :440, :461
+			Lengths["StroopTestGameLogic.m_BoxActiveTex"] = 4; Lengths["StroopTestGameLogic.m_BoxInactiveTex"] = 4;	// :497-503
+			Lengths["StroopTestGameLogic.m_RightWrongTex"] = 2;	// :286-288
+			Data["StroopTestGameLogic.m_ButtonArray/m_TextTransform"] = "TextMesh";	// ButtonScript.cs:346 the colour's name
+			Data["StroopTestGameLogic.m_BoxReference"] = "TextMesh";	// :578 the word in its ink colour
+			Data["StroopTestGameLogic.m_BoxesFadeInScript"] = Data["StroopTestGameLogic.m_BoxesFadeOutScript"] = "AnimFading m_fDuration=0.5";	// a fade takes time: ButtonDown compares the ink's alpha too (:630)
 		}
 	}
 }

@@ -156,7 +156,7 @@ namespace UnityEngine {
 		}
 		Component AddPlaceholderComponent(Type type) {
 			Component c = AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
-			if (c is Renderer r) r.m_Materials = new Material[] { new Material(), new Material(), new Material(), new Material() };
+			if (c is Renderer r) r.m_Materials = Enumerable.Range(0, 4).Select(i => new Material { mainTexture = new Texture() }).ToArray();	// the prefab's art: a blank texture
 			Engine.PlaceholderComponentCreated?.Invoke(c);
 			return c;
 		}
