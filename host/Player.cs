@@ -159,8 +159,9 @@ namespace BrainHost {
 					// in a game, a text's colour can be the challenge (StroopTestGameLogic.cs:578) or the judgement (NumpadScript.cs:221)
 					Color c = r == null || !PathOf(tm.gameObject).StartsWith("GameRoot/") ? Color.white : r.material.color;
 					string ink = c.r == 1f && c.g == 1f && c.b == 1f ? "" : string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", c.r, c.g, c.b);
-					if (ink == "" || tm.text == "" || m_Inks.GetValueOrDefault(tm) == ink + tm.text) continue;
-					m_Inks[tm] = ink + tm.text;
+					if (tm.text == "" || m_Inks.GetValueOrDefault(tm, "") == ink) continue;
+					m_Inks[tm] = ink;
+					if (ink == "") continue;
 					m_Out.Add("[colour] " + tm.name + ": " + OneLine(tm.text) + " in " + ink);	// each, in the objects' order
 					Echo(m_Out.Last());
 				}

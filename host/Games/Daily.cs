@@ -15,6 +15,16 @@ namespace BrainHost {
 			Data["StroopTestGameLogic.m_ButtonArray/m_TextTransform"] = "TextMesh";	// ButtonScript.cs:346 the colour's name
 			Data["StroopTestGameLogic.m_BoxReference"] = "TextMesh";	// :578 the word in its ink colour
 			Data["StroopTestGameLogic.m_BoxesFadeInScript"] = Data["StroopTestGameLogic.m_BoxesFadeOutScript"] = "AnimFading m_fDuration=0.5";	// a fade takes time: ButtonDown compares the ink's alpha too (:630)
+
+			// Scales (Assets/NORLERIX_Games/Scripts/Logic_Scripts/Logic_Scales.cs)
+			GameLines["02_daily_scales"] = new[] {
+				"GameRoot: GameMgr m_strGameIdent=02_daily_scales",	// GameMgr.cs:105
+				"GameRoot: Logic_Scales m_iNumTextures=5",	// :234 the pool of the five object textures m_TexObj1..5
+			};
+			Lengths["Logic_Scales.m_AnchorScalesMiddle"] = 2;	// :959 two scales
+			Lengths["Logic_Scales.m_AnchorScales"] = 4;	// :966 three or four scales
+			Data["Logic_Scales.m_ScaleObj"] = "Scale_Object";	// :992
+			Data["Logic_Scales.m_ButtonPrefab"] = "ButtonScript";	// :1145
 		}
 	}
 }
