@@ -158,7 +158,7 @@ namespace BrainHost {
 					}
 					// in a game, a text's colour can be the challenge (StroopTestGameLogic.cs:578) or the judgement (NumpadScript.cs:221)
 					Color c = r == null || !PathOf(tm.gameObject).StartsWith("GameRoot/") ? Color.white : r.material.color;
-					string ink = c.r == 1f && c.g == 1f && c.b == 1f ? "" : string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", c.r, c.g, c.b);
+					string ink = c.r == c.g && c.g == c.b && (c.r == 1f || c.r == 0f) ? "" : string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", c.r, c.g, c.b);
 					if (tm.text == "" || m_Inks.GetValueOrDefault(tm, "") == ink) continue;
 					m_Inks[tm] = ink;
 					if (ink == "") continue;

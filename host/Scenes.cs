@@ -220,7 +220,7 @@ namespace BrainHost {
 				} else f.SetValue(c, Ref(objs, names, f.FieldType));
 			}
 			foreach (Component c in made) {
-				if (c is Renderer r) r.materials = new[] { new Material(), new Material(), new Material(), new Material() };	// as a placeholder's
+				if (c is Renderer r) r.materials = Enumerable.Range(0, 4).Select(i => new Material { mainTexture = new Texture() }).ToArray();	// as a placeholder's
 				Fill(c, 0);
 			}
 		}
@@ -325,7 +325,7 @@ namespace BrainHost {
 		static Object Make(Type t, string name, Transform at, int depth, bool single, string key, int index) {
 			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
 				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t, true);	// blank Texture, Material, Font, AudioClip...
-			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18)
+			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot" || name == "m_RootObj")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18, GameLogicBase.cs:477)
 				Transform r = at;
 				while (r.parent != null) r = r.parent;
 				return r.gameObject;

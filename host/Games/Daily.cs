@@ -7,13 +7,14 @@ namespace BrainHost {
 			GameLines["01_daily_stroop_test"] = new[] {
 				"GameRoot: GameMgr m_strGameIdent=01_daily_stroop_test",	// GameMgr.cs:105 reads it in Start, before GetGameSettings (:166)
 				"GameRoot: StroopTestGameLogic m_ColorArray=1;0;0;1,0;0;1;1,0;1;0;1,1;0;1;1",	// red, blue, green, pink: the ink colours that ButtonDown (:368-410) compares
+				"GameRoot/BoxReference: MeshRenderer @StroopTestGameLogic.m_BoxReference",	// :470 the box prefab: the word (:277, :578) and its pulses (:207, :270)
+				"GameRoot/BoxReference/Word: TextMesh MeshRenderer", "GameRoot/BoxReference/AnimScale_PulseUp: AnimScaling", "GameRoot/BoxReference/AnimScale_PulseDown: AnimScaling",
 			};
 			Lengths["StroopTestGameLogic.m_ButtonArray"] = 7;	// :425 buttons 0..3 for four colours, 4..6 for three
 			Lengths["StroopTestGameLogic.m_BGTex"] = 2;	// :440, :461
 			Lengths["StroopTestGameLogic.m_BoxActiveTex"] = 4; Lengths["StroopTestGameLogic.m_BoxInactiveTex"] = 4;	// :497-503
 			Lengths["StroopTestGameLogic.m_RightWrongTex"] = 2;	// :286-288
 			Data["StroopTestGameLogic.m_ButtonArray/m_TextTransform"] = "TextMesh";	// ButtonScript.cs:346 the colour's name
-			Data["StroopTestGameLogic.m_BoxReference"] = "TextMesh";	// :578 the word in its ink colour
 			Data["StroopTestGameLogic.m_BoxesFadeInScript"] = Data["StroopTestGameLogic.m_BoxesFadeOutScript"] = "AnimFading m_fDuration=0.5";	// a fade takes time: ButtonDown compares the ink's alpha too (:630)
 
 			// Scales (Assets/NORLERIX_Games/Scripts/Logic_Scripts/Logic_Scales.cs)
@@ -25,6 +26,26 @@ namespace BrainHost {
 			Lengths["Logic_Scales.m_AnchorScales"] = 4;	// :966 three or four scales
 			Data["Logic_Scales.m_ScaleObj"] = "Scale_Object";	// :992
 			Data["Logic_Scales.m_ButtonPrefab"] = "ButtonScript";	// :1145
+
+			// Count cubes (Assets/draletec/scripts/challenges/Logic_count_cubes.cs): digits typed on its numpad
+			GameLines["04_daily_count_cubes"] = new[] {
+				"GameRoot: GameMgr m_strGameIdent=04_daily_count_cubes",	// GameMgr.cs:105
+				"GameRoot/m_Numpad: NumpadScript m_CallbackTarget=GameRoot @Logic_count_cubes.m_Numpad",	// NumpadScript.cs:252 sends NumpadInputHandling to the game (:154)
+			};
+			Data["Logic_count_cubes.m_Cube"] = "AnimPosition";	// :99 a cube drops in: BroadcastMessage("StartAnimation")
+
+			// Word memorization (MitaRo_Db/.../WordMemorizationGameLogic.cs): the words typed on the control centre's keyboard
+			GameLines["05_daily_word_memorization"] = new[] {
+				"GameRoot: GameMgr m_strGameIdent=05_daily_word_memorization",	// GameMgr.cs:105, :193
+				"GameRoot/WordReference: @WordMemorizationGameLogic.m_goWordReference",	// :560 a word's prefab: its box and word (:550, :589)
+				"GameRoot/WordReference/Box: MeshRenderer", "GameRoot/WordReference/Box/Word: TextMesh MeshRenderer",
+			};
+			Lengths["WordMemorizationGameLogic.m_BGTex"] = 4;	// :612-630 [0..3]
+			Lengths["WordMemorizationGameLogic.m_InactiveTex"] = Lengths["WordMemorizationGameLogic.m_ActiveTex"] = 4;	// :685-700, :589
+			Lengths["WordMemorizationGameLogic.InputAnchors"] = 3;	// :601-651 [0..2]
+			Data["WordMemorizationGameLogic.m_btnDone"] = "ButtonScript m_strCallbackParam=done";	// ButtonDown :1034-1049 tells the buttons by param
+			Data["WordMemorizationGameLogic.m_btnKeyboard"] = "ButtonScript m_strCallbackParam=keyboard";
+			Data["WordMemorizationGameLogic.m_ButtonFinish"] = "ButtonScript m_strCallbackParam=finish";
 		}
 	}
 }
