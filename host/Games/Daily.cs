@@ -26,6 +26,7 @@ namespace BrainHost {
 			Lengths["Logic_Scales.m_AnchorScales"] = 4;	// :966 three or four scales
 			Data["Logic_Scales.m_ScaleObj"] = "Scale_Object";	// :992
 			Data["Logic_Scales.m_ButtonPrefab"] = "ButtonScript";	// :1145
+			Prefabs.UnionWith(new[] { "Logic_Scales.m_ScaleObj", "Logic_Scales.m_ButtonPrefab", "Logic_count_cubes.m_Cube" });	// instantiated: :952-967, :1144; Logic_count_cubes.cs:191
 
 			// Count cubes (Assets/draletec/scripts/challenges/Logic_count_cubes.cs): digits typed on its numpad
 			GameLines["04_daily_count_cubes"] = new[] {
