@@ -10,8 +10,9 @@ namespace UnityEngine {
 	public class RenderTexture : Texture { }
 	public class Shader : Object { }
 	public class AudioClip : Object { }
+	// a blank clip (the art is missing) plays for a second
 	public class AnimationClip : Object {
-		public float length;
+		public float length = 1f;
 	}
 
 	public class TextAsset : Object {
@@ -91,6 +92,7 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public Color backgroundColor;
+		public int cullingMask = -1;
 		// the first active camera tagged or named MainCamera, else the first active camera
 		public static Camera main {
 			get {
@@ -105,7 +107,8 @@ namespace UnityEngine {
 				return first;
 			}
 		}
-		public Ray ScreenPointToRay(Vector3 position) => new Ray(new Vector3(position.x, position.y, 0f), Vector3.forward);
+		// the ray starts at the camera (Physics.Raycast knows the camera by that)
+		public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position, transform.rotation * Vector3.forward);
 		public Vector3 ScreenToWorldPoint(Vector3 position) => position;
 	}
 
@@ -116,6 +119,9 @@ namespace UnityEngine {
 		public WrapMode wrapMode;
 		public AnimationClip clip = new AnimationClip();
 		internal bool m_bPlaying;
+		internal float m_fEnd;	// a clip played once stops by itself at its end
+		internal bool Playing => m_bPlaying && (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || Time.time < m_fEnd);
+		internal void Start(float from) { m_bPlaying = enabled = true; m_fEnd = from + clip.length / System.Math.Abs(speed); }
 		internal AnimationState Copy() => (AnimationState)MemberwiseClone();
 	}
 
@@ -131,20 +137,20 @@ namespace UnityEngine {
 			}
 		}
 		public IEnumerator GetEnumerator() => m_States.ToList().GetEnumerator();
-		public bool isPlaying => m_States.Any(s => s.m_bPlaying);
-		public bool IsPlaying(string name) => m_States.Any(s => s.name == name && s.m_bPlaying);
+		public bool isPlaying => m_States.Any(s => s.Playing);
+		public bool IsPlaying(string name) => m_States.Any(s => s.name == name && s.Playing);
 		public bool Play() => clip != null && Play(clip.name);
 		public bool Play(string animation) {
 			Stop();
-			AnimationState s = this[animation];
-			s.m_bPlaying = s.enabled = true;
+			this[animation].Start(Time.time);
 			return true;
 		}
 		public void CrossFade(string animation, float fadeLength = 0.3f) => Play(animation);
+		// queued after the others: it starts when the last playing one ends
 		public AnimationState CrossFadeQueued(string animation, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers) {
-			if (queue == QueueMode.PlayNow) Play(animation);
+			float from = queue == QueueMode.PlayNow ? Time.time : m_States.Where(x => x.Playing).Select(x => x.m_fEnd).DefaultIfEmpty(Time.time).Max();
 			AnimationState s = this[animation];
-			s.m_bPlaying = s.enabled = true;
+			s.Start(System.Math.Max(from, Time.time));
 			return s;
 		}
 		public void Stop() { foreach (AnimationState s in m_States) s.m_bPlaying = s.enabled = false; }
@@ -162,9 +168,11 @@ namespace UnityEngine {
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		float m_fEnd = -1f;
+		// a clip plays for a second (the sounds are missing), a looping one until stopped
+		public bool isPlaying => m_fEnd >= 0f && (loop || Time.time < m_fEnd);
+		public void Play() { m_fEnd = Time.time + 1f; }
+		public void Stop() { m_fEnd = -1f; }
 	}
 
 	public class GUIText : Behaviour { }

@@ -315,6 +315,7 @@ namespace UnityEngine {
 					GameObject go = new GameObject(part, t.gameObject.m_bAsset);
 					go.AddComponent(typeof(Transform));
 					Engine.MarkPlaceholder(go);
+					go.layer = t.gameObject.layer;
 					go.transform.m_Parent = t;
 					t.m_Children.Add(go.transform);
 					next = go.transform;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine {
 	public static class Time {
@@ -102,11 +103,14 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		// no geometry: the ray hits the collider of the object the host put under the pointer
+		// no geometry: the ray hits the collider of the object the host put under the pointer, if the camera the ray
+		// starts at (the one nearest its origin) renders that object's layer
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
 			hitInfo = new RaycastHit();
 			GameObject go = Engine.PointerTarget;
 			if (go == null || !go.activeInHierarchy) return false;
+			Camera cam = Engine.AllObjects().SelectMany(g => g.m_Components.OfType<Camera>()).OrderBy(c => (c.transform.position - ray.origin).sqrMagnitude).FirstOrDefault();
+			if (cam != null && (cam.cullingMask & 1 << go.layer) == 0) return false;
 			Collider c = go.collider;
 			if (c == null || !c.enabled) return false;
 			hitInfo.collider = c;
