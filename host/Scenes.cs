@@ -74,12 +74,56 @@ namespace BrainHost {
 			"WS_EventMgr/Chars_Out2_Restart: EventCharTexChange m_strCallbackFunction=RestartBrainGame",	// WS_ControlCenter.cs:3774, reached by name only
 			"WS_EventMgr/Prof_FirstDaily: EventSequenceAuto m_strEventName=Prof_FirstDaily m_Events=Prof_FirstDaily_Say m_Durations=60 m_strCallbackFunction=LeaveFirstDailyEvent",	// :2776, SequenceScript.cs:52-247 pages it, receiver :2920
 			"WS_EventMgr/Prof_FirstDaily_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_FirstDaily",
+			// the idle room: WS_ControlCenter.cs:3690-3733; thought bubbles call the character's ButtonDown with their ident (RoboControl.cs:19, EinsteinControl.cs:19)
+			"WS_EventMgr/Chars_WhiteSpace_First: EventParallel m_strEventName=Chars_WhiteSpace_First m_Events=Chars_WhiteSpace_First_Say,TB_GAMESLIST,TB_STATISTICS",
+			"WS_EventMgr/Chars_WhiteSpace_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_WhiteSpace_First",
+			"WS_EventMgr/Chars_WhiteSpace: EventParallel m_strEventName=Chars_WhiteSpace m_Events=Chars_WhiteSpace_Say,TB_GAMESLIST,TB_STATISTICS",
+			"WS_EventMgr/Chars_WhiteSpace_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_WhiteSpace",
+			"WS_EventMgr/Chars_DailyTest_First: EventParallel m_strEventName=Chars_DailyTest_First m_Events=Chars_DailyTest_First_Say,TB_DAILY",
+			"WS_EventMgr/Chars_DailyTest_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_DailyTest_First",
+			"WS_EventMgr/Chars_DailyTest: EventParallel m_strEventName=Chars_DailyTest m_Events=Chars_DailyTest_Say,TB_DAILY",
+			"WS_EventMgr/Chars_DailyTest_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_DailyTest",
+			"WS_EventMgr/TB_GAMESLIST: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_GAMESLIST m_strCallbackIdent=GAMESLIST",
+			"WS_EventMgr/TB_STATISTICS: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_Stats m_strCallbackIdent=STATISTICS",
+			"WS_EventMgr/TB_DAILY: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_DAILY m_strCallbackIdent=DAILY",
+			"WS_EventMgr/RoboKlicked: EventSpeechBubble m_strEventName=RoboKlicked m_strCharIdent=Robo m_strBubbleLocaIdent=RoboKlicked",	// RoboControl.cs:26
+			"WS_EventMgr/Chars_IdleGameWindow: EventCharTexChange m_strEventName=Chars_IdleGameWindow",	// WS_ControlCenter.cs:3511
+			"WS_EventMgr/Chars_GamesList_Categories: EventSpeechBubble m_strEventName=Chars_GamesList_Categories m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Categories",	// GameSetupDisplay.cs:568
+			"WS_EventMgr/Chars_GamesList_Games: EventSpeechBubble m_strEventName=Chars_GamesList_Games m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Games",
+			"WS_EventMgr/Chars_Game: EventSpeechBubble m_strEventName=Chars_Game m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_Game",
+			// a game's tutorial (WS_TutorialScript.cs:128, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
+			"WS_EventMgr/Tutorial_Start: EventCharTexChange m_strEventName=Tutorial_Start",
+			"WS_EventMgr/Tutorial_End: EventCharTexChange m_strEventName=Tutorial_End",
+			// the result screen's words (ResultScreenScript.cs:394-420, :706)
+			"WS_EventMgr/Chars_ResultFirst: EventSpeechBubble m_strEventName=Chars_ResultFirst m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_ResultFirst",
+			"WS_EventMgr/Chars_Result: EventSequenceInput m_strEventName=Chars_Result m_Events=Chars_Result_0,Chars_Result_1,Chars_Result_2,Chars_Result_3",
+			"WS_EventMgr/Chars_Result_0: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Result_0",
+			"WS_EventMgr/Chars_Result_1: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Result_1",
+			"WS_EventMgr/Chars_Result_2: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Result_2",
+			"WS_EventMgr/Chars_Result_3: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Result_3",
+			"WS_EventMgr/Chars_ResultWorkout: EventSpeechBubble m_strEventName=Chars_ResultWorkout m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_ResultWorkout",
+			"WS_EventMgr/Chars_ResultHotseat: EventSpeechBubble m_strEventName=Chars_ResultHotseat m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_ResultHotseat",
+			"WS_EventMgr/Chars_ResultHotseat_Final: EventSpeechBubble m_strEventName=Chars_ResultHotseat_Final m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_ResultHotseat_Final",
 		};
 
 		// each scene LoadLevelAdditive names: its root object and scripts (notes/frame.md 1.1)
 		static readonly Dictionary<string, string[]> Loaded = new Dictionary<string, string[]> {
 			["profile_display"] = new[] { "ProfileRoot/ScriptObject: ProfileDisplayScript" },
-			["GameSetupDisplay"] = new[] { "GamesListLogic: GameSetupDisplay" },
+			["GameSetupDisplay"] = new[] { "GamesListLogic: GameSetupDisplay",
+				// the category list's buttons (GameSetupDisplay.cs:677-697: 0 workout, 1 hot seat, 2.. m_Categories[param-2]) with their texts (:304-309)
+				"GamesListLogic/m_CategorySelectionPlane: @GameSetupDisplay.m_CategorySelectionPlane",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton0: ButtonScript m_strIdent=ModeButton m_strCallbackParam=0",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton0/m_BrainworkText: TextMesh MeshRenderer @GameSetupDisplay.m_BrainworkText",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton1: ButtonScript m_strIdent=ModeButton m_strCallbackParam=1",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton1/m_OnlinePlayText: TextMesh MeshRenderer @GameSetupDisplay.m_OnlinePlayText",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton2: ButtonScript m_strIdent=ModeButton m_strCallbackParam=2",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton2/m_LogicText: TextMesh MeshRenderer @GameSetupDisplay.m_LogicText",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton3: ButtonScript m_strIdent=ModeButton m_strCallbackParam=3",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton3/m_MemoryText: TextMesh MeshRenderer @GameSetupDisplay.m_MemoryText",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton4: ButtonScript m_strIdent=ModeButton m_strCallbackParam=4",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton4/m_CalcText: TextMesh MeshRenderer @GameSetupDisplay.m_CalcText",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton5: ButtonScript m_strIdent=ModeButton m_strCallbackParam=5",
+				"GamesListLogic/m_CategorySelectionPlane/ModeButton5/m_VisionText: TextMesh MeshRenderer @GameSetupDisplay.m_VisionText" },
 			["PlayerStatistics"] = new[] { "PlayerStatisticsLogic: PlayerStatistics" },
 			["TrophyRoom"] = new[] { "TrophyRoomRoot: TrophyRoomScript" },
 			["InviteMenu"] = new[] { "InviteMenuRoot: InviteScript" },
@@ -129,6 +173,8 @@ namespace BrainHost {
 			["SequenceScript.m_TexContinue"] = 3, ["SequenceScript.m_TexReturn"] = 3,
 			["PlayerAwarenessScript.m_AnswerButtons"] = 4, ["WS_DailyTest.m_GameIcons"] = 4,
 			["AnimFading.m_FadeObjects"] = 1,	// AnimFading.cs:68 [0]
+			["GameCountdownScript.NumberTextureNames"] = 3,	// GameCountdownScript.cs:73, :188-200 "3, 2, 1"
+			["AnimScaling.m_ScalingObjects"] = 1,	// AnimScaling.cs:152-200 ends (and calls back) only in the loop over its objects
 			["ResultScreenScript.m_Root"] = 4, ["ResultScreenScript.m_ResultWindowsBG"] = 4, ["ResultScreenScript.m_ResultWindowsFG"] = 4,	// ResultScreenScript.cs:19-22 SCREEN_* 0..3
 			["ResultScreenScript.m_ResultTextureNamesBG"] = 4, ["ResultScreenScript.m_ResultTextureNamesFG"] = 4,
 			["PlayerStatistics.m_TextHighscorePositions"] = 11, ["PlayerStatistics.m_TextHighscoreNames"] = 11, ["PlayerStatistics.m_TextHighscoreValues"] = 11,	// PlayerStatistics.cs:695 [10]
@@ -170,21 +216,25 @@ namespace BrainHost {
 			["ProfileDisplayScript.m_FemaleButton"] = "ButtonScript m_strIdent=gender m_strCallbackParam=female",	// :1121-1140
 			["ProfileDisplayScript.m_MaleButton"] = "ButtonScript m_strIdent=gender m_strCallbackParam=male",
 			["ProfileDisplayScript.m_IconButtonArray"] = "ButtonScript m_strIdent=icon m_strCallbackParam=#",	// :1142-1158
-			["SequenceScript.m_BackButton"] = "ButtonScript m_strIdent=BackButton",	// SequenceScript.cs:5-7, :151-236
-			["SequenceScript.m_ForwardButton"] = "ButtonScript m_strIdent=ForwardButton",
-			["SequenceScript.m_CloseButton"] = "ButtonScript m_strIdent=CloseButton",
+			["GameSetupDisplay.m_GameSelectionButton/Button_SelectGame"] = "ButtonScript m_strIdent=GameButton",	// GameSetupDisplay.cs:1176-1184, :697
+			["GameSetupDisplay.m_GameSelectionButton/Button_Highscore"] = "ButtonScript m_strIdent=HighScore",	// :718
+			// (pressable while a tutorial blocks the answer buttons: WS_ControlCenter.cs:3747, MouseScript.cs:446)
+			["SequenceScript.m_BackButton"] = "ButtonScript m_strIdent=BackButton m_bOverrideBlock=True",	// SequenceScript.cs:5-7, :151-236
+			["SequenceScript.m_ForwardButton"] = "ButtonScript m_strIdent=ForwardButton m_bOverrideBlock=True",
+			["SequenceScript.m_CloseButton"] = "ButtonScript m_strIdent=CloseButton m_bOverrideBlock=True",
 			["ProfileDisplayScript.m_DeletionPlane/ButtonOk"] = "ButtonScript m_strIdent=ProfileDeletionButton m_strCallbackParam=ProfileDeletionOk",	// :1062-1080
 			["ProfileDisplayScript.m_DeletionPlane/ButtonAbort"] = "ButtonScript m_strIdent=ProfileDeletionButton m_strCallbackParam=ProfileDeletionAbort",
 		};
 
-		static readonly HashSet<string> s_SceneTypes = Loaded.Values.SelectMany(t => t).Select(l => l.Split(':')[1].Trim().Split(' ')[0])
+		static readonly HashSet<string> s_SceneTypes = Loaded.Values.Select(t => t[0].Split(':')[1].Trim().Split(' ')[0])
 			.Concat(Games.Values).Append("GameMgr").ToHashSet();
 
 		static Type TypeOf(string name) => s_Game.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
 
 		public static void BuildMain() {
 			s_Placed.Clear();
-			Build(Main);
+			Build(Main.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
+				.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
 			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
 			Engine.EndScene();
@@ -223,6 +273,16 @@ namespace BrainHost {
 				if (c is Renderer r) r.materials = new[] { new Material(), new Material(), new Material(), new Material() };	// as a placeholder's
 				Fill(c, 0);
 			}
+			// a scene object whose script has a render camera is drawn into the game window: MouseScript.cs:127-152 hits it
+			// through that camera only, which sees nothing else
+			foreach (GameObject r in roots)
+				if (r.GetComponentsInChildren(typeof(MonoBehaviour)).Any(c => c.GetType().GetField("m_RenderCam") != null)) SetLayer(r.transform);
+		}
+
+		public const int GAME_WINDOW_LAYER = 8;
+		static void SetLayer(Transform t) {
+			t.gameObject.layer = GAME_WINDOW_LAYER;
+			foreach (Transform c in t) SetLayer(c);
 		}
 
 		static object Ref(List<Component> objs, string name, Type t) {
@@ -339,7 +399,12 @@ namespace BrainHost {
 			GameObject go = new GameObject(name);
 			Engine.MarkPlaceholder(go);
 			go.transform.parent = at;
+			go.layer = at.gameObject.layer;
 			Component c = t == typeof(GameObject) ? go.transform : t == typeof(Transform) ? go.transform : go.AddComponent(t == typeof(Renderer) ? typeof(MeshRenderer) : t);
+			if (c is Camera cam && name == "m_RenderCam") {	// the game window's world lies apart from the room (MouseScript.cs:13, GameSetupDisplay.cs:360)
+				cam.transform.position = new Vector3(500f, 0f, 0f);
+				cam.cullingMask = 1 << GAME_WINDOW_LAYER;
+			}
 			if (c is TextMesh) go.AddComponent(typeof(MeshRenderer));
 			var made = new List<Component> { c };
 			foreach (var d in Data.Where(d => d.Key == key || d.Key.StartsWith(key + "/"))) {

@@ -1,0 +1,53 @@
+// Base of the game tests, driving the program as a player does through BrainHost.Player (Printed: every line it printed).
+// StartInRoom(): a fresh profile "Anna", the first daily test left by quitting and starting again, then the idle room.
+// OpenGame(ident): Robo, the category, the game (a daily game: Prof's daily test, started again until it picks that game first), the tutorial closed, the countdown, until the first challenge is on screen.
+using System.Collections.Generic;
+using BrainHost;
+using UnityEngine;
+using Xunit;
+
+public abstract class GameTest : EngineTest {
+	protected readonly List<string> Printed = new List<string>();
+
+	protected static WS_ControlCenter ControlCenter() => (WS_ControlCenter)GameObject.Find("WS_ControlCenter").GetComponent(typeof(WS_ControlCenter));
+
+	protected Player Start(params string[] commands) {
+		var player = new Player { Echo = Printed.Add };
+		player.Start();
+		foreach (string c in commands) player.Do(c);
+		return player;
+	}
+
+	protected Player StartInRoom() {
+		Start("touch Create profile", "type Anna", "touch create", "touch female", "touch m_IconButtonArray2", "quit");
+		Engine.Reset();
+		Player player = Start("touch Anna");
+		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
+		return player;
+	}
+
+	protected Player OpenGame(string ident) {
+		Player player = StartInRoom();
+		WS_GameSetup setup = ControlCenter().m_GameSetup;
+		if (ident.Contains("_daily_"))
+			for (int i = 0; ; i++) {
+				player.Do("touch Daily test");
+				if (setup.GetCurrentGameIdent() == ident) break;
+				Assert.True(i < 100, "the daily test never picked " + ident);
+				Engine.Reset();
+				player = Start("touch Anna");
+				setup = ControlCenter().m_GameSetup;
+			}
+		else {
+			int cat = System.Array.FindIndex(new[] { "_logic_", "_mem_", "_calc_", "_vis_" }, ident.Contains);	// GameSetupDisplay.cs:279-282
+			player.Do("touch Robo");
+			player.Do("touch ModeButton" + (cat + 2));
+			player.Do("touch " + HelperFunctions.GetLocalization().GetLocalized("title", ident));
+		}
+		if (ControlCenter().GetState() == WS_STATE.WS_TUTORIAL) player.Do("touch m_CloseButton");
+		for (int i = 0; i < 40 && !(setup.GetCurrentGameMgr() != null && setup.GetCurrentGameMgr().IsGameStarted()); i++) player.Do("wait 0.5");
+		Assert.True(setup.GetCurrentGameMgr().IsGameStarted(), ident + " did not start");
+		player.Do("wait 0.5");
+		return player;
+	}
+}
