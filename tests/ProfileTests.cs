@@ -57,7 +57,7 @@ public class ProfileTests : EngineTest {
 		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
 		Assert.Equal("Anna", Handler().GetActiveProfile());
 		Assert.DoesNotContain("2001", File.ReadAllText(Save("profiles.sav")));	// the login time
-		lines = Do("touch ButtonQuit", "touch Profile");
+		lines = Start("touch Anna", "wait 3", "touch ButtonQuit", "touch Profile");	// the quit menu once the room is shown
 		Assert.Contains("[text] m_TextTransform: Anna", lines);	// the profile screen again
 		Assert.Equal(WS_STATE.WS_PROFILE_SELECT, ControlCenter().GetState());
 	}
