@@ -35,6 +35,9 @@ public class DailyGamesTests : GameTest {
 		float m = 14f / g.m_iTotalMaxItems;
 		Assert.Equal(((int)(60 * m), (int)(25 * m)), (s.iCorrectTaskPoints, s.iFailedTaskPenalty));
 		Assert.Equal(s.iCorrectTaskPoints - s.iFailedTaskPenalty, s.iTotalScore);
+		for (int left = (int)Get(g, "m_iSelectedItem"); left >= 0; left--) player.Do("touch " + Ink(g, true));
+		Assert.Equal(1, Mgr().GetSuccesses(true));	// the last word ends the challenge (:320-346)
+		Assert.Equal(3, g.GetDifficulty());	// all words but one right: one DA up (GameLogicBase.cs:255-262)
 		Assert.Equal(0, player.Errors);
 	}
 
@@ -87,6 +90,7 @@ public class DailyGamesTests : GameTest {
 		Assert.Contains("[text] m_RightAnswersText: 1", Printed);
 		Assert.Contains("[text] m_WrongAnswersText: " + (grid.Length - 1), Printed);
 		Assert.Contains("[text] m_TotalScoreText: " + ProfileScore("05_daily_word_memorization"), Printed);
+		Assert.Equal(1, g.m_iHighestDA);	// half the words or fewer: one DA down (GameLogicBase.cs:284-290)
 		Assert.Equal(0, player.Errors);
 	}
 
@@ -101,6 +105,57 @@ public class DailyGamesTests : GameTest {
 		int total = ProfileScore("06_daily_counting_test");
 		Assert.True(total > 840);	// 60 points times 14 and a time bonus
 		Assert.Contains("[text] m_TotalScoreText: " + total, Printed);
+		Assert.Equal(0, player.Errors);
+	}
+
+	static void AnswerScales(Player player, bool right) {
+		var g = (Logic_Scales)Mgr().m_GameLogic;
+		int i = ((int)Get(g, "m_iHeaviestObjIdx") + (right ? 0 : 1)) % (int)Get(g, "m_iNumObjects");
+		player.Do("touch " + i + " " + i);
+		player.Do("wait 1");
+	}
+
+	// a right answer's time bonus (GameLogicBase.cs:373-395): 95-100% of its points up to curve_start (2 s for the scales),
+	// falling to nothing at the end of the timer (30 s at DA 2); a timeout is a wrong answer without bonus
+	[Fact]
+	public void TimeBonusFallsFromCurveStartToTheTimersEnd() {
+		Player player = OpenGame("02_daily_scales");
+		AnswerScales(player, true);
+		float t1 = Mgr().GetTimeTotal();
+		player.Do("wait 14");
+		AnswerScales(player, true);
+		float t2 = Mgr().GetTimeTotal() - t1;
+		Assert.True(t1 < 2f && t2 > 2f);
+		player.Do("wait 30");
+		Assert.Equal((2, 1), (Mgr().GetSuccesses(true), Mgr().GetSuccesses(false)));
+		float bonus = 60 - 3f / 2f * t1 + 57 - 57f / 28f * (t2 - 2f);	// each truncated, then all times 14/20
+		bg_ScoreData s = Score();
+		Assert.InRange(s.iTimeBonus, (int)((bonus - 2) * 0.7f), (int)(bonus * 0.7f));
+		Assert.Equal(((int)(120 * 0.7f), (int)(25 * 0.7f)), (s.iCorrectTaskPoints, s.iFailedTaskPenalty));
+		Assert.Equal(0, player.Errors);
+	}
+
+	// the difficulty (GameLogicBase.cs:295-337): at DA 2 a wrong answer steps down, never below 1; below the highest DA
+	// two right answers in a row step up, counted from the wrong ones before; at 5 it stays
+	[Fact]
+	public void DifficultyMovesWithinOneToFive() {
+		Player player = OpenGame("02_daily_scales");
+		GameLogicBase g = Mgr().m_GameLogic;
+		AnswerScales(player, false);
+		Assert.Equal(1, g.GetDifficulty());
+		AnswerScales(player, false);
+		Assert.Equal(1, g.GetDifficulty());
+		AnswerScales(player, true);
+		AnswerScales(player, true);
+		Assert.Equal(1, g.GetDifficulty());	// -1, 0, 1
+		AnswerScales(player, true);
+		Assert.Equal(2, g.GetDifficulty());
+		g.SetDifficulty(5, 5);
+		g.m_iGameSuccesses = 4;	// a fifth right answer in a row (20 challenges / 4) would step up
+		AnswerScales(player, true);
+		Assert.Equal((5, 5, 0), (g.GetDifficulty(), g.m_iHighestDA, g.m_iGameSuccesses));
+		AnswerScales(player, true);	// a challenge at DA 5
+		Assert.Equal(5, Mgr().GetSuccesses(true));
 		Assert.Equal(0, player.Errors);
 	}
 }
