@@ -119,7 +119,8 @@ namespace BrainHost {
 			return shown.Where(g => {
 				Collider c = g.OfType<Collider>().FirstOrDefault();
 				Transform parent = g.Key.transform.parent;
-				if (g.OfType<ButtonScript>().Any()) return c == null ? Engine.IsPlaceholder(g.Key) : c.enabled;
+				if (g.OfType<ButtonScript>().FirstOrDefault() is ButtonScript b)	// SetVisible(false, false) moves its collider away (ButtonScript.cs:385-388)
+					return (c == null ? Engine.IsPlaceholder(g.Key) : c.enabled) && !(b.m_CollisionPlane != null && b.m_CollisionPlane.localPosition.x == 99999f);
 				return c != null && c.enabled && parent != null && shown[parent.gameObject].Any(x => x is ButtonScript || x is CharacterControl);
 			}).Select(g => g.Key).ToList();
 		}
@@ -129,7 +130,9 @@ namespace BrainHost {
 
 		static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
-		static IEnumerable<string> TextsUnder(GameObject go) => go.GetComponentsInChildren(typeof(TextMesh)).Select(t => ((TextMesh)t).text).Where(t => t != "");
+		// the texts shown on it (ButtonScript.SetVisible hides a button's text with its collider)
+		static IEnumerable<string> TextsUnder(GameObject go) => go.GetComponentsInChildren(typeof(TextMesh)).Where(t => Own<Renderer>(t.gameObject)?.enabled != false)
+			.Select(t => ((TextMesh)t).text).Where(t => t != "");
 
 		// a button's ident and param, or a character's ident
 		static string Ident(GameObject go) => Own<ButtonScript>(go) is ButtonScript b ? b.m_strIdent + " " + b.m_strCallbackParam
