@@ -2,6 +2,19 @@
 namespace BrainHost {
 	static partial class Scenes {
 		static void AddVisionGames() {
+			// 06_vis_gordian_knot (Vis_Guardian_Knot.cs)
+			GameLines["06_vis_gordian_knot"] = new[] {
+				"GameRoot: @Vis_Guardian_Knot.m_RootObj",	// the scene's root: GameLogicBase.cs:500 destroys it on leaving
+				"GameRoot/Strings",	// :215 the ropes go under it
+			};
+			Lengths["Vis_Guardian_Knot.m_AncorButtonThree"] = 3;	// :397 [i], i < RopeCnt 3
+			Lengths["Vis_Guardian_Knot.m_AncorButtonFour"] = 4;	// :397-:423
+			Lengths["Vis_Guardian_Knot.m_AncorButton"] = 5;	// :423, RopeCnt up to 5
+			Lengths["Vis_Guardian_Knot.m_aStrings"] = 5;	// :215-:331 slots 0..4
+			foreach (string s in new[] { "1", "2", "3", "4", "5" }) {	// :624-:634 index up to UpperLimit-1 (4)
+				Lengths["Vis_Guardian_Knot.m_Slot" + s + "RopesCorrect"] = 5;
+				Lengths["Vis_Guardian_Knot.m_Slot" + s + "RopesFalse"] = 5;
+			}
 		}
 	}
 }
