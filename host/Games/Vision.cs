@@ -15,6 +15,10 @@ namespace BrainHost {
 				Lengths["Vis_Guardian_Knot.m_Slot" + s + "RopesCorrect"] = 5;
 				Lengths["Vis_Guardian_Knot.m_Slot" + s + "RopesFalse"] = 5;
 			}
+
+			// 04_vis_colordots (Vision_Colordots, Renvinex/LogicBlackBox.cs)
+			GameLines["04_vis_colordots"] = new[] { "GameRoot: @Vision_Colordots.m_RootObj" };	// the scene's root (GameLogicBase.cs:500)
+			Lengths["Vision_Colordots.m_ButtonPos"] = 7;	// :392 [i], i < MAX_BUTTONS
 		}
 	}
 }
