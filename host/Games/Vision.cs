@@ -19,6 +19,17 @@ namespace BrainHost {
 			// 04_vis_colordots (Vision_Colordots, Renvinex/LogicBlackBox.cs)
 			GameLines["04_vis_colordots"] = new[] { "GameRoot: @Vision_Colordots.m_RootObj" };	// the scene's root (GameLogicBase.cs:500)
 			Lengths["Vision_Colordots.m_ButtonPos"] = 7;	// :392 [i], i < MAX_BUTTONS
+
+			// 05_vis_point_of_view (Point_Of_View, PointOfView/Point_Of_View/LogicBlackBox.cs)
+			GameLines["05_vis_point_of_view"] = new[] {
+				"GameRoot: @Point_Of_View.m_RootObj Point_Of_View m_Buttons=North,NorthEast,East,SouthEast,South,SouthWest,West,NorthWest",	// :371-:420 param = direction
+				"GameRoot/North: ButtonScript m_strCallbackParam=0 AnimScaling", "GameRoot/NorthEast: ButtonScript m_strCallbackParam=1 AnimScaling",
+				"GameRoot/East: ButtonScript m_strCallbackParam=2 AnimScaling", "GameRoot/SouthEast: ButtonScript m_strCallbackParam=3 AnimScaling",
+				"GameRoot/South: ButtonScript m_strCallbackParam=4 AnimScaling", "GameRoot/SouthWest: ButtonScript m_strCallbackParam=5 AnimScaling",
+				"GameRoot/West: ButtonScript m_strCallbackParam=6 AnimScaling", "GameRoot/NorthWest: ButtonScript m_strCallbackParam=7 AnimScaling",
+			};
+			Data["Point_Of_View.m_Objects"] = "AnimScaling";	// :258 and (buttons) :193 BroadcastMessage("StartAnimation")
+			Lengths["Point_Of_View.m_Objects"] = 6; Lengths["Point_Of_View.m_ColorTex"] = 6;	// :43 MAX_OBJECTS landmarks, one colour each
 		}
 	}
 }
