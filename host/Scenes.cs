@@ -300,7 +300,8 @@ namespace BrainHost {
 					else if (ft.IsArray) {
 						Type et = ft.GetElementType();
 						bool obj = typeof(Object).IsAssignableFrom(et);
-						Array a = (Array)v ?? Array.CreateInstance(et, Lengths.TryGetValue(key, out int n) ? n : 0);
+						bool sized = Lengths.TryGetValue(key, out int n);	// the scene's array replaces a field initializer's
+						Array a = (Array)v is Array x && (!sized || x.Length == n) ? x : Array.CreateInstance(et, n);
 						for (int i = 0; i < a.Length; i++)
 							if (obj && (Object)a.GetValue(i) == null) a.SetValue(Make(et, f.Name + i, At(c, t, f.Name, depth), depth, false, key, i), i);
 							else if (et == typeof(string) && a.GetValue(i) == null) a.SetValue("", i);

@@ -30,6 +30,13 @@ namespace BrainHost {
 			};
 			Data["Point_Of_View.m_Objects"] = "AnimScaling";	// :258 and (buttons) :193 BroadcastMessage("StartAnimation")
 			Lengths["Point_Of_View.m_Objects"] = 6; Lengths["Point_Of_View.m_ColorTex"] = 6;	// :43 MAX_OBJECTS landmarks, one colour each
+
+			// 02_vis_multiples (MultiplesLogic.cs, renderer MultiplesDisplayRenderer.cs)
+			GameLines["02_vis_multiples"] = new[] {
+				// MultiplesLogic.cs:51 the renderer beside the logic; MultiplesDisplayRenderer.cs:163 the buttons go under its root
+				"GameRoot: @MultiplesLogic.m_RootObj MultiplesDisplayRenderer m_RootObj=GameRoot",
+			};
+			Lengths["MultiplesDisplayRenderer.m_arTextures"] = 60;	// MultiplesLogic.cs:233 pictures 0..59 index it (renderer :171)
 		}
 	}
 }
