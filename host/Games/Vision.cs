@@ -1,7 +1,29 @@
 // The scenes of the vision games: what each game's unwritten scene and prefabs held (issue 11).
+using System.Collections.Generic;
+using System.Linq;
+
 namespace BrainHost {
 	static partial class Scenes {
 		static void AddVisionGames() {
+			// 01_vis_car_race (GameLogicCarRace.cs)
+			var race = new List<string> {
+				"GameRoot: @GameLogicCarRace.m_RootObj",	// the scene's root (GameLogicBase.cs:500); :200 finds the GameMgr on "GameRoot"
+				"GameRoot/Abort: ButtonScript m_strIdent=abort @GameLogicCarRace.m_BtnAbort",	// :1138 ButtonDown("abort")
+				// the numpad (:1104-:1131 its callbacks on the game; :203 hidden until the race is over)
+				"GameRoot/Numpad: NumpadScript m_CallbackTarget=GameRoot m_Buttons=" + string.Join(",", Enumerable.Range(0, 10).Select(d => "Number" + d)) + ",Clear @GameLogicCarRace.m_Numpad @GameLogicCarRace.m_NumpadScript",
+				"GameRoot/Numpad/Clear: ButtonScript m_strIdent=ClearButton",	// NumpadScript.cs:11
+			};
+			for (int d = 0; d < 10; d++) race.Add("GameRoot/Numpad/Number" + d + ": ButtonScript m_strIdent=NumberButton m_strCallbackParam=" + d);	// NumpadScript.cs:10, :244 the digit
+			GameLines["01_vis_car_race"] = race.ToArray();
+			Lengths["GameLogicCarRace.m_CarsR1"] = 3; Lengths["GameLogicCarRace.m_CarsR3"] = 3;	// :651-:749 rows: 3 behind, the player's row of 3, 3 ahead
+			foreach (string r in new[] { "1st", "2nd", "3rd" }) Lengths["GameLogicCarRace.m_CarsR2_" + r] = 2;	// :678-:730 the player's row: 2 others
+			Lengths["GameLogicCarRace.m_CarTextures"] = 8;	// :420 Number_Of_Cars - 1 cars (at most 8) take one each
+			foreach (string a in new[] { "OvertakersLeft", "OvertakersRight", "SlowLeft", "SlowRight" }) {	// :1059 GetRandomFromArray picks [0] and [1]
+				Lengths["GameLogicCarRace.m_" + a + "S"] = 2; Lengths["GameLogicCarRace.m_" + a + "F"] = 2;
+			}
+			Lengths["GameLogicCarRace.m_ReTextureSections"] = 16; Lengths["GameLogicCarRace.m_ReTextureSectionsStartPos"] = 5;	// :406-:408
+			Lengths["GameLogicCarRace.m_ReTextureSectionsFinish"] = 3;
+
 			// 06_vis_gordian_knot (Vis_Guardian_Knot.cs)
 			GameLines["06_vis_gordian_knot"] = new[] {
 				"GameRoot: @Vis_Guardian_Knot.m_RootObj",	// the scene's root: GameLogicBase.cs:500 destroys it on leaving
@@ -37,6 +59,11 @@ namespace BrainHost {
 				"GameRoot: @MultiplesLogic.m_RootObj MultiplesDisplayRenderer m_RootObj=GameRoot",
 			};
 			Lengths["MultiplesDisplayRenderer.m_arTextures"] = 60;	// MultiplesLogic.cs:233 pictures 0..59 index it (renderer :171)
+
+			// 03_vis_gents_club (GentsClubGameLogic.cs)
+			GameLines["03_vis_gents_club"] = new[] { "GameRoot: @GentsClubGameLogic.m_RootObj" };	// the scene's root (GameLogicBase.cs:500)
+			for (int n = 2; n <= 6; n++) Lengths["GentsClubGameLogic.m_AncorGents" + n] = n;	// :487-:519 [i], i < NumGents n
+			Lengths["GentsClubGameLogic.AnimationInArray"] = 6; Lengths["GentsClubGameLogic.AnimationOutArray"] = 6;	// :257, :623 [position-1], positions 1..6
 		}
 	}
 }
