@@ -29,6 +29,7 @@ namespace BrainHost {
 				"GameRoot: @Vis_Guardian_Knot.m_RootObj",	// the scene's root: GameLogicBase.cs:500 destroys it on leaving
 				"GameRoot/Strings",	// :215 the ropes go under it
 			};
+			Prefabs.Add("Vis_Guardian_Knot.m_ButtonPrefab");	// :407 instantiated
 			Lengths["Vis_Guardian_Knot.m_AncorButtonThree"] = 3;	// :397 [i], i < RopeCnt 3
 			Lengths["Vis_Guardian_Knot.m_AncorButtonFour"] = 4;	// :397-:423
 			Lengths["Vis_Guardian_Knot.m_AncorButton"] = 5;	// :423, RopeCnt up to 5
@@ -40,6 +41,7 @@ namespace BrainHost {
 
 			// 04_vis_colordots (Vision_Colordots, Renvinex/LogicBlackBox.cs)
 			GameLines["04_vis_colordots"] = new[] { "GameRoot: @Vision_Colordots.m_RootObj" };	// the scene's root (GameLogicBase.cs:500)
+			Prefabs.Add("Vision_Colordots.m_Dot"); Prefabs.Add("Vision_Colordots.m_Button");	// :353, :381 instantiated
 			Lengths["Vision_Colordots.m_ButtonPos"] = 7;	// :392 [i], i < MAX_BUTTONS
 
 			// 05_vis_point_of_view (Point_Of_View, PointOfView/Point_Of_View/LogicBlackBox.cs)
@@ -50,6 +52,7 @@ namespace BrainHost {
 				"GameRoot/South: ButtonScript m_strCallbackParam=4 AnimScaling", "GameRoot/SouthWest: ButtonScript m_strCallbackParam=5 AnimScaling",
 				"GameRoot/West: ButtonScript m_strCallbackParam=6 AnimScaling", "GameRoot/NorthWest: ButtonScript m_strCallbackParam=7 AnimScaling",
 			};
+			Prefabs.Add("Point_Of_View.m_Objects");	// :334 instantiated
 			Data["Point_Of_View.m_Objects"] = "AnimScaling";	// :258 and (buttons) :193 BroadcastMessage("StartAnimation")
 			Lengths["Point_Of_View.m_Objects"] = 6; Lengths["Point_Of_View.m_ColorTex"] = 6;	// :43 MAX_OBJECTS landmarks, one colour each
 
@@ -58,10 +61,12 @@ namespace BrainHost {
 				// MultiplesLogic.cs:51 the renderer beside the logic; MultiplesDisplayRenderer.cs:163 the buttons go under its root
 				"GameRoot: @MultiplesLogic.m_RootObj MultiplesDisplayRenderer m_RootObj=GameRoot",
 			};
+			Prefabs.Add("MultiplesDisplayRenderer.m_InstanzeButton");	// :164 instantiated
 			Lengths["MultiplesDisplayRenderer.m_arTextures"] = 60;	// MultiplesLogic.cs:233 pictures 0..59 index it (renderer :171)
 
 			// 03_vis_gents_club (GentsClubGameLogic.cs)
 			GameLines["03_vis_gents_club"] = new[] { "GameRoot: @GentsClubGameLogic.m_RootObj" };	// the scene's root (GameLogicBase.cs:500)
+			Prefabs.Add("GentsClubGameLogic.m_goReference");	// :492 instantiated
 			for (int n = 2; n <= 6; n++) Lengths["GentsClubGameLogic.m_AncorGents" + n] = n;	// :487-:519 [i], i < NumGents n
 			Lengths["GentsClubGameLogic.AnimationInArray"] = 6; Lengths["GentsClubGameLogic.AnimationOutArray"] = 6;	// :257, :623 [position-1], positions 1..6
 		}
