@@ -187,7 +187,7 @@ namespace BrainHost {
 		static readonly HashSet<string> Skip = new HashSet<string> {
 			"MouseScript.m_Hovering", "MouseScript.m_currentCollider",
 			"MouseScript.m_RenderTextureCam",	// set by GameSetupDisplay.SetGameCamera (GameSetupDisplay.cs:357) when a game window shows
-			"GameLogicBase.m_TimerScript",	// a game's scene can't point into the main scene: GameLogicBase.cs:117-127 finds it by name and starts the first timer then
+			"GameLogicBase.m_TimerScript",	// a game's scene can't point into the main scene: GameLogicBase.cs:125-135 finds it by name and starts the first timer then
 		};
 
 		// where the scene put a field's object: under another field's object of the same script, which the code
