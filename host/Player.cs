@@ -138,7 +138,7 @@ namespace BrainHost {
 
 		// by name, path, shown text, the button's callback param or the character's ident
 		static bool Matches(GameObject go, string arg) => go.name == arg || ("/" + PathOf(go)).EndsWith("/" + arg)
-			|| TextsUnder(go).Append(Ident(go).Split(' ').Last()).Any(t => string.Equals(OneLine(t), arg, StringComparison.OrdinalIgnoreCase));
+			|| TextsUnder(go).Append((Ident(go) ?? "").Split(' ').Last()).Any(t => string.Equals(OneLine(t), arg, StringComparison.OrdinalIgnoreCase));
 
 		static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
 

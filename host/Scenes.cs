@@ -110,6 +110,7 @@ namespace BrainHost {
 
 		static Scenes() {
 			AddDailyGames(); AddCalcGames(); AddVisionGames(); AddMemoryGames(); AddLogicGames();
+			AddScreens();
 		}
 
 		// array lengths the code's own use implies ("Type.field")
@@ -184,7 +185,7 @@ namespace BrainHost {
 
 		public static void BuildMain() {
 			s_Placed.Clear();
-			Build(Main);
+			Build(Main.Concat(ScreenLines).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
 			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
 			Engine.EndScene();
@@ -346,6 +347,7 @@ namespace BrainHost {
 				GameObject dgo = d.Key == key ? go : go.transform.Find(d.Key.Substring(key.Length + 1)).gameObject;
 				Apply(dgo, d.Value, index, made, null);
 			}
+			if (Shapes.TryGetValue(key, out Action<GameObject> shape)) shape(go);
 			foreach (Component m in made) Fill(m, depth + 1);
 			return t == typeof(GameObject) ? go : c;
 		}

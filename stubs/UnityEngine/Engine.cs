@@ -38,7 +38,7 @@ namespace UnityEngine {
 			s_KeysDown = s_KeysPending;
 			s_KeysPending = new HashSet<KeyCode>();
 			s_bInputReset = false;
-			foreach (MonoBehaviour b in Behaviours()) if (b.m_bAwoken && !b.m_bStarted) { b.m_bStarted = true; Send(b, "Start"); }
+			foreach (MonoBehaviour b in Behaviours()) if (b.m_bAwoken && !b.m_bStarted && b.gameObject.activeInHierarchy) { b.m_bStarted = true; Send(b, "Start"); }
 			foreach (MonoBehaviour b in Behaviours()) if (b.m_bStarted) Send(b, "FixedUpdate");
 			foreach (MonoBehaviour b in Behaviours()) if (b.m_bStarted) Send(b, "Update");
 			s_KeysDown.Clear();

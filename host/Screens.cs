@@ -1,0 +1,87 @@
+// The room's other screens (issue 8): statistics, highscores, trophy room, tutorials, awareness questions, invite
+// and the quit menu: what their scenes and prefabs held beside the fields the code fills itself.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace BrainHost {
+	static partial class Scenes {
+		// main scene lines (syntax as Main)
+		static readonly string[] ScreenLines = {
+			"WS_EventMgr/Chars_Dailytest_Aborted: EventSpeechBubble m_strEventName=Chars_Dailytest_Aborted m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Dailytest_Aborted m_fDuration=3",	// WS_ControlCenter.cs:2654, its end: ProfileDisplayScript.cs:1236 starts the room tutorial
+			// the room tutorial (WS_TutorialScript.cs:53), a page a step; WSTutorialScript.cs:88 shows arrows on steps 3, 4, 5 and 8
+			"WS_EventMgr/Tutorial_WhiteSpace: EventSequenceInput m_strEventName=Tutorial_WhiteSpace m_Events=Tutorial_WhiteSpace_0,Tutorial_WhiteSpace_1,Tutorial_WhiteSpace_2,Tutorial_WhiteSpace_3,Tutorial_WhiteSpace_4,Tutorial_WhiteSpace_5,Tutorial_WhiteSpace_6,Tutorial_WhiteSpace_7,Tutorial_WhiteSpace_8,Tutorial_WhiteSpace_9",
+			"WS_EventMgr/Tutorial_WhiteSpace_0: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_1: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace_1 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_2: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace_2 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_3: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace_3 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_4: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Tutorial_WhiteSpace_4 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_5: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace_5 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_6: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Tutorial_WhiteSpace_6 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_7: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace_7 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_8: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace_8 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			"WS_EventMgr/Tutorial_WhiteSpace_9: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace_9 m_PosAncor=WS_TUTORIAL m_bPersistent=True",
+			// the statistics screen's words and thought bubbles (PlayerStatistics.cs:654-705, :369-374); Prof's bubbles call
+			// EinsteinControl.ButtonDown with their ident (EinsteinControl.cs:61-108)
+			"WS_EventMgr/Chars_Statistics: EventSpeechBubble m_strEventName=Chars_Statistics m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Statistics",
+			"WS_EventMgr/Chars_Statistics_Overview: EventThoughtBubble m_strEventName=Chars_Statistics_Overview m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_STAT_OVER m_strCallbackIdent=HELP_STAT_OVER",
+			"WS_EventMgr/Chars_Statistics_Capacity: EventParallel m_strEventName=Chars_Statistics_Capacity m_Events=Chars_Statistics_Capacity_Say,TB_HELP_STAT_CAP",
+			"WS_EventMgr/Chars_Statistics_Capacity_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Statistics_Capacity",
+			"WS_EventMgr/TB_HELP_STAT_CAP: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_STAT_CAP m_strCallbackIdent=HELP_STAT_CAP",
+			"WS_EventMgr/Chars_Statistics_Development: EventParallel m_strEventName=Chars_Statistics_Development m_Events=Chars_Statistics_Development_Say,TB_HELP_STAT_DEV",
+			"WS_EventMgr/Chars_Statistics_Development_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Statistics_Development",
+			"WS_EventMgr/TB_HELP_STAT_DEV: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_STAT_DEV m_strCallbackIdent=HELP_STAT_DEV",
+			"WS_EventMgr/Chars_Statistics_Calendar: EventParallel m_strEventName=Chars_Statistics_Calendar m_Events=Chars_Statistics_Calendar_Say,TB_HELP_STAT_CAL",
+			"WS_EventMgr/Chars_Statistics_Calendar_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Statistics_Calendar",
+			"WS_EventMgr/TB_HELP_STAT_CAL: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_STAT_CAL m_strCallbackIdent=HELP_STAT_CAL",
+			"WS_EventMgr/Chars_Compare_Capacity: EventParallel m_strEventName=Chars_Compare_Capacity m_Events=Chars_Compare_Capacity_Say,TB_COMPARE_CAPACITY",
+			"WS_EventMgr/Chars_Compare_Capacity_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Compare_Capacity",
+			"WS_EventMgr/TB_COMPARE_CAPACITY: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_COMPARE_CAPACITY m_strCallbackIdent=COMPARE_CAPACITY",
+			"WS_EventMgr/Chars_Compare_Development: EventParallel m_strEventName=Chars_Compare_Development m_Events=Chars_Compare_Development_Say,TB_COMPARE_DEVELOPMENT",
+			"WS_EventMgr/Chars_Compare_Development_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Compare_Development",
+			"WS_EventMgr/TB_COMPARE_DEVELOPMENT: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_COMPARE_DEVELOPMENT m_strCallbackIdent=COMPARE_DEVELOPMENT",
+		};
+
+		// what a prefab held that the table lines can't say
+		static readonly Dictionary<string, Action<GameObject>> Shapes = new Dictionary<string, Action<GameObject>> {
+			["PlayerStatistics.m_DiagramPlane"] = go => ((MeshFilter)go.AddComponent(typeof(MeshFilter))).mesh.vertices = new Vector3[8],	// StatisticsGraph.cs:494 the capacity diagram's corners
+		};
+
+		static void AddScreens() {
+			// the statistics screen (PlayerStatistics.cs:320-415: every button but playerData has a number as param): the
+			// overview's texts are its mode buttons, each section holds its buttons and texts
+			Data["PlayerStatistics.m_BrainCapacityText"] = "ButtonScript m_strIdent=ModeButton m_strCallbackParam=0";
+			Data["PlayerStatistics.m_BrainDevelopmentText"] = "ButtonScript m_strIdent=ModeButton m_strCallbackParam=1";
+			Data["PlayerStatistics.m_CalendarText"] = "ButtonScript m_strIdent=ModeButton m_strCallbackParam=2";
+			Data["PlayerStatistics.m_PlayerDataText"] = "ButtonScript m_strIdent=ModeButton m_strCallbackParam=3";
+			string label = "m_strButtonText=x m_strLocalizationTag=";	// ButtonScript.cs:77 shows the tag's text
+			Data["PlayerStatistics.m_SectionBrainCapacity/Current"] = "ButtonScript m_strIdent=Capacity_Current m_strCallbackParam=0 " + label + "score_selection_current";
+			Data["PlayerStatistics.m_SectionBrainCapacity/Best"] = "ButtonScript m_strIdent=Capacity_Alltime m_strCallbackParam=0 " + label + "score_selection_best";
+			Data["PlayerStatistics.m_SectionBrainDevelopment/Days"] = "ButtonScript m_strIdent=PeriodButton m_strCallbackParam=0 " + label + "graph_time_caption_current";
+			Data["PlayerStatistics.m_SectionBrainDevelopment/Weeks"] = "ButtonScript m_strIdent=PeriodButton m_strCallbackParam=1 " + label + "graph_time_caption_recent";
+			Data["PlayerStatistics.m_SectionBrainDevelopment/All"] = "ButtonScript m_strIdent=PeriodButton m_strCallbackParam=2 " + label + "graph_time_caption_alltime";
+			foreach (string sec in new[] { "m_SectionBrainCapacity", "m_SectionBrainDevelopment", "m_SectionCalender" })
+				Data["PlayerStatistics." + sec + "/Back"] = "ButtonScript m_strIdent=BackButton m_strCallbackParam=0";
+			Data["PlayerStatistics.m_CompareButtonCap"] = "ButtonScript m_strIdent=CompareButton m_strCallbackParam=0 " + label + "TBubble_COMPARE_CAPACITY";
+			Data["PlayerStatistics.m_CompareButtonDev"] = "ButtonScript m_strIdent=CompareButton m_strCallbackParam=0 " + label + "TBubble_COMPARE_DEVELOPMENT";
+			Data["PlayerStatistics.m_CalendarBack"] = "ButtonScript m_strIdent=MonthButton m_strCallbackParam=0";
+			Data["PlayerStatistics.m_CalendarForward"] = "ButtonScript m_strIdent=MonthButton m_strCallbackParam=1";
+			Data["PlayerStatistics.m_DayEntry/Day"] = "TextMesh MeshRenderer";	// :1010 a day's number
+			foreach (string f in new[] { "m_CompareButtonCap", "m_BuddyName_Capacity", "m_DiagramPlane" }) s_Under["PlayerStatistics." + f] = "m_SectionBrainCapacity";
+			foreach (string f in new[] { "m_CompareButtonDev", "m_BuddyName_Development", "m_GraphPeriod", "m_GraphYLabel", "m_GraphXLabelLeft", "m_GraphXLabelRight", "m_Graph" })
+				s_Under["PlayerStatistics." + f] = "m_SectionBrainDevelopment";
+			foreach (string f in new[] { "m_CalendarBack", "m_CalendarForward", "m_MonthText", "m_CaldenderDays", "m_DayEntry" }) s_Under["PlayerStatistics." + f] = "m_SectionCalender";
+			// the room tutorial's arrows and their numbers, hidden until their step (WSTutorialScript.cs:97-203; the 640x960
+			// screen takes the 4:3 arrows, HelperFunctions.GetScreenResolution)
+			foreach (string a in new[] { "3", "4", "5", "6_01_4_3", "6_02_4_3" })
+				Data["WSTutorialScript.m_ArrowStep" + a + "/Number"] = "TextMesh text=" + a.Substring(0, 1) + " MeshRenderer enabled=False";
+			// the quit menu's buttons (ProfileDisplayScript.cs:3126-3192 tells them apart by ident and param)
+			Data["ProfileDisplayScript.m_QuitMenu/Quit"] = "ButtonScript m_strIdent=QuitMenuButton m_strCallbackParam=Quit";
+			Data["ProfileDisplayScript.m_QuitMenu/Credits"] = "ButtonScript m_strIdent=QuitMenuButton m_strCallbackParam=Credits";
+			Data["ProfileDisplayScript.m_QuitMenu/Legal"] = "ButtonScript m_strIdent=QuitMenuButton m_strCallbackParam=Legal";
+			Data["ProfileDisplayScript.m_QuitMenu/Close"] = "ButtonScript m_strIdent=QuitMenuButton m_strCallbackParam=Close";
+			Data["ProfileDisplayScript.m_QuitWarning/Ok"] = "ButtonScript m_strIdent=QuitWarningButton m_strCallbackParam=Ok";
+			Data["ProfileDisplayScript.m_QuitWarning/Close"] = "ButtonScript m_strIdent=QuitWarningButton m_strCallbackParam=Close";
+		}
+	}
+}
