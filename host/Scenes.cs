@@ -248,6 +248,7 @@ namespace BrainHost {
 					FieldInfo f = c.GetType().GetField(kv[0]);
 					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					string v = kv[1].Replace("#", index.ToString());
+					if (!f.FieldType.IsArray && v.Contains(',')) v = v.Split(',')[index];	// one value per element of the array the object is in
 					if (typeof(Object).IsAssignableFrom(et)) refs.Add((c, f, v));
 					else if (f.FieldType.IsArray) {
 						string[] n = v.Split(',');

@@ -2,6 +2,7 @@
 // and the quit menu: what their scenes and prefabs held beside the fields the code fills itself.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace BrainHost {
@@ -40,6 +41,18 @@ namespace BrainHost {
 			"WS_EventMgr/Chars_Compare_Development: EventParallel m_strEventName=Chars_Compare_Development m_Events=Chars_Compare_Development_Say,TB_COMPARE_DEVELOPMENT",
 			"WS_EventMgr/Chars_Compare_Development_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Compare_Development",
 			"WS_EventMgr/TB_COMPARE_DEVELOPMENT: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_COMPARE_DEVELOPMENT m_strCallbackIdent=COMPARE_DEVELOPMENT",
+			// the trophy room's words and help (TrophyRoomScript.cs:238-242)
+			"WS_EventMgr/Chars_TrophyRoom: EventParallel m_strEventName=Chars_TrophyRoom m_Events=Chars_TrophyRoom_Say,TB_HELP_TROPHY_CAT",
+			"WS_EventMgr/Chars_TrophyRoom_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_TrophyRoom",
+			"WS_EventMgr/TB_HELP_TROPHY_CAT: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_TROPHY_CAT m_strCallbackIdent=HELP_TROPHY_CAT",
+			"WS_EventMgr/Chars_TrophyRoom_Sub: EventParallel m_strEventName=Chars_TrophyRoom_Sub m_Events=Chars_TrophyRoom_Sub_Say,TB_HELP_TROPHY_SUB",
+			"WS_EventMgr/Chars_TrophyRoom_Sub_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_TrophyRoom_Sub",
+			"WS_EventMgr/TB_HELP_TROPHY_SUB: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_TROPHY_SUB m_strCallbackIdent=HELP_TROPHY_SUB",
+			// the room's thought bubbles for these screens (RoboControl.cs:30-51, EinsteinControl.cs:37)
+			"WS_EventMgr/TB_TROPHY: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_TROPHY m_strCallbackIdent=TROPHY",
+			"WS_EventMgr/TB_INVITE: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_INVITE m_strCallbackIdent=INVITE",
+			"WS_EventMgr/TB_OTHER_GAMES: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_OTHER_GAMES m_strCallbackIdent=OTHER_GAMES",
+			"WS_EventMgr/TB_HELP_WS: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_WS m_strCallbackIdent=HELP_WS",
 		};
 
 		// what a prefab held that the table lines can't say
@@ -48,6 +61,20 @@ namespace BrainHost {
 		};
 
 		static void AddScreens() {
+			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-198 calls back only from its objects' loop (ShowTrophyRoom, ShowInviteMenu)
+			// each screen's back button in the top left (LANBEVIAInterface.cs:54: ident BG_Quit leaves through Exit)
+			Data["PlayerStatistics.m_StatisticsHeader/BG_Quit"] = "ButtonScript m_strIdent=BG_Quit";
+			Loaded["TrophyRoom"] = Loaded["TrophyRoom"].Append("TrophyRoomRoot/BG_Quit: ButtonScript m_strIdent=BG_Quit").ToArray();
+			Loaded["InviteMenu"] = Loaded["InviteMenu"].Append("InviteMenuRoot/BG_Quit: ButtonScript m_strIdent=BG_Quit").ToArray();
+			// the trophy room (TrophyRoomScript.cs:125-139): the overview's texts are its category buttons
+			Lengths["TrophyRoomScript.m_States"] = 2; Lengths["TrophyRoomScript.m_OverviewCategoryText"] = 8; Lengths["TrophyRoomScript.m_OverviewTrophyCategoryCount"] = 8;
+			foreach (string f in new[] { "Slots", "Icons", "GoldTrophies", "SilverTrophies", "BronzeTrophies" }) Lengths["TrophyRoomScript.m_TrophyCategory" + f] = 6;
+			Lengths["TrophyRoomScript.m_TransformIn_Slots"] = 6; Lengths["TrophyRoomScript.m_TrophyCategoryIconTextures"] = 15;	// :351-366 icons 0..14
+			Data["TrophyRoomScript.m_OverviewCategoryText"] = "ButtonScript m_strIdent=CategoryButton m_strCallbackParam=#";
+			Data["TrophyRoomScript.m_BackButton"] = "ButtonScript m_strIdent=BackButton m_strCallbackParam=Back";
+			// the invite menu (InviteScript.cs:60-82): the five share texts are its buttons
+			Lengths["InviteScript.m_States"] = 2; Lengths["InviteScript.m_OverviewCategoryText"] = 5;
+			Data["InviteScript.m_OverviewCategoryText"] = "ButtonScript m_strIdent=CategoryButton m_strCallbackParam=invite_email,invite_sms,invite_facebook,invite_google,invite_twitter";
 			// the statistics screen (PlayerStatistics.cs:320-415: every button but playerData has a number as param): the
 			// overview's texts are its mode buttons, each section holds its buttons and texts
 			Data["PlayerStatistics.m_BrainCapacityText"] = "ButtonScript m_strIdent=ModeButton m_strCallbackParam=0";
