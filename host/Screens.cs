@@ -8,7 +8,8 @@ using UnityEngine;
 namespace BrainHost {
 	static partial class Scenes {
 		// main scene lines (syntax as Main)
-		static readonly string[] ScreenLines = {
+		static readonly string[] ScreenLines = Enumerable.Range(0, 20).Select(i => "WS_EventMgr/Chars_PlayerAwarenessQuestion_" + i
+			+ ": EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_PlayerAwarenessQuestion_" + i + " m_bPersistent=True").Concat(new[] {
 			"WS_EventMgr/Chars_Dailytest_Aborted: EventSpeechBubble m_strEventName=Chars_Dailytest_Aborted m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Dailytest_Aborted m_fDuration=3",	// WS_ControlCenter.cs:2654, its end: ProfileDisplayScript.cs:1236 starts the room tutorial
 			// the room tutorial (WS_TutorialScript.cs:53), a page a step; WSTutorialScript.cs:88 shows arrows on steps 3, 4, 5 and 8
 			"WS_EventMgr/Tutorial_WhiteSpace: EventSequenceInput m_strEventName=Tutorial_WhiteSpace m_Events=Tutorial_WhiteSpace_0,Tutorial_WhiteSpace_1,Tutorial_WhiteSpace_2,Tutorial_WhiteSpace_3,Tutorial_WhiteSpace_4,Tutorial_WhiteSpace_5,Tutorial_WhiteSpace_6,Tutorial_WhiteSpace_7,Tutorial_WhiteSpace_8,Tutorial_WhiteSpace_9",
@@ -53,7 +54,17 @@ namespace BrainHost {
 			"WS_EventMgr/TB_INVITE: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_INVITE m_strCallbackIdent=INVITE",
 			"WS_EventMgr/TB_OTHER_GAMES: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_OTHER_GAMES m_strCallbackIdent=OTHER_GAMES",
 			"WS_EventMgr/TB_HELP_WS: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_WS m_strCallbackIdent=HELP_WS",
-		};
+			// the awareness question (WS_ControlCenter.cs:2572-2578, :1597-1785): the intro's end picks the question, the
+			// question sequence has a step per question (PlayerAwarenessScript.cs:202), the answer's words end it
+			"WS_EventMgr/Awareness_Intro: EventSpeechBubble m_strEventName=Awareness_Intro m_strCharIdent=Prof m_strBubbleLocaIdent=Awareness_Intro m_fDuration=3 m_strCallbackFunction=AwarenessIntroComplete",
+			"WS_EventMgr/Chars_PlayerAwareness: EventSequenceInput m_strEventName=Chars_PlayerAwareness m_Events=Chars_PlayerAwareness_Say",
+			"WS_EventMgr/Chars_PlayerAwareness_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_PlayerAwareness",
+			"WS_EventMgr/Chars_PlayerAwarenessQuestion: EventSequenceInput m_strEventName=Chars_PlayerAwarenessQuestion m_Events=Chars_PlayerAwarenessQuestion_0,Chars_PlayerAwarenessQuestion_1,Chars_PlayerAwarenessQuestion_2,Chars_PlayerAwarenessQuestion_3,Chars_PlayerAwarenessQuestion_4,Chars_PlayerAwarenessQuestion_5,Chars_PlayerAwarenessQuestion_6,Chars_PlayerAwarenessQuestion_7,Chars_PlayerAwarenessQuestion_8,Chars_PlayerAwarenessQuestion_9,Chars_PlayerAwarenessQuestion_10,Chars_PlayerAwarenessQuestion_11,Chars_PlayerAwarenessQuestion_12,Chars_PlayerAwarenessQuestion_13,Chars_PlayerAwarenessQuestion_14,Chars_PlayerAwarenessQuestion_15,Chars_PlayerAwarenessQuestion_16,Chars_PlayerAwarenessQuestion_17,Chars_PlayerAwarenessQuestion_18,Chars_PlayerAwarenessQuestion_19",
+			"WS_EventMgr/Chars_PlayerAwarenessAnswer_Correct: EventSequenceInput m_strEventName=Chars_PlayerAwarenessAnswer_Correct m_Events=Chars_PlayerAwarenessAnswer_Correct_Say",
+			"WS_EventMgr/Chars_PlayerAwarenessAnswer_Correct_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_PlayerAwarenessAnswer_Correct m_fDuration=3 m_strCallbackFunction=FeedbackCompleted",
+			"WS_EventMgr/Chars_PlayerAwarenessAnswer_Wrong: EventSequenceInput m_strEventName=Chars_PlayerAwarenessAnswer_Wrong m_Events=Chars_PlayerAwarenessAnswer_Wrong_Say",
+			"WS_EventMgr/Chars_PlayerAwarenessAnswer_Wrong_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_PlayerAwarenessAnswer_Wrong m_fDuration=3 m_strCallbackFunction=FeedbackCompleted",
+		}).ToArray();
 
 		// what a prefab held that the table lines can't say
 		static readonly Dictionary<string, Action<GameObject>> Shapes = new Dictionary<string, Action<GameObject>> {
@@ -61,6 +72,8 @@ namespace BrainHost {
 		};
 
 		static void AddScreens() {
+			// the awareness question's four answer buttons (PlayerAwarenessScript.cs:142-171)
+			Data["PlayerAwarenessScript.m_AnswerButtons"] = "ButtonScript m_strIdent=answer m_strCallbackParam=#";
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-198 calls back only from its objects' loop (ShowTrophyRoom, ShowInviteMenu)
 			// each screen's back button in the top left (LANBEVIAInterface.cs:54: ident BG_Quit leaves through Exit)
 			Data["PlayerStatistics.m_StatisticsHeader/BG_Quit"] = "ButtonScript m_strIdent=BG_Quit";
