@@ -9,7 +9,19 @@ namespace BrainHost {
 	static partial class Scenes {
 		// main scene lines (syntax as Main)
 		static readonly string[] ScreenLines = Enumerable.Range(0, 20).Select(i => "WS_EventMgr/Chars_PlayerAwarenessQuestion_" + i
-			+ ": EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_PlayerAwarenessQuestion_" + i + " m_bPersistent=True").Concat(new[] {
+			+ ": EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_PlayerAwarenessQuestion_" + i + " m_bPersistent=True")
+			// the menu tutorials (EinsteinControl.cs:46-108) and the science pages (WS_TutorialScript.cs:207, Science_ + the game's
+			// two-digit scientbg): a page of Prof's words, then the closing page (SequenceScript.cs:180 closes from the last)
+			.Concat(new[] { "Trophy_Cat", "Trophy_Sub", "Stats_Over", "Stats_Dev", "Stats_Dat", "Stats_Cap", "Stats_Cal", "Highscore", "GL_Gam", "GL_Cat",
+				"Multiplayer", "BuddyList", "Invitation", "Comp_Cap", "Comp_Dev", "Comp_High" }.Select(t => "Tutorial_" + t)
+				.Concat(Enumerable.Range(1, 30).Select(i => "Science_" + i.ToString("00")))
+				.SelectMany(t => new[] { "WS_EventMgr/" + t + ": EventSequenceInput m_strEventName=" + t + " m_Events=" + t + "_Page,Tutorial_LastPage",
+					"WS_EventMgr/" + t + "_Page: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=" + t + " m_PosAncor=TUTORIAL m_bPersistent=True" }))
+			.Concat(new[] {
+			"WS_EventMgr/Tutorial_LastPage: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_Last m_PosAncor=TUTORIAL m_bPersistent=True",
+			// a tutorial's start and end (WS_TutorialScript.cs:79, :137): the start's end pages the sequence in (SequenceScript.cs:276)
+			"WS_EventMgr/Tutorial_Start: EventCharTexChange m_strEventName=Tutorial_Start",
+			"WS_EventMgr/Tutorial_End: EventCharTexChange m_strEventName=Tutorial_End",
 			"WS_EventMgr/Chars_Dailytest_Aborted: EventSpeechBubble m_strEventName=Chars_Dailytest_Aborted m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Dailytest_Aborted m_fDuration=3",	// WS_ControlCenter.cs:2654, its end: ProfileDisplayScript.cs:1236 starts the room tutorial
 			// the room tutorial (WS_TutorialScript.cs:53), a page a step; WSTutorialScript.cs:88 shows arrows on steps 3, 4, 5 and 8
 			"WS_EventMgr/Tutorial_WhiteSpace: EventSequenceInput m_strEventName=Tutorial_WhiteSpace m_Events=Tutorial_WhiteSpace_0,Tutorial_WhiteSpace_1,Tutorial_WhiteSpace_2,Tutorial_WhiteSpace_3,Tutorial_WhiteSpace_4,Tutorial_WhiteSpace_5,Tutorial_WhiteSpace_6,Tutorial_WhiteSpace_7,Tutorial_WhiteSpace_8,Tutorial_WhiteSpace_9",
