@@ -48,10 +48,13 @@ namespace BrainHost {
 			"WS_EventMgr/Chars_Statistics_Calendar: EventParallel m_strEventName=Chars_Statistics_Calendar m_Events=Chars_Statistics_Calendar_Say,TB_HELP_STAT_CAL",
 			"WS_EventMgr/Chars_Statistics_Calendar_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Statistics_Calendar",
 			"WS_EventMgr/TB_HELP_STAT_CAL: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_STAT_CAL m_strCallbackIdent=HELP_STAT_CAL",
-			"WS_EventMgr/Chars_Compare_Capacity: EventParallel m_strEventName=Chars_Compare_Capacity m_Events=Chars_Compare_Capacity_Say,TB_COMPARE_CAPACITY",
+			// the list of profiles to compare with (PlayerStatistics.cs:526 takes the chosen one)
+			"CompareRoot: CompareProfileList",
+			"WS_EventMgr/CompareList: EventCompareList m_List=CompareRoot",
+			"WS_EventMgr/Chars_Compare_Capacity: EventParallel m_strEventName=Chars_Compare_Capacity m_Events=Chars_Compare_Capacity_Say,TB_COMPARE_CAPACITY,CompareList",
 			"WS_EventMgr/Chars_Compare_Capacity_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Compare_Capacity",
 			"WS_EventMgr/TB_COMPARE_CAPACITY: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_COMPARE_CAPACITY m_strCallbackIdent=COMPARE_CAPACITY",
-			"WS_EventMgr/Chars_Compare_Development: EventParallel m_strEventName=Chars_Compare_Development m_Events=Chars_Compare_Development_Say,TB_COMPARE_DEVELOPMENT",
+			"WS_EventMgr/Chars_Compare_Development: EventParallel m_strEventName=Chars_Compare_Development m_Events=Chars_Compare_Development_Say,TB_COMPARE_DEVELOPMENT,CompareList",
 			"WS_EventMgr/Chars_Compare_Development_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Compare_Development",
 			"WS_EventMgr/TB_COMPARE_DEVELOPMENT: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_COMPARE_DEVELOPMENT m_strCallbackIdent=COMPARE_DEVELOPMENT",
 			// the trophy room's words and help (TrophyRoomScript.cs:238-242)
@@ -84,6 +87,9 @@ namespace BrainHost {
 		};
 
 		static void AddScreens() {
+			Data["CompareProfileList.m_ProfileButton"] = "ButtonScript m_strIdent=CompareProfile";
+			Data["CompareProfileList.m_CancelButton"] = "ButtonScript m_strIdent=CompareCancel m_strCallbackParam=Cancel";
+			Prefabs.Add("CompareProfileList.m_ProfileButton");
 			// the awareness question's four answer buttons (PlayerAwarenessScript.cs:142-171)
 			Data["PlayerAwarenessScript.m_AnswerButtons"] = "ButtonScript m_strIdent=answer m_strCallbackParam=#";
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-198 calls back only from its objects' loop (ShowTrophyRoom, ShowInviteMenu)
