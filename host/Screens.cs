@@ -69,6 +69,14 @@ namespace BrainHost {
 			"WS_EventMgr/TB_INVITE: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_INVITE m_strCallbackIdent=INVITE",
 			"WS_EventMgr/TB_OTHER_GAMES: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_OTHER_GAMES m_strCallbackIdent=OTHER_GAMES",
 			"WS_EventMgr/TB_HELP_WS: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_WS m_strCallbackIdent=HELP_WS",
+			// a game's help, science and science page bubbles (EinsteinControl.cs:109-136)
+			"WS_EventMgr/TB_HELP: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP m_strCallbackIdent=HELP",
+			"WS_EventMgr/TB_SCIENCE: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_SCIENCE m_strCallbackIdent=SCIENCE",
+			"WS_EventMgr/TB_SCIENCE_SITE: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_SCIENCE_SITE m_strCallbackIdent=SCIENCE_SITE",
+			// the highscores' words and help (GameSetupDisplay.cs:614)
+			"WS_EventMgr/Chars_Highscore: EventParallel m_strEventName=Chars_Highscore m_Events=Chars_Highscore_Say,TB_HELP_HIGHSCORE",
+			"WS_EventMgr/Chars_Highscore_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Highscore",
+			"WS_EventMgr/TB_HELP_HIGHSCORE: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_HELP_HIGHSCORE m_strCallbackIdent=HELP_HIGHSCORE",
 			// the awareness question (WS_ControlCenter.cs:2572-2578, :1597-1785): the intro's end picks the question, the
 			// question sequence has a step per question (PlayerAwarenessScript.cs:202), the answer's words end it
 			"WS_EventMgr/Awareness_Intro: EventSpeechBubble m_strEventName=Awareness_Intro m_strCharIdent=Prof m_strBubbleLocaIdent=Awareness_Intro m_fDuration=3 m_strCallbackFunction=AwarenessIntroComplete",
