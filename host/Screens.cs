@@ -95,6 +95,9 @@ namespace BrainHost {
 		};
 
 		static void AddScreens() {
+			// the window's scale-out takes a moment: its end shows the next screen, whose scene loaded meanwhile has started
+			// (WS_ControlCenter.cs:2612-2622, TrophyRoomScript.cs:88)
+			Data["WS_ControlCenter.m_ScaleOutWindow"] = "AnimScaling m_fDuration=0.25";
 			Data["CompareProfileList.m_ProfileButton"] = "ButtonScript m_strIdent=CompareProfile";
 			Data["CompareProfileList.m_CancelButton"] = "ButtonScript m_strIdent=CompareCancel m_strCallbackParam=Cancel";
 			Prefabs.Add("CompareProfileList.m_ProfileButton");
