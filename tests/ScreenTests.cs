@@ -65,13 +65,13 @@ public class ScreenTests : EngineTest {
 	[Fact]
 	public void TrophyRoomShowsTheTrophiesWon() {
 		InRoom();
-		CC().m_ProfileHandler.SetAchievedTrophy("01_calc_simple_calc", 2, true);	// a silver trophy, as a result screen gives it
+		CC().m_ProfileHandler.SetAchievedTrophy("01_calc_simple_calc", 2, true);	// bronze and silver, as a result screen gives them
 		Do("touch Trophies", "wait 2");
-		Assert.Contains("[text] m_HeaderTrophyCount: 1 trophies won", m_Printed);
-		Assert.Contains("[text] m_OverviewTrophyCategoryCount2: 1", m_Printed);
+		Assert.Contains("[text] m_HeaderTrophyCount: 2 trophies won", m_Printed);
+		Assert.Contains("[text] m_OverviewTrophyCategoryCount2: 2", m_Printed);
 		Do("touch Calculation", "wait 2");
 		Assert.Contains("[text] m_HeaderTitle: Trophies - Calculation", m_Printed);
-		Assert.Contains("[text] m_HeaderTrophyCount: 1 Trophies", m_Printed);
+		Assert.Contains("[text] m_HeaderTrophyCount: 2 Trophies", m_Printed);
 		Do("touch Back", "wait 2", "touch BG_Quit", "wait 2");
 		Assert.Contains("[ad] interstitial AfterTrophyRoom", m_Console.ToString());
 		Assert.Equal(WS_STATE.WS_IDLE, CC().GetState());
@@ -139,12 +139,12 @@ public class ScreenTests : EngineTest {
 		Do("touch ButtonQuit", "touch Credits", "wait 7");
 		Assert.Contains("[text] m_CreditTextHeader(Clone): Einstein™ Brain Trainer", m_Printed);
 		Assert.Contains("[text] m_CreditTextSubHeader(Clone): Windows® & Mac® version", m_Printed);	// the next page
-		Do("wait 40", "touch Legal", "touch WS_BACK", "touch Close");
+		Do("wait 40", "touch Legal", "touch WS_BACK", "touch QuitMenuButton Close");
 		Assert.Contains("[webview] Legal notes", m_Console.ToString());
 		Assert.Equal(WS_STATE.WS_IDLE, CC().GetState());
-		Do("touch ButtonQuit", "touch Quit", "touch m_QuitWarning/Close", "touch Quit");
+		Do("touch ButtonQuit", "touch QuitMenuButton Quit", "touch QuitWarningButton Close", "touch QuitMenuButton Quit");
 		Assert.False(m_Player.Quit);
-		Do("touch Ok");
+		Do("touch QuitWarningButton Ok");
 		Assert.True(m_Player.Quit);
 	}
 }
