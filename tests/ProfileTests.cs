@@ -57,7 +57,7 @@ public class ProfileTests : EngineTest {
 		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
 		Assert.Equal("Anna", Handler().GetActiveProfile());
 		Assert.DoesNotContain("2001", File.ReadAllText(Save("profiles.sav")));	// the login time
-		lines = Do("touch ButtonQuit", "touch Profile");
+		lines = Do("wait 3", "touch m_CloseButton", "touch ButtonQuit", "touch Profile");	// the room tutorial of the first visit closed first
 		Assert.Contains("[text] m_TextTransform: Anna", lines);	// the profile screen again
 		Assert.Equal(WS_STATE.WS_PROFILE_SELECT, ControlCenter().GetState());
 	}
