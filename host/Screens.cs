@@ -95,6 +95,9 @@ namespace BrainHost {
 		};
 
 		static void AddScreens() {
+			// the highscores (GameSetupDisplay.cs:718-985): a line for each of the top three, and the way back
+			Lengths["GameSetupDisplay.m_HSHighscoreAncors3"] = 3;
+			Data["GameSetupDisplay.m_HighscoreScreen/Back"] = "ButtonScript m_strIdent=BackButton";
 			// the window's scale-out takes a moment: its end shows the next screen, whose scene loaded meanwhile has started
 			// (WS_ControlCenter.cs:2612-2622, TrophyRoomScript.cs:88)
 			Data["WS_ControlCenter.m_ScaleOutWindow"] = "AnimScaling m_fDuration=0.25";
