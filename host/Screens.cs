@@ -47,9 +47,9 @@ namespace BrainHost {
 			Bubble("Prof", "HELP_STAT_CAP", "TBubble_HELP_STAT_CAP"), Bubble("Prof", "HELP_STAT_DEV", "TBubble_HELP_STAT_DEV"), Bubble("Prof", "HELP_STAT_CAL", "TBubble_HELP_STAT_CAL"),
 			Bubble("Prof", "COMPARE_CAPACITY", "TBubble_COMPARE_CAPACITY"), Bubble("Prof", "COMPARE_DEVELOPMENT", "TBubble_COMPARE_DEVELOPMENT"),
 			"CompareRoot: CompareProfileList", EV + "CompareList: EventCompareList m_List=CompareRoot",
-			// the trophy room's and highscores' help (TrophyRoomScript.cs:238-242, GameSetupDisplay.cs:614)
+			// the trophy room's, highscores' and game list's help (TrophyRoomScript.cs:238-242, GameSetupDisplay.cs:567-614)
 			Bubble("Prof", "HELP_TROPHY_CAT", "TBubble_HELP_TROPHY_CAT"), Bubble("Prof", "HELP_TROPHY_SUB", "TBubble_HELP_TROPHY_SUB"),
-			Bubble("Prof", "HELP_HIGHSCORE", "TBubble_HELP_HIGHSCORE"),
+			Bubble("Prof", "HELP_HIGHSCORE", "TBubble_HELP_HIGHSCORE"), Bubble("Prof", "HELP_GL_CAT", "TBubble_HELP_GL_CAT"), Bubble("Prof", "HELP_GL_GAM", "TBubble_HELP_GL_GAM"),
 			// the awareness question (WS_ControlCenter.cs:2572-2578, :1597-1785): the intro's end picks the question, the
 			// question sequence has a step per question (PlayerAwarenessScript.cs:202), the answer's words end it
 			Say("Awareness_Intro", "Prof", "Awareness_Intro", " m_strEventName=Awareness_Intro m_fDuration=3 m_strCallbackFunction=AwarenessIntroComplete"),
