@@ -65,18 +65,20 @@ public class ScreenTests : EngineTest {
 	[Fact]
 	public void HighscoresShowTheTopThreeOfAGamePlayed() {
 		InRoom();
-		Do("touch Robo", "wait 2", "touch Calculation", "wait 2", "touch Simple Calculation", "wait 3", "touch m_CloseButton", "wait 4");
-		FieldInfo result = typeof(NumpadScript).GetField("m_iCorrectResult", BindingFlags.NonPublic | BindingFlags.Instance);
-		for (NumpadScript pad; (pad = (NumpadScript)GameObject.Find("m_Numpad")?.GetComponent(typeof(NumpadScript))) != null && m_Printed.All(l => !l.StartsWith("[text] m_TotalScoreText"));)
-			Do("type " + result.GetValue(pad));	// each sum answered on the keyboard
-		string score = m_Printed.Last(l => l.StartsWith("[text] m_TotalScoreText: ")).Split(' ').Last();
-		Start("touch Anna", "wait 2", "touch Robo", "wait 2", "touch Calculation", "wait 2", "touch HighScore 0", "wait 3");
+		foreach (int score in new[] { 1500, 2100 }) {	// two games' ends, as GameMgr.RetrieveScore records them
+			CC().m_ProfileHandler.SetScore("01_calc_simple_calc", score);
+			CC().m_StatisticsManager.GetStatisticsScript().SetStatisticScores("01_calc_simple_calc");
+		}
+		Do("touch Robo", "wait 2", "touch Calculation", "wait 2", "touch HighScore 0", "wait 3");
 		Assert.Contains("[text] m_HSGameIdent: Simple Calculation", m_Printed);
-		Assert.Contains("[text] Highscore: " + score, m_Printed);
+		int first = m_Printed.IndexOf("[text] Highscore: 2100");
+		Assert.True(first >= 0 && m_Printed.IndexOf("[text] Highscore: 1500") > first);	// best first
 		Assert.Contains("[text] PlayerName: Anna", m_Printed);
-		Assert.Contains("[text] Highscore: - -", m_Printed);	// no second score yet
+		Assert.Contains("[text] Highscore: - -", m_Printed);	// no third score
 		Assert.Contains("[text] m_GraphPeriod: Last 7 days", m_Printed);
 		Assert.Contains("ident=\"HIGHSCORES\"", File.ReadAllText(Save("Anna", "profile_priv.sav")));
+		Do("touch Back", "wait 2");
+		Assert.Contains("[text] m_TextTransform: 2100", m_Printed);	// the game list's best score
 	}
 
 	[Fact]
