@@ -8,6 +8,19 @@ namespace BrainHost {
 				"GameRoot/ButtonRock: ButtonScript m_strCallbackParam=rock", "GameRoot/ButtonPaper: ButtonScript m_strCallbackParam=paper",
 				"GameRoot/ButtonScissors: ButtonScript m_strCallbackParam=scissors",
 			};
+			// form_counting_game_logic.cs:304 the numpad answers (NumpadScript.cs:252 calls back the game), under the root that
+			// GameLogicBase.cs:195 blocks; :183-204 six object prefabs; :595 a texture per shape*4+colour
+			GameLines["02_logic_form_counting"] = new[] {
+				"GameRoot: form_counting_game_logic m_RootObj=m_RootObj numpad_script=Numpad",
+				"GameRoot/m_RootObj/Numpad: NumpadScript m_CallbackTarget=GameRoot m_Buttons=Button0,Button1,Button2,Button3,Button4,Button5,Button6,Button7,Button8,Button9,ButtonClear",
+				"GameRoot/m_RootObj/Numpad/Button0: ButtonScript m_strIdent=NumberButton m_strCallbackParam=0", "GameRoot/m_RootObj/Numpad/Button1: ButtonScript m_strIdent=NumberButton m_strCallbackParam=1",
+				"GameRoot/m_RootObj/Numpad/Button2: ButtonScript m_strIdent=NumberButton m_strCallbackParam=2", "GameRoot/m_RootObj/Numpad/Button3: ButtonScript m_strIdent=NumberButton m_strCallbackParam=3",
+				"GameRoot/m_RootObj/Numpad/Button4: ButtonScript m_strIdent=NumberButton m_strCallbackParam=4", "GameRoot/m_RootObj/Numpad/Button5: ButtonScript m_strIdent=NumberButton m_strCallbackParam=5",
+				"GameRoot/m_RootObj/Numpad/Button6: ButtonScript m_strIdent=NumberButton m_strCallbackParam=6", "GameRoot/m_RootObj/Numpad/Button7: ButtonScript m_strIdent=NumberButton m_strCallbackParam=7",
+				"GameRoot/m_RootObj/Numpad/Button8: ButtonScript m_strIdent=NumberButton m_strCallbackParam=8", "GameRoot/m_RootObj/Numpad/Button9: ButtonScript m_strIdent=NumberButton m_strCallbackParam=9",
+				"GameRoot/m_RootObj/Numpad/ButtonClear: ButtonScript m_strIdent=ClearButton",
+			};
+			Lengths["form_counting_game_logic.m_ObjectReference"] = 6; Lengths["form_counting_game_logic.m_TextureArray"] = 16;
 			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds WS_Timer of the main scene itself and then starts the default timer
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends only through an object of the list; WS_Timer.cs:42 waits for the bar to end
 			Lengths["RockPaperScissorGameLogic.mat_left"] = 4; Lengths["RockPaperScissorGameLogic.mat_right"] = 4;
