@@ -21,6 +21,10 @@ namespace BrainHost {
 				"GameRoot/m_RootObj/Numpad/ButtonClear: ButtonScript m_strIdent=ClearButton",
 			};
 			Lengths["form_counting_game_logic.m_ObjectReference"] = 6; Lengths["form_counting_game_logic.m_TextureArray"] = 16;
+			// Logic_Cogwheel_Trails.cs:327-393 slot textures up to 6*3 profiles, :256-264 a trail texture per slot number;
+			// :451-487 anchors up to [4]
+			foreach (string f in new[] { "m_Slot1Tex", "m_Slot2Tex", "m_Slot3Tex", "m_TrailTex" }) Lengths["Logic_Cogwheel_Trails." + f] = 18;
+			foreach (string f in new[] { "m_AnchorBottom", "m_AnchorMiddle", "m_AnchorTop" }) Lengths["Logic_Cogwheel_Trails." + f] = 5;
 			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds WS_Timer of the main scene itself and then starts the default timer
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends only through an object of the list; WS_Timer.cs:42 waits for the bar to end
 			Lengths["RockPaperScissorGameLogic.mat_left"] = 4; Lengths["RockPaperScissorGameLogic.mat_right"] = 4;
