@@ -25,6 +25,8 @@ namespace BrainHost {
 			// :451-487 anchors up to [4]
 			foreach (string f in new[] { "m_Slot1Tex", "m_Slot2Tex", "m_Slot3Tex", "m_TrailTex" }) Lengths["Logic_Cogwheel_Trails." + f] = 18;
 			foreach (string f in new[] { "m_AnchorBottom", "m_AnchorMiddle", "m_AnchorTop" }) Lengths["Logic_Cogwheel_Trails." + f] = 5;
+			// GameLogic.cs:125 its renderer on the same object
+			GameLines["04_logic_evolution_revolution"] = new[] { "GameRoot: DisplayRenderer" };
 			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds WS_Timer of the main scene itself and then starts the default timer
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends only through an object of the list; WS_Timer.cs:42 waits for the bar to end
 			Lengths["RockPaperScissorGameLogic.mat_left"] = 4; Lengths["RockPaperScissorGameLogic.mat_right"] = 4;
