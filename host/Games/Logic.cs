@@ -27,6 +27,10 @@ namespace BrainHost {
 			foreach (string f in new[] { "m_AnchorBottom", "m_AnchorMiddle", "m_AnchorTop" }) Lengths["Logic_Cogwheel_Trails." + f] = 5;
 			// GameLogic.cs:125 its renderer on the same object
 			GameLines["04_logic_evolution_revolution"] = new[] { "GameRoot: DisplayRenderer" };
+			// RuneRiddleGameLogic.cs:125,156,436,454 arrays by difficulty [DA-1]; :565 button slots [answers+3]; :445 a material
+			// per rune 0..5; :452 per row count 0..columns-rows
+			foreach (string f in new[] { "m_ButtonSlots", "m_NumberSlots", "m_AnswerBackground", "m_GridTextureArray", "m_AlphaMaskArray" }) Lengths["RuneRiddleGameLogic." + f] = 5;
+			Lengths["RuneRiddleGameLogic.m_matArray"] = 6; Lengths["RuneRiddleGameLogic.m_matNumbers"] = 4;
 			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds WS_Timer of the main scene itself and then starts the default timer
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends only through an object of the list; WS_Timer.cs:42 waits for the bar to end
 			Lengths["RockPaperScissorGameLogic.mat_left"] = 4; Lengths["RockPaperScissorGameLogic.mat_right"] = 4;
