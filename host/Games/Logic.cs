@@ -31,6 +31,10 @@ namespace BrainHost {
 			// per rune 0..5; :452 per row count 0..columns-rows
 			foreach (string f in new[] { "m_ButtonSlots", "m_NumberSlots", "m_AnswerBackground", "m_GridTextureArray", "m_AlphaMaskArray" }) Lengths["RuneRiddleGameLogic." + f] = 5;
 			Lengths["RuneRiddleGameLogic.m_matArray"] = 6; Lengths["RuneRiddleGameLogic.m_matNumbers"] = 4;
+			// Logic_Magic_Dice.cs:202-219 six die sides and the rest as false symbols, :481/:525 up to three of them (one a
+			// changed side, Logic_Magic_Dice.cs:455); :290-317 anchors up to [4]
+			Lengths["Logic_Magic_Dice.m_DiceSideTex"] = 9;
+			foreach (string f in new[] { "m_AnchorBottom", "m_AnchorMiddle", "m_AnchorTop" }) Lengths["Logic_Magic_Dice." + f] = 5;
 			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds WS_Timer of the main scene itself and then starts the default timer
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends only through an object of the list; WS_Timer.cs:42 waits for the bar to end
 			Lengths["RockPaperScissorGameLogic.mat_left"] = 4; Lengths["RockPaperScissorGameLogic.mat_right"] = 4;
