@@ -35,6 +35,11 @@ namespace BrainHost {
 			// changed side, Logic_Magic_Dice.cs:455); :290-317 anchors up to [4]
 			Lengths["Logic_Magic_Dice.m_DiceSideTex"] = 9;
 			foreach (string f in new[] { "m_AnchorBottom", "m_AnchorMiddle", "m_AnchorTop" }) Lengths["Logic_Magic_Dice." + f] = 5;
+			// prefabs the games instantiate (Logic_Cogwheel_Trails.cs:134,306, GameLogic.cs:40,144, DisplayRenderer.cs:264,
+			// RuneRiddleGameLogic.cs:64,156, Logic_Magic_Dice.cs:228,258, form_counting_game_logic.cs:183-204)
+			foreach (string f in new[] { "Logic_Cogwheel_Trails.m_Wheel", "Logic_Cogwheel_Trails.m_Trail", "GameLogic.m_InstanceAnimal", "DisplayRenderer.m_InstanzeButton",
+				"RuneRiddleGameLogic.m_RuneReference", "RuneRiddleGameLogic.m_AnswerBackground", "Logic_Magic_Dice.m_PrefabDice", "Logic_Magic_Dice.m_PrefabButtonDice",
+				"form_counting_game_logic.m_ObjectReference" }) Prefabs.Add(f);
 			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds WS_Timer of the main scene itself and then starts the default timer
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends only through an object of the list; WS_Timer.cs:42 waits for the bar to end
 			Lengths["RockPaperScissorGameLogic.mat_left"] = 4; Lengths["RockPaperScissorGameLogic.mat_right"] = 4;
