@@ -41,7 +41,6 @@ namespace BrainHost {
 				"RuneRiddleGameLogic.m_RuneReference", "RuneRiddleGameLogic.m_AnswerBackground", "Logic_Magic_Dice.m_PrefabDice", "Logic_Magic_Dice.m_PrefabButtonDice",
 				"form_counting_game_logic.m_ObjectReference" }) Prefabs.Add(f);
 			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds WS_Timer of the main scene itself and then starts the default timer
-			Lengths["AnimScaling.m_ScalingObjects"] = 1;	// AnimScaling.cs:152-200 ends only through an object of the list; WS_Timer.cs:42 waits for the bar to end
 			Lengths["RockPaperScissorGameLogic.mat_left"] = 4; Lengths["RockPaperScissorGameLogic.mat_right"] = 4;
 		}
 	}
