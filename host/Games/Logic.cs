@@ -1,4 +1,6 @@
 // The scenes of the logic games: what each game's unwritten scene and prefabs held (issue 13).
+using System.Linq;
+
 namespace BrainHost {
 	static partial class Scenes {
 		static void AddLogicGames() {
@@ -10,16 +12,10 @@ namespace BrainHost {
 			};
 			// form_counting_game_logic.cs:304 the numpad answers (NumpadScript.cs:252 calls back the game), under the root that
 			// GameLogicBase.cs:195 blocks; :183-204 six object prefabs; :595 a texture per shape*4+colour
-			GameLines["02_logic_form_counting"] = new[] {
-				"GameRoot: form_counting_game_logic m_RootObj=m_RootObj numpad_script=Numpad",
-				"GameRoot/m_RootObj/Numpad: NumpadScript m_CallbackTarget=GameRoot m_Buttons=Button0,Button1,Button2,Button3,Button4,Button5,Button6,Button7,Button8,Button9,ButtonClear",
-				"GameRoot/m_RootObj/Numpad/Button0: ButtonScript m_strIdent=NumberButton m_strCallbackParam=0", "GameRoot/m_RootObj/Numpad/Button1: ButtonScript m_strIdent=NumberButton m_strCallbackParam=1",
-				"GameRoot/m_RootObj/Numpad/Button2: ButtonScript m_strIdent=NumberButton m_strCallbackParam=2", "GameRoot/m_RootObj/Numpad/Button3: ButtonScript m_strIdent=NumberButton m_strCallbackParam=3",
-				"GameRoot/m_RootObj/Numpad/Button4: ButtonScript m_strIdent=NumberButton m_strCallbackParam=4", "GameRoot/m_RootObj/Numpad/Button5: ButtonScript m_strIdent=NumberButton m_strCallbackParam=5",
-				"GameRoot/m_RootObj/Numpad/Button6: ButtonScript m_strIdent=NumberButton m_strCallbackParam=6", "GameRoot/m_RootObj/Numpad/Button7: ButtonScript m_strIdent=NumberButton m_strCallbackParam=7",
-				"GameRoot/m_RootObj/Numpad/Button8: ButtonScript m_strIdent=NumberButton m_strCallbackParam=8", "GameRoot/m_RootObj/Numpad/Button9: ButtonScript m_strIdent=NumberButton m_strCallbackParam=9",
-				"GameRoot/m_RootObj/Numpad/ButtonClear: ButtonScript m_strIdent=ClearButton",
-			};
+			GameLines["02_logic_form_counting"] = Enumerable.Range(0, 10).Select(i => "GameRoot/m_RootObj/Numpad/Button" + i + ": ButtonScript m_strIdent=NumberButton m_strCallbackParam=" + i)
+				.Prepend("GameRoot/m_RootObj/Numpad: NumpadScript m_CallbackTarget=GameRoot m_Buttons=" + string.Join(",", Enumerable.Range(0, 10).Select(i => "Button" + i)) + ",ButtonClear")
+				.Prepend("GameRoot: form_counting_game_logic m_RootObj=m_RootObj numpad_script=Numpad")
+				.Append("GameRoot/m_RootObj/Numpad/ButtonClear: ButtonScript m_strIdent=ClearButton").ToArray();
 			Lengths["form_counting_game_logic.m_ObjectReference"] = 6; Lengths["form_counting_game_logic.m_TextureArray"] = 16;
 			// Logic_Cogwheel_Trails.cs:327-393 slot textures up to 6*3 profiles, :256-264 a trail texture per slot number;
 			// :451-487 anchors up to [4]
@@ -31,8 +27,8 @@ namespace BrainHost {
 			// per rune 0..5; :452 per row count 0..columns-rows
 			foreach (string f in new[] { "m_ButtonSlots", "m_NumberSlots", "m_AnswerBackground", "m_GridTextureArray", "m_AlphaMaskArray" }) Lengths["RuneRiddleGameLogic." + f] = 5;
 			Lengths["RuneRiddleGameLogic.m_matArray"] = 6; Lengths["RuneRiddleGameLogic.m_matNumbers"] = 4;
-			// Logic_Magic_Dice.cs:202-219 six die sides and the rest as false symbols, :481/:525 up to three of them (one a
-			// changed side, Logic_Magic_Dice.cs:455); :290-317 anchors up to [4]
+			// Logic_Magic_Dice.cs:202-219 six die sides, the rest false symbols: three (:481 [0..2], :518 wraps at their count);
+			// :290-317 anchors up to [4]
 			Lengths["Logic_Magic_Dice.m_DiceSideTex"] = 9;
 			foreach (string f in new[] { "m_AnchorBottom", "m_AnchorMiddle", "m_AnchorTop" }) Lengths["Logic_Magic_Dice." + f] = 5;
 			// prefabs the games instantiate (Logic_Cogwheel_Trails.cs:134,306, GameLogic.cs:40,144, DisplayRenderer.cs:264,
