@@ -44,7 +44,7 @@ namespace BrainHost {
 			string arg = p.Length > 1 ? p[1].Trim() : "";
 			switch (p[0]) {
 				case "touch":
-					GameObject go = Touchables().FirstOrDefault(g => Matches(g, arg));
+					GameObject go = Touchables().Where(g => Matches(g, arg)).GroupBy(Root).LastOrDefault()?.First();	// the latest scene lies on top
 					if (go != null) Touch(go); else Print("nothing to touch: " + arg);
 					break;
 				case "type": foreach (char ch in arg) Type(ch); break;
@@ -125,6 +125,8 @@ namespace BrainHost {
 
 		// a component on the object itself, without making one on a placeholder
 		static T Own<T>(GameObject go) where T : Component => (T)go.GetComponentsInChildren(typeof(T)).FirstOrDefault(x => x.gameObject == go);
+
+		static Transform Root(GameObject go) => go.transform.parent == null ? go.transform : Root(go.transform.parent.gameObject);
 
 		static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
