@@ -75,9 +75,9 @@ namespace BrainHost {
 			"WS_EventMgr/Prof_FirstDaily: EventSequenceAuto m_strEventName=Prof_FirstDaily m_Events=Prof_FirstDaily_Say m_Durations=60 m_strCallbackFunction=LeaveFirstDailyEvent",	// :2776, SequenceScript.cs:52-247 pages it, receiver :2920
 			"WS_EventMgr/Prof_FirstDaily_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_FirstDaily",
 			// the idle room: WS_ControlCenter.cs:3690-3733; thought bubbles call the character's ButtonDown with their ident (RoboControl.cs:19, EinsteinControl.cs:19)
-			"WS_EventMgr/Chars_WhiteSpace_First: EventParallel m_strEventName=Chars_WhiteSpace_First m_Events=Chars_WhiteSpace_First_Say,TB_GAMESLIST,TB_STATISTICS",
+			"WS_EventMgr/Chars_WhiteSpace_First: EventParallel m_strEventName=Chars_WhiteSpace_First m_Events=Chars_WhiteSpace_First_Say,TB_GAMESLIST,TB_STATISTICS,TB_TROPHY,TB_INVITE,TB_OTHER_GAMES,TB_HELP_WS",
 			"WS_EventMgr/Chars_WhiteSpace_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_WhiteSpace_First",
-			"WS_EventMgr/Chars_WhiteSpace: EventParallel m_strEventName=Chars_WhiteSpace m_Events=Chars_WhiteSpace_Say,TB_GAMESLIST,TB_STATISTICS",
+			"WS_EventMgr/Chars_WhiteSpace: EventParallel m_strEventName=Chars_WhiteSpace m_Events=Chars_WhiteSpace_Say,TB_GAMESLIST,TB_STATISTICS,TB_TROPHY,TB_INVITE,TB_OTHER_GAMES,TB_HELP_WS",
 			"WS_EventMgr/Chars_WhiteSpace_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_WhiteSpace",
 			"WS_EventMgr/Chars_DailyTest_First: EventParallel m_strEventName=Chars_DailyTest_First m_Events=Chars_DailyTest_First_Say,TB_DAILY",
 			"WS_EventMgr/Chars_DailyTest_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_DailyTest_First",
@@ -88,9 +88,12 @@ namespace BrainHost {
 			"WS_EventMgr/TB_DAILY: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_DAILY m_strCallbackIdent=DAILY",
 			"WS_EventMgr/RoboKlicked: EventSpeechBubble m_strEventName=RoboKlicked m_strCharIdent=Robo m_strBubbleLocaIdent=RoboKlicked",	// RoboControl.cs:26
 			"WS_EventMgr/Chars_IdleGameWindow: EventCharTexChange m_strEventName=Chars_IdleGameWindow",	// WS_ControlCenter.cs:3511
-			"WS_EventMgr/Chars_GamesList_Categories: EventSpeechBubble m_strEventName=Chars_GamesList_Categories m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Categories",	// GameSetupDisplay.cs:568
-			"WS_EventMgr/Chars_GamesList_Games: EventSpeechBubble m_strEventName=Chars_GamesList_Games m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Games",
-			"WS_EventMgr/Chars_Game: EventSpeechBubble m_strEventName=Chars_Game m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_Game",
+			"WS_EventMgr/Chars_GamesList_Categories: EventParallel m_strEventName=Chars_GamesList_Categories m_Events=Chars_GamesList_Categories_Say,TB_HELP_GL_CAT",	// GameSetupDisplay.cs:568
+			"WS_EventMgr/Chars_GamesList_Categories_Say: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Categories",
+			"WS_EventMgr/Chars_GamesList_Games: EventParallel m_strEventName=Chars_GamesList_Games m_Events=Chars_GamesList_Games_Say,TB_HELP_GL_GAM",
+			"WS_EventMgr/Chars_GamesList_Games_Say: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Games",
+			"WS_EventMgr/Chars_Game: EventParallel m_strEventName=Chars_Game m_Events=Chars_Game_Say,TB_HELP,TB_SCIENCE,TB_SCIENCE_SITE",	// with a game's help and science bubbles (EinsteinControl.cs:109-136)
+			"WS_EventMgr/Chars_Game_Say: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_Game",
 			// a game's tutorial (WS_TutorialScript.cs:128, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
 			"WS_EventMgr/Tutorial_Start: EventCharTexChange m_strEventName=Tutorial_Start",
 			"WS_EventMgr/Tutorial_End: EventCharTexChange m_strEventName=Tutorial_End",
@@ -154,6 +157,7 @@ namespace BrainHost {
 
 		static Scenes() {
 			AddDailyGames(); AddCalcGames(); AddVisionGames(); AddMemoryGames(); AddLogicGames();
+			AddScreens();
 		}
 
 		// array lengths the code's own use implies ("Type.field")
@@ -187,6 +191,7 @@ namespace BrainHost {
 		static readonly HashSet<string> Skip = new HashSet<string> {
 			"MouseScript.m_Hovering", "MouseScript.m_currentCollider",
 			"MouseScript.m_RenderTextureCam",	// set by GameSetupDisplay.SetGameCamera (GameSetupDisplay.cs:357) when a game window shows
+			"GameLogicBase.m_TimerScript",	// a game's scene can't point into the main scene: GameLogicBase.cs:125-135 finds it by name and starts the first timer then
 		};
 
 		// where the scene put a field's object: under another field's object of the same script, which the code
@@ -237,7 +242,7 @@ namespace BrainHost {
 
 		public static void BuildMain() {
 			s_Placed.Clear();
-			Build(Main.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
+			Build(Main.Concat(ScreenLines).Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
 				.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
 			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
@@ -311,6 +316,7 @@ namespace BrainHost {
 					FieldInfo f = c.GetType().GetField(kv[0]);
 					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					string v = kv[1].Replace("#", index.ToString());
+					if (!f.FieldType.IsArray && v.Contains(',')) v = v.Split(',')[index];	// one value per element of the array the object is in
 					if (typeof(Object).IsAssignableFrom(et)) refs.Add((c, f, v));
 					else if (f.FieldType.IsArray) {
 						string[] n = v.Split(',');
@@ -365,7 +371,8 @@ namespace BrainHost {
 					else if (ft.IsArray) {
 						Type et = ft.GetElementType();
 						bool obj = typeof(Object).IsAssignableFrom(et);
-						Array a = (Array)v ?? Array.CreateInstance(et, Lengths.TryGetValue(key, out int n) ? n : 0);
+						bool sized = Lengths.TryGetValue(key, out int n);	// the scene's array replaces a field initializer's
+						Array a = (Array)v is Array x && (!sized || x.Length == n) ? x : Array.CreateInstance(et, n);
 						for (int i = 0; i < a.Length; i++)
 							if (obj && (Object)a.GetValue(i) == null) a.SetValue(Make(et, f.Name + i, At(c, t, f.Name, depth), depth, false, key, i), i);
 							else if (et == typeof(string) && a.GetValue(i) == null) a.SetValue("", i);
@@ -416,6 +423,7 @@ namespace BrainHost {
 				GameObject dgo = d.Key == key ? go : go.transform.Find(d.Key.Substring(key.Length + 1)).gameObject;
 				Apply(dgo, d.Value, index, made, null);
 			}
+			if (Shapes.TryGetValue(key, out Action<GameObject> shape)) shape(go);
 			foreach (Component m in made) Fill(m, depth + 1);
 			if (Prefabs.Contains(key)) { go.transform.parent = null; Engine.MakeAsset(go); }
 			return t == typeof(GameObject) ? go : c;
