@@ -396,7 +396,7 @@ namespace BrainHost {
 		static Object Make(Type t, string name, Transform at, int depth, bool single, string key, int index) {
 			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
 				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t, true);	// blank Texture, Material, Font, AudioClip...
-			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot" || name == "m_RootObj")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18, GameLogicBase.cs:477)
+			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18)
 				Transform r = at;
 				while (r.parent != null) r = r.parent;
 				return r.gameObject;

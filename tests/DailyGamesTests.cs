@@ -84,7 +84,7 @@ public class DailyGamesTests : GameTest {
 		player.Do("type " + grid[3]);
 		Assert.True(((bool[])Get(g, "m_bWordFlags"))[3]);
 		Assert.Contains("[text] m_FeedbackMsg: Wrong word!", player.Do("type " + words.First(w => !grid.Contains(w))));
-		player.Do("touch OK");	// the keyboard goes, the buttons come back (:148-155)
+		player.Do("touch WS_KEYBOARD OK");	// the keyboard goes, the buttons come back (:148-155)
 		Assert.Contains("[colour] Word: " + grid[0] + " in 1,0,0", player.Do("touch done"));	// the words not found show in red
 		player.Do("touch finish");
 		Assert.Contains("[text] m_RightAnswersText: 1", Printed);

@@ -3,10 +3,12 @@ namespace BrainHost {
 	static partial class Scenes {
 		static void AddDailyGames() {
 			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-136 finds the main scene's timer and starts it then
+			// each game's m_RootObj is its scene's root: the game puts its objects under it and DestroyGame (GameLogicBase.cs:477)
+			// ends the scene with it; the numpad games find their numpad there (:149, :195)
 			// Stroop test (Scripts/GameModes/StroopTestGameLogic.cs)
 			GameLines["01_daily_stroop_test"] = new[] {
 				"GameRoot: GameMgr m_strGameIdent=01_daily_stroop_test",	// GameMgr.cs:105 reads it in Start, before GetGameSettings (:166)
-				"GameRoot: StroopTestGameLogic m_ColorArray=1;0;0;1,0;0;1;1,0;1;0;1,1;0;1;1",	// red, blue, green, pink: the ink colours that ButtonDown (:368-410) compares
+				"GameRoot: StroopTestGameLogic m_RootObj=GameRoot m_ColorArray=1;0;0;1,0;0;1;1,0;1;0;1,1;0;1;1",	// red, blue, green, pink: the ink colours that ButtonDown (:368-410) compares
 				"GameRoot/BoxReference: MeshRenderer @StroopTestGameLogic.m_BoxReference",	// :470 the box prefab: the word (:277, :578) and its pulses (:207, :270)
 				"GameRoot/BoxReference/Word: TextMesh MeshRenderer", "GameRoot/BoxReference/AnimScale_PulseUp: AnimScaling", "GameRoot/BoxReference/AnimScale_PulseDown: AnimScaling",
 			};
@@ -20,7 +22,7 @@ namespace BrainHost {
 			// Scales (Assets/NORLERIX_Games/Scripts/Logic_Scripts/Logic_Scales.cs)
 			GameLines["02_daily_scales"] = new[] {
 				"GameRoot: GameMgr m_strGameIdent=02_daily_scales",	// GameMgr.cs:105
-				"GameRoot: Logic_Scales m_iNumTextures=5",	// :234 the pool of the five object textures m_TexObj1..5
+				"GameRoot: Logic_Scales m_RootObj=GameRoot m_iNumTextures=5",	// :234 the pool of the five object textures m_TexObj1..5
 			};
 			Lengths["Logic_Scales.m_AnchorScalesMiddle"] = 2;	// :959 two scales
 			Lengths["Logic_Scales.m_AnchorScales"] = 4;	// :966 three or four scales
@@ -31,6 +33,7 @@ namespace BrainHost {
 			// Count cubes (Assets/draletec/scripts/challenges/Logic_count_cubes.cs): digits typed on its numpad
 			GameLines["04_daily_count_cubes"] = new[] {
 				"GameRoot: GameMgr m_strGameIdent=04_daily_count_cubes",	// GameMgr.cs:105
+				"GameRoot: Logic_count_cubes m_RootObj=GameRoot",
 				"GameRoot/m_Numpad: NumpadScript m_CallbackTarget=GameRoot @Logic_count_cubes.m_Numpad",	// NumpadScript.cs:252 sends NumpadInputHandling to the game (:154)
 			};
 			Data["Logic_count_cubes.m_Cube"] = "AnimPosition";	// :99 a cube drops in: BroadcastMessage("StartAnimation")
@@ -38,6 +41,7 @@ namespace BrainHost {
 			// Word memorization (MitaRo_Db/.../WordMemorizationGameLogic.cs): the words typed on the control centre's keyboard
 			GameLines["05_daily_word_memorization"] = new[] {
 				"GameRoot: GameMgr m_strGameIdent=05_daily_word_memorization",	// GameMgr.cs:105, :193
+				"GameRoot: WordMemorizationGameLogic m_RootObj=GameRoot",
 				"GameRoot/WordReference: @WordMemorizationGameLogic.m_goWordReference",	// :560 a word's prefab: its box and word (:550, :589)
 				"GameRoot/WordReference/Box: MeshRenderer", "GameRoot/WordReference/Box/Word: TextMesh MeshRenderer",
 			};
@@ -47,6 +51,9 @@ namespace BrainHost {
 			Data["WordMemorizationGameLogic.m_btnDone"] = "ButtonScript m_strCallbackParam=done";	// ButtonDown :1034-1049 tells the buttons by param
 			Data["WordMemorizationGameLogic.m_btnKeyboard"] = "ButtonScript m_strCallbackParam=keyboard";
 			Data["WordMemorizationGameLogic.m_ButtonFinish"] = "ButtonScript m_strCallbackParam=finish";
+
+			// Counting test (Assembly-CSharp/Counting_Test.cs): the scene's Done button (m_DoneButton) ends the count
+			GameLines["06_daily_counting_test"] = new[] { "GameRoot: GameMgr m_strGameIdent=06_daily_counting_test", "GameRoot: Counting_Test m_RootObj=GameRoot" };	// GameMgr.cs:105, :193
 		}
 	}
 }
