@@ -156,7 +156,7 @@ namespace UnityEngine {
 		}
 		Component AddPlaceholderComponent(Type type) {
 			Component c = AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
-			if (c is Renderer r) r.m_Materials = new Material[] { new Material(), new Material(), new Material(), new Material() };
+			if (c is Renderer r) r.m_Materials = Enumerable.Range(0, 4).Select(i => new Material { mainTexture = new Texture() }).ToArray();	// the prefab's art: a blank texture
 			Engine.PlaceholderComponentCreated?.Invoke(c);
 			return c;
 		}
@@ -315,6 +315,7 @@ namespace UnityEngine {
 					GameObject go = new GameObject(part, t.gameObject.m_bAsset);
 					go.AddComponent(typeof(Transform));
 					Engine.MarkPlaceholder(go);
+					go.layer = t.gameObject.layer;
 					go.transform.m_Parent = t;
 					t.m_Children.Add(go.transform);
 					next = go.transform;
