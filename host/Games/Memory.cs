@@ -2,7 +2,6 @@
 namespace BrainHost {
 	static partial class Scenes {
 		static void AddMemoryGames() {
-			Skip.Add("GameLogicBase.m_TimerScript");	// GameLogicBase.cs:125-130 finds the main scene's WS_Timer itself
 			// Mem_UnitTracker.cs:64 the numpad, NumpadScript.cs:252 reports to the game; :74 the abort button (ButtonDown "abort" :814)
 			GameLines["01_mem_unit_tracker"] = new[] {
 				"GameRoot: Mem_Unit_Tracker m_RootObj=GameRoot m_NumPad=m_NumPad",	// GameLogicBase.cs:477 destroys the game's root; UnitTrackerApple.cs:30 finds AllFruits under it
