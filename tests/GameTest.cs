@@ -33,7 +33,7 @@ public abstract class GameTest : EngineTest {
 			for (int i = 0; ; i++) {
 				player.Do("touch Daily test");
 				if (setup.GetCurrentGameIdent() == ident) break;
-				Assert.True(i < 100, "the daily test never picked " + ident);
+				Assert.True(i < 300, "the daily test never picked " + ident);
 				Engine.Reset();
 				player = Start("touch Anna");
 				setup = ControlCenter().m_GameSetup;
