@@ -334,7 +334,8 @@ namespace BrainHost {
 						go.AddComponent(typeof(MeshRenderer));
 						go.AddComponent(typeof(Collider));
 					}
-					if (c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase)) s_Placed[c.GetType()] = c;
+					// (an animation is a part of its object, not a script others are wired to)
+					if (c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase || c is AnimFading || c is AnimScaling || c is AnimPosition || c is AnimRotation)) s_Placed[c.GetType()] = c;
 				}
 			}
 		}
