@@ -10,6 +10,10 @@ namespace BrainHost {
 			Lengths["NearestNeighbourGameLogic.m_ButtonArray"] = 4;	// NearestNeighbourGameLogic.cs:98-100 up to NumButtons (at most 4)
 			Data["NearestNeighbourGameLogic.m_ButtonArray"] = "ButtonScript";	// :81 each is a button
 			Lengths["NearestNeighbourGameLogic.m_EvenAnchor"] = 4; Lengths["NearestNeighbourGameLogic.m_OddAnchor"] = 3;	// :388-396
+			GameLines["03_calc_change"] = new[] { "GameRoot: Calc_Change m_RootObj=GameRoot" };
+			Data["Calc_Change.m_PayButton"] = "ButtonScript";	// Calc_Change.cs:396-400 clones it as the coin buttons, the callback from the template
+			Lengths["Calc_Change.m_Given"] = 6; Lengths["Calc_Change.m_ChangeSlots"] = 9; Lengths["Calc_Change.m_TexChange"] = 9;	// :505-513, :404 [8-i]
+			Lengths["Calc_Change.m_PayButtonAnchor"] = 8;	// :396 up to num_coins, :456 [7-coin]
 		}
 	}
 }
