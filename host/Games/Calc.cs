@@ -14,6 +14,12 @@ namespace BrainHost {
 			Data["Calc_Change.m_PayButton"] = "ButtonScript";	// Calc_Change.cs:396-400 clones it as the coin buttons, the callback from the template
 			Lengths["Calc_Change.m_Given"] = 6; Lengths["Calc_Change.m_ChangeSlots"] = 9; Lengths["Calc_Change.m_TexChange"] = 9;	// :505-513, :404 [8-i]
 			Lengths["Calc_Change.m_PayButtonAnchor"] = 8;	// :396 up to num_coins, :456 [7-coin]
+			GameLines["04_calc_sc_progression"] = new[] {
+				"GameRoot: Calc_SC_Progression m_RootObj=GameRoot",
+				"GameRoot/m_Numpad: NumpadScript m_CallbackTarget=GameRoot @Calc_SC_Progression.m_Numpad",	// Calc_SC_Progression.cs:665, :862-876 its callbacks
+			};
+			Lengths["Calc_SC_Progression.m_AncorEvenMiddle"] = 4; Lengths["Calc_SC_Progression.m_AncorDifficulty2"] = 6;	// :700-703, :724-727
+			Lengths["Calc_SC_Progression.m_AncorEven"] = 8;	// :765-768
 		}
 	}
 }
