@@ -20,6 +20,11 @@ namespace BrainHost {
 			};
 			Lengths["Calc_SC_Progression.m_AncorEvenMiddle"] = 4; Lengths["Calc_SC_Progression.m_AncorDifficulty2"] = 6;	// :700-703, :724-727
 			Lengths["Calc_SC_Progression.m_AncorEven"] = 8;	// :765-768
+			GameLines["05_calc_empty_equations"] = new[] { "GameRoot: Calc_Empty_Equations m_RootObj=GameRoot" };
+			Data["Calc_Empty_Equations.m_Button"] = "ButtonScript";	// Calc_Empty_Equations.cs:196-206 clones it as the number buttons
+			Data["Calc_Empty_Equations.m_DeleteButton"] = "ButtonScript m_strIdent=0";	// :71-72, :391-447 ident 0 goes back
+			Lengths["Calc_Empty_Equations.m_AnchorButtonsOdd"] = 10; Lengths["Calc_Empty_Equations.m_AnchorButtonsEven"] = 8;	// :217-248
+			Lengths["Calc_Empty_Equations.m_AnchorBoxes"] = 11;	// :298-326
 		}
 	}
 }
