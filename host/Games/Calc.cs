@@ -10,7 +10,8 @@ namespace BrainHost {
 			Lengths["NearestNeighbourGameLogic.m_ButtonArray"] = 4;	// NearestNeighbourGameLogic.cs:98-100 up to NumButtons (at most 4)
 			Data["NearestNeighbourGameLogic.m_ButtonArray"] = "ButtonScript";	// :81 each is a button
 			Lengths["NearestNeighbourGameLogic.m_EvenAnchor"] = 4; Lengths["NearestNeighbourGameLogic.m_OddAnchor"] = 3;	// :388-396
-			GameLines["03_calc_change"] = new[] { "GameRoot: Calc_Change m_RootObj=GameRoot" };
+			GameLines["03_calc_change"] = new[] { "GameRoot: Calc_Change m_RootObj=GameRoot",
+				"GameRoot/m_Root: @Calc_Change.m_Root" };	// Calc_Change.cs:397 the coins' parent, a plain object: MouseScript.cs:290-295 asks it for a ButtonScript
 			Data["Calc_Change.m_PayButton"] = "ButtonScript";	// Calc_Change.cs:396-400 clones it as the coin buttons, the callback from the template
 			Lengths["Calc_Change.m_Given"] = 6; Lengths["Calc_Change.m_ChangeSlots"] = 9; Lengths["Calc_Change.m_TexChange"] = 9;	// :505-513, :404 [8-i]
 			Lengths["Calc_Change.m_PayButtonAnchor"] = 8;	// :396 up to num_coins, :456 [7-coin]
@@ -25,6 +26,9 @@ namespace BrainHost {
 			Data["Calc_Empty_Equations.m_DeleteButton"] = "ButtonScript m_strIdent=0";	// :71-72, :391-447 ident 0 goes back
 			Lengths["Calc_Empty_Equations.m_AnchorButtonsOdd"] = 10; Lengths["Calc_Empty_Equations.m_AnchorButtonsEven"] = 8;	// :217-248
 			Lengths["Calc_Empty_Equations.m_AnchorBoxes"] = 11;	// :298-326
+			GameLines["06_calc_number_order"] = new[] { "GameRoot: Number_Order m_RootObj=GameRoot",
+				"GameRoot/m_Root: @Number_Order.m_Root" };	// Number_Order.cs:255 the bubbles' parent, a plain object: MouseScript.cs:290-295 asks it for a ButtonScript
+			Data["Number_Order.m_Bubbles"] = "ButtonScript";	// :227-239 clones them, :545 their button, the callback from the template
 		}
 	}
 }
