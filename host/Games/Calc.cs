@@ -29,6 +29,9 @@ namespace BrainHost {
 			GameLines["06_calc_number_order"] = new[] { "GameRoot: Number_Order m_RootObj=GameRoot",
 				"GameRoot/m_Root: @Number_Order.m_Root" };	// Number_Order.cs:255 the bubbles' parent, a plain object: MouseScript.cs:290-295 asks it for a ButtonScript
 			Data["Number_Order.m_Bubbles"] = "ButtonScript";	// :227-239 clones them, :545 their button, the callback from the template
+			// prefabs the games instantiate (simple_calc.cs:507, Calc_Change.cs:396, Calc_SC_Progression.cs:703, Calc_Empty_Equations.cs:196,332, Number_Order.cs:227-239)
+			foreach (string f in new[] { "simple_calc.m_Equation", "Calc_Change.m_PayButton", "Calc_SC_Progression.m_gridField", "Calc_Empty_Equations.m_Button",
+				"Calc_Empty_Equations.m_NumberBox", "Number_Order.m_Bubbles" }) Prefabs.Add(f);
 		}
 	}
 }
