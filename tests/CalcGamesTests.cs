@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using BrainHost;
-using UnityEngine;
 using Xunit;
 
 public class CalcGamesTests : GameTest {
@@ -36,18 +35,6 @@ public class CalcGamesTests : GameTest {
 		return player;
 	}
 
-	// a finger on the button, as "touch" does; for buttons known by a bare number, which the hidden awareness
-	// question's answer buttons (params 0..3) share
-	static void Touch(Player player, ButtonScript button) {
-		Engine.PointerTarget = button.gameObject;
-		Engine.SetPointer(true);
-		player.Do("wait 0.04");
-		Engine.SetPointer(false);
-		player.Do("wait 0.04");
-		Engine.PointerTarget = null;
-		player.Do("wait 1");
-	}
-
 	// the result of the equation in the input line; a wrong one never has the right one as its first digits
 	static int Equation() => F(((IList)F("m_EquationList"))[F("m_iCurrentEquation")], "m_iResult");
 
@@ -70,9 +57,7 @@ public class CalcGamesTests : GameTest {
 		List<int> change = F("m_ResultList");
 		int smallest = F("m_iSmallestCoin"), other = Enumerable.Range(smallest, 8 - smallest).FirstOrDefault(c => !change.Contains(c), -1);
 		List<int> coins = right ? change.ToList() : other >= 0 ? new List<int> { other } : Enumerable.Repeat(change[0], change.Count(c => c == change[0]) + 1).ToList();
-		List<Transform> buttons = F("m_PayButtonList");
-		foreach (int c in coins)
-			Touch(player, buttons.Select(b => (ButtonScript)b.GetComponent(typeof(ButtonScript))).First(b => b.m_strCallbackParam == c.ToString()));
+		coins.ForEach(c => player.Do("touch " + c));	// the coin's param (Calc_Change.cs:400)
 	}
 
 	[Fact]
@@ -104,30 +89,29 @@ public class CalcGamesTests : GameTest {
 		Assert.Equal(0, player.Errors);
 	}
 
-	// as many distinct numbers as there are empty boxes that add up to the result, or that do not; touched by
-	// "ident param" (Calc_Empty_Equations.cs:205-206)
+	// as many distinct numbers as there are empty boxes that add up to the result, or that do not
 	static void Addends(Player player, bool right) {
 		int n = F("m_iButtons"), k = F("m_iMaxClicks"), sum = F("m_iCorrectAnswer");
 		int[] pick = Enumerable.Range(1, k).ToArray();
 		while ((pick.Sum() == sum) != right)
 			for (int i = k - 1; ; i--)
 				if (pick[i] < n - (k - 1 - i)) { pick[i]++; for (int j = i + 1; j < k; j++) pick[j] = pick[j - 1] + 1; break; }
-		foreach (int p in pick) player.Do("touch " + p + " " + p);
+		foreach (int p in pick) player.Do("touch " + p);
 	}
 
 	[Fact]
 	public void EmptyEquations() => Judge("05_calc_empty_equations", p => {
-		p.Do("touch 1 1");
+		p.Do("touch 1");
 		p.Do("touch m_DeleteButton");	// Calc_Empty_Equations.cs:445-447 takes the number back
 		Addends(p, true);
 	}, p => Addends(p, false));
 
-	// the bubbles in the order they must be popped (Number_Order.cs:395)
-	static List<ButtonScript> Bubbles() => ((IList)F("m_BubblesUsed")).Cast<object>().Select(b => (ButtonScript)F(b, "m_ButtonScript")).ToList();
+	// the bubbles' numbers in the order they must be popped (Number_Order.cs:395)
+	static List<string> Bubbles() => ((IList)F("m_BubblesUsed")).Cast<object>().Select(b => "touch " + ((ButtonScript)F(b, "m_ButtonScript")).m_strCallbackParam).ToList();
 
 	[Fact]
 	public void NumberOrder() => Judge("06_calc_number_order", p => {
 		p.Do("wait 1");	// Number_Order.cs:54-75 the bubbles come in one by one and take a touch only then
-		Bubbles().ForEach(b => Touch(p, b));
-	}, p => Touch(p, Bubbles()[1]));
+		foreach (string c in Bubbles()) p.Do(c);
+	}, p => p.Do(Bubbles()[1]));
 }
