@@ -10,16 +10,6 @@ using BrainHost;
 using Xunit;
 
 public class CalcGamesTests : GameTest {
-	static GameMgr Mgr() => ControlCenter().m_GameSetup.GetCurrentGameMgr();
-
-	// a field of the game's own state, as the game set it
-	static dynamic F(object o, string name) {
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-			if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(o);
-		throw new MissingFieldException(name);
-	}
-	static dynamic F(string name) => F(Mgr().m_GameLogic, name);
-
 	// a right answer, then (on the next challenge) a wrong one: judged so, and scored at the start difficulty 2
 	Player Judge(string ident, Action<Player> right, Action<Player> wrong) {
 		Player player = OpenGame(ident);

@@ -9,7 +9,6 @@ using UnityEngine;
 using Xunit;
 
 public class DailyGamesTests : GameTest {
-	static GameMgr Mgr() => ControlCenter().m_GameSetup.GetCurrentGameMgr();
 	static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 	static bg_ScoreData Score() { var s = new bg_ScoreData(); Mgr().m_GameLogic.RetrieveHighscore(ref s); return s; }
 	static int ProfileScore(string ident) => ControlCenter().m_ProfileHandler.GetScores(ident).Last().score;

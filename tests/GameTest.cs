@@ -2,6 +2,7 @@
 // StartInRoom(): a fresh profile "Anna", the first daily test left by quitting and starting again, then the idle room.
 // OpenGame(ident): Robo, the category, the game (a daily game: Prof's daily test, started again until it picks that game first), the tutorial closed, the countdown, until the first challenge is on screen.
 using System.Collections.Generic;
+using System.Reflection;
 using BrainHost;
 using UnityEngine;
 using Xunit;
@@ -10,6 +11,16 @@ public abstract class GameTest : EngineTest {
 	protected readonly List<string> Printed = new List<string>();
 
 	protected static WS_ControlCenter ControlCenter() => (WS_ControlCenter)GameObject.Find("WS_ControlCenter").GetComponent(typeof(WS_ControlCenter));
+
+	protected static GameMgr Mgr() => ControlCenter().m_GameSetup.GetCurrentGameMgr();
+
+	// a field of the game's own state, as the game set it
+	protected static dynamic F(object o, string name) {
+		for (System.Type t = o.GetType(); t != null; t = t.BaseType)
+			if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(o);
+		throw new System.MissingFieldException(name);
+	}
+	protected static dynamic F(string name) => F(Mgr().m_GameLogic, name);
 
 	protected Player Start(params string[] commands) {
 		var player = new Player { Echo = Printed.Add };

@@ -13,13 +13,7 @@ public class MemoryGamesTests : GameTest {
 	Player m_Player;
 	GameMgr m_Mgr;
 
-	static object Field(object o, string name) {
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-			if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(o);
-		throw new MissingFieldException(name);
-	}
-
-	T Game<T>(string name) => (T)Field(m_Mgr.m_GameLogic, name);
+	T Game<T>(string name) => (T)F(m_Mgr.m_GameLogic, name);
 
 	void Do(string command) => m_Player.Do(command);
 
@@ -94,7 +88,7 @@ public class MemoryGamesTests : GameTest {
 		});
 	}
 
-	static (int x, int y) XY(object field) => ((int)Field(field, "m_X"), (int)Field(field, "m_Y"));
+	static (int x, int y) XY(object field) => ((int)F(field, "m_X"), (int)F(field, "m_Y"));
 
 	List<(int x, int y)> RobotPath() => ((System.Collections.IEnumerable)Game<object>("m_Path")).Cast<object>().Select(XY).ToList();
 
@@ -125,7 +119,7 @@ public class MemoryGamesTests : GameTest {
 
 	[Fact]
 	public void SmallestTallestTakesTheSizesInOrder() {
-		List<int> Sizes() => Game<Array>("m_Fields").Cast<object>().Where(f => f != null).Select(f => (int)Field(f, "m_iSizeOfObject")).OrderBy(s => s).ToList();
+		List<int> Sizes() => Game<Array>("m_Fields").Cast<object>().Where(f => f != null).Select(f => (int)F(f, "m_iSizeOfObject")).OrderBy(s => s).ToList();
 		Play("06_mem_smallest_tallest", "m_bIsInputPossible",
 			() => { foreach (int size in Sizes()) Do("touch " + size); },
 			() => Do("touch " + Sizes().Last()));
