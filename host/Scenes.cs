@@ -83,6 +83,10 @@ namespace BrainHost {
 			"WS_EventMgr/Chars_DailyTest_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_DailyTest_First",
 			"WS_EventMgr/Chars_DailyTest: EventParallel m_strEventName=Chars_DailyTest m_Events=Chars_DailyTest_Say,TB_DAILY",
 			"WS_EventMgr/Chars_DailyTest_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_DailyTest",
+			// the first visit of the room without a daily score (WS_ControlCenter.cs:2638-2672): a word, then the room's tutorial
+			"WS_EventMgr/Chars_Dailytest_Aborted: EventSpeechBubble m_strEventName=Chars_Dailytest_Aborted m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Dailytest_Aborted",
+			"WS_EventMgr/Tutorial_WhiteSpace: EventSequenceInput m_strEventName=Tutorial_WhiteSpace m_Events=Tutorial_WhiteSpace_Page",	// WS_TutorialScript.cs:55
+			"WS_EventMgr/Tutorial_WhiteSpace_Page: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace",
 			"WS_EventMgr/TB_GAMESLIST: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_GAMESLIST m_strCallbackIdent=GAMESLIST",
 			"WS_EventMgr/TB_STATISTICS: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_Stats m_strCallbackIdent=STATISTICS",
 			"WS_EventMgr/TB_DAILY: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_DAILY m_strCallbackIdent=DAILY",
@@ -224,7 +228,11 @@ namespace BrainHost {
 			["SequenceScript.m_CloseButton"] = "ButtonScript m_strIdent=CloseButton m_bOverrideBlock=True",
 			["ProfileDisplayScript.m_DeletionPlane/ButtonOk"] = "ButtonScript m_strIdent=ProfileDeletionButton m_strCallbackParam=ProfileDeletionOk",	// :1062-1080
 			["ProfileDisplayScript.m_DeletionPlane/ButtonAbort"] = "ButtonScript m_strIdent=ProfileDeletionButton m_strCallbackParam=ProfileDeletionAbort",
+			["ProfileDisplayScript.m_QuitMenu/ButtonProfile"] = "ButtonScript m_strIdent=QuitMenuButton m_strCallbackParam=Profile",	// ProfileDisplayScript.cs:3158 profile change
 		};
+
+		// fields holding a prefab, not a scene object: the code instantiates it (ProfileDisplayScript.cs:760, :791, GameSetupDisplay.cs:821)
+		static readonly HashSet<string> Prefabs = new HashSet<string> { "ProfileDisplayScript.m_SelectionButton", "ProfileDisplayScript.m_CreationButtonOriginal", "GameSetupDisplay.m_GameSelectionButton" };
 
 		static readonly HashSet<string> s_SceneTypes = Loaded.Values.Select(t => t[0].Split(':')[1].Trim().Split(' ')[0])
 			.Concat(Games.Values).Append("GameMgr").ToHashSet();
@@ -412,6 +420,7 @@ namespace BrainHost {
 				Apply(dgo, d.Value, index, made, null);
 			}
 			foreach (Component m in made) Fill(m, depth + 1);
+			if (Prefabs.Contains(key)) { go.transform.parent = null; Engine.MakeAsset(go); }
 			return t == typeof(GameObject) ? go : c;
 		}
 	}

@@ -1,5 +1,5 @@
 // Base of the game tests, driving the program as a player does through BrainHost.Player (Printed: every line it printed).
-// StartInRoom(): a fresh profile "Anna", the first daily test left by quitting and starting again, then the idle room.
+// StartInRoom(): a fresh profile "Anna", the first daily test left by quitting and starting again, the room's tutorial closed.
 // OpenGame(ident): Robo, the category, the game (a daily game: Prof's daily test, started again until it picks that game first), the tutorial closed, the countdown, until the first challenge is on screen.
 using System.Collections.Generic;
 using BrainHost;
@@ -20,8 +20,14 @@ public abstract class GameTest : EngineTest {
 
 	protected Player StartInRoom() {
 		Start("touch Create profile", "type Anna", "touch create", "touch female", "touch m_IconButtonArray2", "quit");
+		return EnterRoom();
+	}
+
+	// a start selecting the saved profile; on the first visit the room's tutorial is closed
+	Player EnterRoom() {
 		Engine.Reset();
 		Player player = Start("touch Anna");
+		if (ControlCenter().GetState() == WS_STATE.WS_TUTORIAL) player.Do("touch m_CloseButton");
 		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
 		return player;
 	}
@@ -34,8 +40,7 @@ public abstract class GameTest : EngineTest {
 				player.Do("touch Daily test");
 				if (setup.GetCurrentGameIdent() == ident) break;
 				Assert.True(i < 100, "the daily test never picked " + ident);
-				Engine.Reset();
-				player = Start("touch Anna");
+				player = EnterRoom();
 				setup = ControlCenter().m_GameSetup;
 			}
 		else {
