@@ -145,17 +145,15 @@ namespace BrainHost {
 		// each text that appears or changes on a shown TextMesh (active in hierarchy, renderer enabled)
 		void ScanTexts() {
 			var seen = new HashSet<TextMesh>();
-			foreach (IGrouping<GameObject, Component> g in Shown()) {
-				Renderer r = g.OfType<Renderer>().FirstOrDefault();
-				if (r != null && !r.enabled) continue;
-				foreach (TextMesh tm in g.OfType<TextMesh>()) {
+			foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null))
+				foreach (TextMesh tm in root.GetComponentsInChildren(typeof(TextMesh))) {
+					if (Own<Renderer>(tm.gameObject) is Renderer r && !r.enabled) continue;
 					if (tm.transform.parent?.parent?.name == "KeyboardScaler") continue;	// the keys' letters ("buttons" lists them)
 					seen.Add(tm);
 					if (m_Texts.TryGetValue(tm, out string old) && old == tm.text) continue;
 					m_Texts[tm] = tm.text;
 					if (!string.IsNullOrEmpty(tm.text)) Print("[text] " + tm.name + ": " + OneLine(tm.text));
 				}
-			}
 			foreach (TextMesh tm in m_Texts.Keys.Where(k => !seen.Contains(k)).ToList()) m_Texts.Remove(tm);
 		}
 

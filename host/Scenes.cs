@@ -24,7 +24,42 @@ namespace BrainHost {
 			"WS_Managers: WS_StatisticsManager WS_BrainWorkout WS_DailyTest WS_HotSeat WS_CharacterManager m_CharacterList=Einstein,Robo WS_TutorialScript WSTutorialScript WS_TrophyRoom WS_InviteMenu WS_FontMaterialArrayAssigner ProfileQuitMenu",
 			"WS_Timer: WS_Timer",
 			"CountdownRoot: GameCountdownScript",
-			"ResultScreenRoot: ResultScreenScript",
+			// the result screens (ResultScreenScript.cs:19-22: game, workout, daily test, new rank), each with its texts and buttons
+			// (:566-595; pressable after the last answer blocked the answer buttons: GameLogicBase.cs:218, MouseScript.cs:229)
+			"ResultScreenRoot: ResultScreenScript m_Root=ResultGame,ResultWorkout,ResultDaily,ResultRank m_BwGameName=BwGame0,BwGame1,BwGame2,BwGame3 m_BwScore=BwScore0,BwScore1,BwScore2,BwScore3 m_DtGameName=DtGame0,DtGame1,DtGame2,DtGame3 m_DtScore=DtScore0,DtScore1,DtScore2,DtScore3",
+			"ResultScreenRoot/ResultGame/m_TitleText: TextMesh MeshRenderer @ResultScreenScript.m_TitleText",
+			"ResultScreenRoot/ResultGame/m_GameText: TextMesh MeshRenderer @ResultScreenScript.m_GameText",
+			"ResultScreenRoot/ResultGame/m_CategoryText: TextMesh MeshRenderer @ResultScreenScript.m_CategoryText",
+			"ResultScreenRoot/ResultGame/m_RightAnswersText: TextMesh MeshRenderer @ResultScreenScript.m_RightAnswersText",
+			"ResultScreenRoot/ResultGame/m_RightScoreText: TextMesh MeshRenderer @ResultScreenScript.m_RightScoreText",
+			"ResultScreenRoot/ResultGame/m_WrongAnswersText: TextMesh MeshRenderer @ResultScreenScript.m_WrongAnswersText",
+			"ResultScreenRoot/ResultGame/m_WrongScoreText: TextMesh MeshRenderer @ResultScreenScript.m_WrongScoreText",
+			"ResultScreenRoot/ResultGame/m_TimeText: TextMesh MeshRenderer @ResultScreenScript.m_TimeText",
+			"ResultScreenRoot/ResultGame/m_TimeScoreText: TextMesh MeshRenderer @ResultScreenScript.m_TimeScoreText",
+			"ResultScreenRoot/ResultGame/m_TotalScoreText: TextMesh MeshRenderer @ResultScreenScript.m_TotalScoreText",
+			"ResultScreenRoot/ResultGame/m_SpecialEvent/m_EventText: TextMesh MeshRenderer @ResultScreenScript.m_EventText",	// :540 turns its parent
+			"ResultScreenRoot/ResultGame/m_SpecialEvent: ToolTipScript @ResultScreenScript.m_SpecialEvent",	// :361
+			"ResultScreenRoot/ResultGame/ContinueButton: ButtonScript m_strIdent=ContinueButton m_bOverrideBlock=True",
+			"ResultScreenRoot/ResultGame/ReplayButton: ButtonScript m_strIdent=ReplayButton m_bOverrideBlock=True @ResultScreenScript.m_RepeatButton",
+			"ResultScreenRoot/ResultWorkout/m_BwTitle: TextMesh MeshRenderer @ResultScreenScript.m_BwTitle",
+			"ResultScreenRoot/ResultWorkout/BwGame0: TextMesh MeshRenderer", "ResultScreenRoot/ResultWorkout/BwScore0: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultWorkout/BwGame1: TextMesh MeshRenderer", "ResultScreenRoot/ResultWorkout/BwScore1: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultWorkout/BwGame2: TextMesh MeshRenderer", "ResultScreenRoot/ResultWorkout/BwScore2: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultWorkout/BwGame3: TextMesh MeshRenderer", "ResultScreenRoot/ResultWorkout/BwScore3: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultWorkout/ContinueButton: ButtonScript m_strIdent=ContinueButton m_bOverrideBlock=True",
+			"ResultScreenRoot/ResultDaily/m_DtTitle: TextMesh MeshRenderer @ResultScreenScript.m_DtTitle",
+			"ResultScreenRoot/ResultDaily/m_BrainFitnessText: TextMesh MeshRenderer @ResultScreenScript.m_BrainFitnessText",
+			"ResultScreenRoot/ResultDaily/m_DtScoreTotal: TextMesh MeshRenderer @ResultScreenScript.m_DtScoreTotal",
+			"ResultScreenRoot/ResultDaily/DtGame0: TextMesh MeshRenderer", "ResultScreenRoot/ResultDaily/DtScore0: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultDaily/DtGame1: TextMesh MeshRenderer", "ResultScreenRoot/ResultDaily/DtScore1: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultDaily/DtGame2: TextMesh MeshRenderer", "ResultScreenRoot/ResultDaily/DtScore2: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultDaily/DtGame3: TextMesh MeshRenderer", "ResultScreenRoot/ResultDaily/DtScore3: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultDaily/ContinueButton: ButtonScript m_strIdent=ContinueButton m_bOverrideBlock=True",
+			"ResultScreenRoot/ResultRank/m_NrTitle: TextMesh MeshRenderer @ResultScreenScript.m_NrTitle",
+			"ResultScreenRoot/ResultRank/m_NrMessage: TextMesh MeshRenderer @ResultScreenScript.m_NrMessage",
+			"ResultScreenRoot/ResultRank/m_NrRankName: TextMesh MeshRenderer @ResultScreenScript.m_NrRankName",
+			"ResultScreenRoot/ResultRank/m_NrRankNumber: TextMesh MeshRenderer @ResultScreenScript.m_NrRankNumber",
+			"ResultScreenRoot/ResultRank/ContinueButton: ButtonScript m_strIdent=ContinueButton m_bOverrideBlock=True @ResultScreenScript.m_NewRankButtonOK",
 			"PlayerAwarenessRoot: PlayerAwarenessScript",
 			"SequenceRoot: SequenceScript",
 			"TimerBubble",
@@ -184,6 +219,8 @@ namespace BrainHost {
 			["PlayerStatistics.m_TextHighscorePositions"] = 11, ["PlayerStatistics.m_TextHighscoreNames"] = 11, ["PlayerStatistics.m_TextHighscoreValues"] = 11,	// PlayerStatistics.cs:695 [10]
 			["PlayerStatistics.m_DiagramAncors"] = 9, ["PlayerStatistics.m_CaldenderDays"] = 7, ["PlayerStatistics.m_CalendarBoxTex"] = 3,	// :997, :1097, :1139
 			["PlayerStatistics.m_CalendarAnchorX"] = 7, ["PlayerStatistics.m_CalendarAnchorY"] = 6,	// :1148 DayOfWeek, six week rows
+			["ResultScreenScript.m_BwGameIcons"] = 4, ["ResultScreenScript.m_BwHighscoreStars"] = 4, ["ResultScreenScript.m_BwTransformInGames"] = 4, ["ResultScreenScript.m_BwScaleInScore"] = 4,	// :712-750
+			["ResultScreenScript.m_DtGameIcons"] = 4, ["ResultScreenScript.m_DtHighscoreStars"] = 4, ["ResultScreenScript.m_DtTransformInGames"] = 4, ["ResultScreenScript.m_DtScaleInScore"] = 4,	// :780-818
 			["ResultScreenScript.m_TrophyTextures"] = 3, ["ResultScreenScript.m_PlayerRankIcons128"] = 16,
 		};
 
@@ -251,7 +288,8 @@ namespace BrainHost {
 		// a scene named by Application.LoadLevelAdditive; a name with no scene loads nothing, as in Unity
 		public static bool Load(string name) {
 			string[] table = Loaded.TryGetValue(name, out table) ? table
-				: Games.TryGetValue(name, out string logic) ? GameLines.GetValueOrDefault(name, new string[0]).Prepend("GameRoot: GameMgr " + logic).ToArray() : null;
+				: Games.TryGetValue(name, out string logic) ? GameLines.GetValueOrDefault(name, new string[0])
+					.Prepend("GameRoot/BG_Quit: ButtonScript m_strIdent=BG_Quit").Prepend("GameRoot: GameMgr " + logic).ToArray() : null;	// the game's leave button (LANBEVIAInterface.cs:55)
 			if (table == null) return false;
 			Build(table);
 			Engine.EndScene();
