@@ -110,29 +110,25 @@ namespace BrainHost {
 			"WS_EventMgr/Prof_FirstDaily: EventSequenceAuto m_strEventName=Prof_FirstDaily m_Events=Prof_FirstDaily_Say m_Durations=60 m_strCallbackFunction=LeaveFirstDailyEvent",	// :2776, SequenceScript.cs:52-247 pages it, receiver :2920
 			"WS_EventMgr/Prof_FirstDaily_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_FirstDaily",
 			// the idle room: WS_ControlCenter.cs:3690-3733; thought bubbles call the character's ButtonDown with their ident (RoboControl.cs:19, EinsteinControl.cs:19)
-			"WS_EventMgr/Chars_WhiteSpace_First: EventParallel m_strEventName=Chars_WhiteSpace_First m_Events=Chars_WhiteSpace_First_Say,TB_GAMESLIST,TB_STATISTICS",
+			"WS_EventMgr/Chars_WhiteSpace_First: EventParallel m_strEventName=Chars_WhiteSpace_First m_Events=Chars_WhiteSpace_First_Say,TB_GAMESLIST,TB_STATISTICS,TB_TROPHY,TB_INVITE,TB_OTHER_GAMES,TB_HELP_WS",
 			"WS_EventMgr/Chars_WhiteSpace_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_WhiteSpace_First",
-			"WS_EventMgr/Chars_WhiteSpace: EventParallel m_strEventName=Chars_WhiteSpace m_Events=Chars_WhiteSpace_Say,TB_GAMESLIST,TB_STATISTICS",
+			"WS_EventMgr/Chars_WhiteSpace: EventParallel m_strEventName=Chars_WhiteSpace m_Events=Chars_WhiteSpace_Say,TB_GAMESLIST,TB_STATISTICS,TB_TROPHY,TB_INVITE,TB_OTHER_GAMES,TB_HELP_WS",
 			"WS_EventMgr/Chars_WhiteSpace_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_WhiteSpace",
 			"WS_EventMgr/Chars_DailyTest_First: EventParallel m_strEventName=Chars_DailyTest_First m_Events=Chars_DailyTest_First_Say,TB_DAILY",
 			"WS_EventMgr/Chars_DailyTest_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_DailyTest_First",
 			"WS_EventMgr/Chars_DailyTest: EventParallel m_strEventName=Chars_DailyTest m_Events=Chars_DailyTest_Say,TB_DAILY",
 			"WS_EventMgr/Chars_DailyTest_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_DailyTest",
-			// the first visit of the room without a daily score (WS_ControlCenter.cs:2638-2672): a word, then the room's tutorial
-			"WS_EventMgr/Chars_Dailytest_Aborted: EventSpeechBubble m_strEventName=Chars_Dailytest_Aborted m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_Dailytest_Aborted",
-			"WS_EventMgr/Tutorial_WhiteSpace: EventSequenceInput m_strEventName=Tutorial_WhiteSpace m_Events=Tutorial_WhiteSpace_Page",	// WS_TutorialScript.cs:55
-			"WS_EventMgr/Tutorial_WhiteSpace_Page: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Tutorial_WhiteSpace",
 			"WS_EventMgr/TB_GAMESLIST: EventThoughtBubble m_strCharIdent=Robo m_strBubbleLocaIdent=TBubble_GAMESLIST m_strCallbackIdent=GAMESLIST",
 			"WS_EventMgr/TB_STATISTICS: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_Stats m_strCallbackIdent=STATISTICS",
 			"WS_EventMgr/TB_DAILY: EventThoughtBubble m_strCharIdent=Prof m_strBubbleLocaIdent=TBubble_DAILY m_strCallbackIdent=DAILY",
 			"WS_EventMgr/RoboKlicked: EventSpeechBubble m_strEventName=RoboKlicked m_strCharIdent=Robo m_strBubbleLocaIdent=RoboKlicked",	// RoboControl.cs:26
 			"WS_EventMgr/Chars_IdleGameWindow: EventCharTexChange m_strEventName=Chars_IdleGameWindow",	// WS_ControlCenter.cs:3511
-			"WS_EventMgr/Chars_GamesList_Categories: EventSpeechBubble m_strEventName=Chars_GamesList_Categories m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Categories",	// GameSetupDisplay.cs:568
-			"WS_EventMgr/Chars_GamesList_Games: EventSpeechBubble m_strEventName=Chars_GamesList_Games m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Games",
-			"WS_EventMgr/Chars_Game: EventSpeechBubble m_strEventName=Chars_Game m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_Game",
-			// a game's tutorial (WS_TutorialScript.cs:128, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
-			"WS_EventMgr/Tutorial_Start: EventCharTexChange m_strEventName=Tutorial_Start",
-			"WS_EventMgr/Tutorial_End: EventCharTexChange m_strEventName=Tutorial_End",
+			"WS_EventMgr/Chars_GamesList_Categories: EventParallel m_strEventName=Chars_GamesList_Categories m_Events=Chars_GamesList_Categories_Say,TB_HELP_GL_CAT",	// GameSetupDisplay.cs:568
+			"WS_EventMgr/Chars_GamesList_Categories_Say: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Categories",
+			"WS_EventMgr/Chars_GamesList_Games: EventParallel m_strEventName=Chars_GamesList_Games m_Events=Chars_GamesList_Games_Say,TB_HELP_GL_GAM",
+			"WS_EventMgr/Chars_GamesList_Games_Say: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Games",
+			"WS_EventMgr/Chars_Game: EventParallel m_strEventName=Chars_Game m_Events=Chars_Game_Say,TB_HELP,TB_SCIENCE,TB_SCIENCE_SITE",	// with a game's help and science bubbles (EinsteinControl.cs:109-136)
+			"WS_EventMgr/Chars_Game_Say: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_Game",
 			// the result screen's words (ResultScreenScript.cs:394-420, :706)
 			"WS_EventMgr/Chars_ResultFirst: EventSpeechBubble m_strEventName=Chars_ResultFirst m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_ResultFirst",
 			"WS_EventMgr/Chars_Result: EventSequenceInput m_strEventName=Chars_Result m_Events=Chars_Result_0,Chars_Result_1,Chars_Result_2,Chars_Result_3",
@@ -193,6 +189,7 @@ namespace BrainHost {
 
 		static Scenes() {
 			AddDailyGames(); AddCalcGames(); AddVisionGames(); AddMemoryGames(); AddLogicGames();
+			AddScreens();
 		}
 
 		// array lengths the code's own use implies ("Type.field")
@@ -213,7 +210,6 @@ namespace BrainHost {
 			["PlayerAwarenessScript.m_AnswerButtons"] = 4, ["WS_DailyTest.m_GameIcons"] = 4,
 			["AnimFading.m_FadeObjects"] = 1,	// AnimFading.cs:68 [0]
 			["GameCountdownScript.NumberTextureNames"] = 3,	// GameCountdownScript.cs:73, :188-200 "3, 2, 1"
-			["AnimScaling.m_ScalingObjects"] = 1,	// AnimScaling.cs:152-200 ends (and calls back) only in the loop over its objects
 			["ResultScreenScript.m_Root"] = 4, ["ResultScreenScript.m_ResultWindowsBG"] = 4, ["ResultScreenScript.m_ResultWindowsFG"] = 4,	// ResultScreenScript.cs:19-22 SCREEN_* 0..3
 			["ResultScreenScript.m_ResultTextureNamesBG"] = 4, ["ResultScreenScript.m_ResultTextureNamesFG"] = 4,
 			["PlayerStatistics.m_TextHighscorePositions"] = 11, ["PlayerStatistics.m_TextHighscoreNames"] = 11, ["PlayerStatistics.m_TextHighscoreValues"] = 11,	// PlayerStatistics.cs:695 [10]
@@ -278,7 +274,8 @@ namespace BrainHost {
 
 		public static void BuildMain() {
 			s_Placed.Clear();
-			Build(Main.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
+			// a game's tutorial (WS_TutorialScript.cs:99, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
+			Build(Main.Concat(ScreenLines).Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
 				.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
 			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
@@ -353,6 +350,7 @@ namespace BrainHost {
 					FieldInfo f = c.GetType().GetField(kv[0]);
 					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					string v = kv[1].Replace("#", index.ToString());
+					if (!f.FieldType.IsArray && v.Contains(',')) v = v.Split(',')[index];	// one value per element of the array the object is in
 					if (typeof(Object).IsAssignableFrom(et)) refs.Add((c, f, v));
 					else if (f.FieldType.IsArray) {
 						string[] n = v.Split(',');
@@ -457,6 +455,7 @@ namespace BrainHost {
 				GameObject dgo = d.Key == key ? go : go.transform.Find(d.Key.Substring(key.Length + 1)).gameObject;
 				Apply(dgo, d.Value, index, made, null);
 			}
+			if (Shapes.TryGetValue(key, out Action<GameObject> shape)) shape(go);
 			foreach (Component m in made) Fill(m, depth + 1);
 			if (Prefabs.Contains(key)) { go.transform.parent = null; Engine.MakeAsset(go); }
 			return t == typeof(GameObject) ? go : c;
