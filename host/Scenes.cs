@@ -224,6 +224,7 @@ namespace BrainHost {
 		static readonly HashSet<string> Skip = new HashSet<string> {
 			"MouseScript.m_Hovering", "MouseScript.m_currentCollider",
 			"MouseScript.m_RenderTextureCam",	// set by GameSetupDisplay.SetGameCamera (GameSetupDisplay.cs:357) when a game window shows
+			"GameLogicBase.m_TimerScript",	// a game's scene can't point into the main scene: GameLogicBase.cs:117-127 finds it by name and starts the first timer then
 		};
 
 		// where the scene put a field's object: under another field's object of the same script, which the code
@@ -367,7 +368,7 @@ namespace BrainHost {
 						go.AddComponent(typeof(MeshRenderer));
 						go.AddComponent(typeof(Collider));
 					}
-					if (c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase)) s_Placed[c.GetType()] = c;
+					if (refs != null && c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase)) s_Placed[c.GetType()] = c;	// a scene's script, not a prefab's (Data)
 				}
 			}
 		}
