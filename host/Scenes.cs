@@ -107,8 +107,9 @@ namespace BrainHost {
 			"WS_EventMgr/Prof_CreateGender: EventCharTexChange", "WS_EventMgr/Prof_CreateIcon: EventCharTexChange",
 			"WS_EventMgr/Chars_Out2: EventCharTexChange m_strEventName=Chars_Out2 m_FollowUpEvent=Chars_Out2_Restart",	// ProfileDisplayScript.cs:2946 profile change
 			"WS_EventMgr/Chars_Out2_Restart: EventCharTexChange m_strCallbackFunction=RestartBrainGame",	// WS_ControlCenter.cs:3774, reached by name only
-			"WS_EventMgr/Prof_FirstDaily: EventSequenceAuto m_strEventName=Prof_FirstDaily m_Events=Prof_FirstDaily_Say m_Durations=60 m_strCallbackFunction=LeaveFirstDailyEvent",	// :2776, SequenceScript.cs:52-247 pages it, receiver :2920
-			"WS_EventMgr/Prof_FirstDaily_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_FirstDaily",
+			// (its second page opens the pager's buttons, SequenceScript.cs:52-60; the last page's close or forward ends it)
+			"WS_EventMgr/Prof_FirstDaily: EventSequenceAuto m_strEventName=Prof_FirstDaily m_Events=Prof_FirstDaily_Say,Prof_FirstDaily_Go m_Durations=3,60 m_strCallbackFunction=LeaveFirstDailyEvent",	// :2776, SequenceScript.cs:52-247 pages it, receiver :2920
+			"WS_EventMgr/Prof_FirstDaily_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_FirstDaily", "WS_EventMgr/Prof_FirstDaily_Go: EventCharTexChange",
 			// the idle room: WS_ControlCenter.cs:3690-3733; thought bubbles call the character's ButtonDown with their ident (RoboControl.cs:19, EinsteinControl.cs:19)
 			"WS_EventMgr/Chars_WhiteSpace_First: EventParallel m_strEventName=Chars_WhiteSpace_First m_Events=Chars_WhiteSpace_First_Say,TB_GAMESLIST,TB_STATISTICS,TB_TROPHY,TB_INVITE,TB_OTHER_GAMES,TB_HELP_WS",
 			"WS_EventMgr/Chars_WhiteSpace_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_WhiteSpace_First",
@@ -162,7 +163,14 @@ namespace BrainHost {
 			["PlayerStatistics"] = new[] { "PlayerStatisticsLogic: PlayerStatistics" },
 			["TrophyRoom"] = new[] { "TrophyRoomRoot: TrophyRoomScript" },
 			["InviteMenu"] = new[] { "InviteMenuRoot: InviteScript" },
-			["hotseat"] = new[] { "HotseatRoot: HotseatScript", "HotseatRoot/PlayerCount/Header/Title: TextMesh MeshRenderer" },
+			["hotseat"] = new[] { "HotseatRoot: HotseatScript", "HotseatRoot/PlayerCount/Header/Title: TextMesh MeshRenderer",
+				// the player count, the round's and the final result's buttons (HotseatScript.cs:202-256)
+				"HotseatRoot/PlayerCount/Players2: ButtonScript m_strIdent=player_count m_strCallbackParam=2",
+				"HotseatRoot/PlayerCount/Players3: ButtonScript m_strIdent=player_count m_strCallbackParam=3",
+				"HotseatRoot/PlayerCount/Players4: ButtonScript m_strIdent=player_count m_strCallbackParam=4",
+				"HotseatRoot/GameResult/Continue: ButtonScript m_strIdent=game_result m_strCallbackParam=ok",
+				"HotseatRoot/FinalResult/Ok: ButtonScript m_strIdent=final m_strCallbackParam=ok",
+				"HotseatRoot/FinalResult/Again: ButtonScript m_strIdent=final m_strCallbackParam=again" },
 		};
 
 		// game ident (scene name) -> its GameLogicBase class (notes/games.md section 2)
@@ -217,7 +225,15 @@ namespace BrainHost {
 			["PlayerStatistics.m_CalendarAnchorX"] = 7, ["PlayerStatistics.m_CalendarAnchorY"] = 6,	// :1148 DayOfWeek, six week rows
 			["ResultScreenScript.m_BwGameIcons"] = 4, ["ResultScreenScript.m_BwHighscoreStars"] = 4, ["ResultScreenScript.m_BwTransformInGames"] = 4, ["ResultScreenScript.m_BwScaleInScore"] = 4,	// :712-750
 			["ResultScreenScript.m_DtGameIcons"] = 4, ["ResultScreenScript.m_DtHighscoreStars"] = 4, ["ResultScreenScript.m_DtTransformInGames"] = 4, ["ResultScreenScript.m_DtScaleInScore"] = 4,	// :780-818
-			["ResultScreenScript.m_TrophyTextures"] = 3, ["ResultScreenScript.m_PlayerRankIcons128"] = 16,
+			["ResultScreenScript.m_TrophyTextures"] = 3,
+			// the hot seat's five states (HotseatScript.cs:34-39), four windows, four players' lines, 4x4 scores (:840)
+			["HotseatScript.m_States"] = 5, ["HotseatScript.m_HotseatWindowsBG"] = 4, ["HotseatScript.m_HotseatWindowsFG"] = 4,
+			["HotseatScript.m_HotseatTextureNamesBG"] = 4, ["HotseatScript.m_HotseatTextureNamesFG"] = 4, ["HotseatScript.m_GameResultPlayerNames"] = 4,
+			["HotseatScript.m_GameResultScores"] = 4, ["HotseatScript.m_GameResultLines"] = 4, ["HotseatScript.m_FinalResultLines"] = 4,
+			["HotseatScript.m_IconGameResultScorestars"] = 4, ["HotseatScript.m_GameResultTransformInLines"] = 4, ["HotseatScript.m_FinalResultPlayerNames"] = 4,
+			["HotseatScript.m_FinalResultScores"] = 16, ["HotseatScript.m_FinalResultTotalScore"] = 4, ["HotseatScript.m_IconFinalResultGames"] = 4,
+			["HotseatScript.m_IconFinalResultScorestars"] = 4, ["HotseatScript.m_FinalResultFadeInScores"] = 4, ["HotseatScript.m_FinalResultScaleInScores"] = 4,
+			["HotseatScript.m_FinalResultTransformInLines"] = 4, ["ResultScreenScript.m_PlayerRankIcons128"] = 16,
 		};
 
 		// fields the code sets at run time, not in the scene
@@ -254,6 +270,10 @@ namespace BrainHost {
 			["ProfileDisplayScript.m_FemaleButton"] = "ButtonScript m_strIdent=gender m_strCallbackParam=female",	// :1121-1140
 			["ProfileDisplayScript.m_MaleButton"] = "ButtonScript m_strIdent=gender m_strCallbackParam=male",
 			["ProfileDisplayScript.m_IconButtonArray"] = "ButtonScript m_strIdent=icon m_strCallbackParam=#",	// :1142-1158
+			["HotseatScript.m_PlayerNameOkButton"] = "ButtonScript m_strIdent=names m_strCallbackParam=ok",	// HotseatScript.cs:216-241
+			["HotseatScript.m_PlayerNameClearButton"] = "ButtonScript m_strIdent=names m_strCallbackParam=clear",
+			["HotseatScript.m_PlayerNameBackButton"] = "ButtonScript m_strIdent=names m_strCallbackParam=back",
+			["HotseatScript.m_PlayerNameChooseProfile"] = "ButtonScript m_strIdent=names m_strCallbackParam=profile",
 			["GameSetupDisplay.m_GameSelectionButton/Button_SelectGame"] = "ButtonScript m_strIdent=GameButton",	// GameSetupDisplay.cs:1176-1184, :697
 			["GameSetupDisplay.m_GameSelectionButton/Button_Highscore"] = "ButtonScript m_strIdent=HighScore",	// :718
 			// (pressable while a tutorial blocks the answer buttons: WS_ControlCenter.cs:3747, MouseScript.cs:446)
@@ -276,8 +296,10 @@ namespace BrainHost {
 		public static void BuildMain() {
 			s_Placed.Clear();
 			// a game's tutorial (WS_TutorialScript.cs:99, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
-			Build(Main.Concat(ScreenLines).Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
-				.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
+			// (also for 03_daily_pos_neg_zero, a game of GameConfig.cs:36 whose scene is not in the repository)
+			IEnumerable<string> idents = Games.Keys.Append("03_daily_pos_neg_zero");
+			Build(Main.Concat(ScreenLines).Concat(idents.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
+				.Concat(idents.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
 			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
 			Engine.EndScene();
@@ -347,8 +369,9 @@ namespace BrainHost {
 					f.SetValue(owner, f.FieldType == typeof(GameObject) ? go : go.GetComponent(f.FieldType));
 				} else if (tok.Contains('=')) {
 					string[] kv = tok.Split('=');
-					Component c = mine.Last(x => x.GetType().GetField(kv[0]) != null);
+					Component c = mine.Last(x => x.GetType().GetField(kv[0]) != null || x.GetType().GetProperty(kv[0]) != null);
 					FieldInfo f = c.GetType().GetField(kv[0]);
+					if (f == null) { c.GetType().GetProperty(kv[0]).SetValue(c, kv[1]); continue; }	// a property of the engine's (TextMesh.text)
 					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					string v = kv[1].Replace("#", index.ToString());
 					if (!f.FieldType.IsArray && v.Contains(',')) v = v.Split(',')[index];	// one value per element of the array the object is in

@@ -73,7 +73,8 @@ namespace UnityEngine {
 	}
 
 	public class TextMesh : Component {
-		public string text = "";
+		string m_strText = "";
+		public string text { get => m_strText; set => m_strText = value ?? ""; }	// as Unity's: never null
 		public Font font;
 		public float characterSize = 1f, lineSpacing = 1f;
 	}
