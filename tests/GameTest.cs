@@ -1,7 +1,8 @@
 // Base of the game tests, driving the program as a player does through BrainHost.Player (Printed: every line it printed).
-// StartInRoom(): a fresh profile "Anna", the first daily test left by quitting and starting again, the room's tutorial closed.
+// StartInRoom(): a fresh profile "Anna", the first daily test left by quitting and starting again, the room's tutorial closed (EnterRoom(): a start again).
 // OpenGame(ident): Robo, the category, the game (a daily game: Prof's daily test, started again until it picks that game first), the tutorial closed, the countdown, until the first challenge is on screen.
 using System.Collections.Generic;
+using System.Linq;
 using BrainHost;
 using UnityEngine;
 using Xunit;
@@ -24,9 +25,11 @@ public abstract class GameTest : EngineTest {
 	}
 
 	// a start selecting the saved profile; on the first visit the room's tutorial is closed
-	Player EnterRoom() {
+	protected Player EnterRoom() {
 		Engine.Reset();
+		int from = Printed.Count;
 		Player player = Start("touch Anna");
+		if (Printed.Skip(from).Any(l => l.EndsWith(HelperFunctions.GetLocalization().GetLocalized("Chars_Dailytest_Aborted")))) player.Do("wait 3");	// Prof's words before the tour
 		if (ControlCenter().GetState() == WS_STATE.WS_TUTORIAL) player.Do("touch m_CloseButton");
 		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
 		return player;
