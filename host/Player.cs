@@ -16,6 +16,7 @@ namespace BrainHost {
 		public Action<string> Echo = s => { };
 		List<string> m_Out = new List<string>();
 		Dictionary<TextMesh, string> m_Texts = new Dictionary<TextMesh, string>();
+		Dictionary<TextMesh, string> m_Inks = new Dictionary<TextMesh, string>();
 
 		public Player() {
 			Engine.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -118,7 +119,8 @@ namespace BrainHost {
 			return shown.Where(g => {
 				Collider c = g.OfType<Collider>().FirstOrDefault();
 				Transform parent = g.Key.transform.parent;
-				if (g.OfType<ButtonScript>().Any()) return c == null ? Engine.IsPlaceholder(g.Key) : c.enabled;
+				if (g.OfType<ButtonScript>().FirstOrDefault() is ButtonScript b)	// SetVisible(false, false) moves its collider away (ButtonScript.cs:385-388)
+					return (c == null ? Engine.IsPlaceholder(g.Key) : c.enabled) && !(b.m_CollisionPlane != null && b.m_CollisionPlane.localPosition.x == 99999f);
 				return c != null && c.enabled && parent != null && shown[parent.gameObject].Any(x => x is ButtonScript || x is CharacterControl);
 			}).Select(g => g.Key).ToList();
 		}
@@ -130,7 +132,9 @@ namespace BrainHost {
 
 		static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
-		static IEnumerable<string> TextsUnder(GameObject go) => go.GetComponentsInChildren(typeof(TextMesh)).Select(t => ((TextMesh)t).text).Where(t => t != "");
+		// the texts shown on it (ButtonScript.SetVisible hides a button's text with its collider)
+		static IEnumerable<string> TextsUnder(GameObject go) => go.GetComponentsInChildren(typeof(TextMesh)).Where(t => Own<Renderer>(t.gameObject)?.enabled != false)
+			.Select(t => ((TextMesh)t).text).Where(t => t != "");
 
 		// a button's ident and param, or a character's ident
 		static string Ident(GameObject go) => Own<ButtonScript>(go) is ButtonScript b ? b.m_strIdent + " " + b.m_strCallbackParam
@@ -149,14 +153,24 @@ namespace BrainHost {
 			var seen = new HashSet<TextMesh>();
 			foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null))
 				foreach (TextMesh tm in root.GetComponentsInChildren(typeof(TextMesh))) {
-					if (Own<Renderer>(tm.gameObject) is Renderer r && !r.enabled) continue;
+					Renderer r = Own<Renderer>(tm.gameObject);
+					if (r != null && !r.enabled) continue;
 					if (tm.transform.parent?.parent?.name == "KeyboardScaler") continue;	// the keys' letters ("buttons" lists them)
 					seen.Add(tm);
-					if (m_Texts.TryGetValue(tm, out string old) && old == tm.text) continue;
-					m_Texts[tm] = tm.text;
-					if (!string.IsNullOrEmpty(tm.text)) Print("[text] " + tm.name + ": " + OneLine(tm.text));
+					if (!m_Texts.TryGetValue(tm, out string old) || old != tm.text) {
+						m_Texts[tm] = tm.text;
+						if (!string.IsNullOrEmpty(tm.text)) Print("[text] " + tm.name + ": " + OneLine(tm.text));
+					}
+					// in a game, a text's colour can be the challenge (StroopTestGameLogic.cs:578) or the judgement (NumpadScript.cs:221)
+					Color c = r == null || !PathOf(tm.gameObject).StartsWith("GameRoot/") ? Color.white : r.material.color;
+					string ink = c.r == c.g && c.g == c.b && (c.r == 1f || c.r == 0f) ? "" : string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", c.r, c.g, c.b);
+					if (tm.text == "" || m_Inks.GetValueOrDefault(tm, "") == ink) continue;
+					m_Inks[tm] = ink;
+					if (ink == "") continue;
+					m_Out.Add("[colour] " + tm.name + ": " + OneLine(tm.text) + " in " + ink);	// each, in the objects' order
+					Echo(m_Out.Last());
 				}
-			foreach (TextMesh tm in m_Texts.Keys.Where(k => !seen.Contains(k)).ToList()) m_Texts.Remove(tm);
+			foreach (TextMesh tm in m_Texts.Keys.Where(k => !seen.Contains(k)).ToList()) { m_Texts.Remove(tm); m_Inks.Remove(tm); }
 		}
 
 		void Print(string line) {

@@ -240,7 +240,7 @@ namespace BrainHost {
 		static readonly HashSet<string> Skip = new HashSet<string> {
 			"MouseScript.m_Hovering", "MouseScript.m_currentCollider",
 			"MouseScript.m_RenderTextureCam",	// set by GameSetupDisplay.SetGameCamera (GameSetupDisplay.cs:357) when a game window shows
-			"GameLogicBase.m_TimerScript",	// a game's scene can't point into the main scene: GameLogicBase.cs:117-127 finds it by name and starts the first timer then
+			"GameLogicBase.m_TimerScript",	// a game's scene can't point into the main scene: GameLogicBase.cs:125-135 finds it by name and starts the first timer then
 		};
 
 		// where the scene put a field's object: under another field's object of the same script, which the code
@@ -336,7 +336,7 @@ namespace BrainHost {
 				} else f.SetValue(c, Ref(objs, names, f.FieldType));
 			}
 			foreach (Component c in made) {
-				if (c is Renderer r) r.materials = new[] { new Material(), new Material(), new Material(), new Material() };	// as a placeholder's
+				if (c is Renderer r) r.materials = Enumerable.Range(0, 4).Select(i => new Material { mainTexture = new Texture() }).ToArray();	// as a placeholder's
 				Fill(c, 0);
 			}
 			// a scene object whose script has a render camera is drawn into the game window: MouseScript.cs:127-152 hits it
@@ -396,7 +396,8 @@ namespace BrainHost {
 			}
 		}
 
-		static object Value(string v, Type t) => t.IsEnum ? Enum.Parse(t, v) : Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
+		static object Value(string v, Type t) => t.IsEnum ? Enum.Parse(t, v) : t == typeof(Color) ? Activator.CreateInstance(t, v.Split(';').Select(f => Value(f, typeof(float))).ToArray())	// "r;g;b;a"
+			: Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
 
 		static GameObject Path(List<GameObject> roots, string path) {
 			GameObject go = null;
@@ -428,7 +429,8 @@ namespace BrainHost {
 					else if (ft.IsArray) {
 						Type et = ft.GetElementType();
 						bool obj = typeof(Object).IsAssignableFrom(et);
-						Array a = (Array)v ?? Array.CreateInstance(et, Lengths.TryGetValue(key, out int n) ? n : 0);
+						bool sized = Lengths.TryGetValue(key, out int n);	// the scene's array replaces a field initializer's
+						Array a = (Array)v is Array x && (!sized || x.Length == n) ? x : Array.CreateInstance(et, n);
 						for (int i = 0; i < a.Length; i++)
 							if (obj && (Object)a.GetValue(i) == null) a.SetValue(Make(et, f.Name + i, At(c, t, f.Name, depth), depth, false, key, i), i);
 							else if (et == typeof(string) && a.GetValue(i) == null) a.SetValue("", i);
