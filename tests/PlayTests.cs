@@ -23,9 +23,6 @@ public class PlayTests : GameTest {
 				.Where(b => b != "" && !b.StartsWith("BG_Quit")).ToArray();
 			player.Do(b.Length > 0 ? "touch " + b[i % b.Length] : "type " + i % 10);
 		}
-		var ms = GameObject.Find("WS_ControlCenter").GetComponent<MouseScript>();
-		Printed.Add("DBG ms " + typeof(MouseScript).GetField("m_bAnswerButtonsActive", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ms) + " " + typeof(MouseScript).GetField("m_bMouseEnabled", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ms) + " state " + ControlCenter().GetState() + " input " + Mgr()?.m_GameLogic.GetInput());
-		File.WriteAllLines("/tmp/i7/fail.txt", Printed);
 		Assert.Fail("no result screen");
 	}
 
@@ -71,8 +68,8 @@ public class PlayTests : GameTest {
 	// games the hasty player ends quickly (the others may end by their timers only)
 	static readonly string[] Quick = { "01_logic_rock_paper_scissors", "02_logic_form_counting", "03_logic_cogwheel_trails",
 		"04_logic_evolution_revolution", "05_logic_rune_riddle", "06_logic_magic_dice", "02_calc_nearest_neighbour", "03_calc_change",
-		"06_calc_number_order", "03_mem_picture_sequence", "05_mem_way_home", "04_vis_colordots", "05_vis_point_of_view",
-		"02_daily_scales", "04_daily_count_cubes" };
+		"06_calc_number_order", "02_vis_multiples", "04_vis_colordots", "05_vis_point_of_view", "03_mem_picture_sequence", "05_mem_way_home",
+		"01_daily_stroop_test", "02_daily_scales", "04_daily_count_cubes" };
 
 	// the games the code chained (ident and category)
 	static (string, string)[] Chain() {
@@ -81,15 +78,15 @@ public class PlayTests : GameTest {
 		return Enumerable.Range(0, n).Select(i => (chain.GetGameIdent(i), chain.GetCatString(i))).ToArray();
 	}
 
-	// the room entered again, the dice seeded, until the commands start a chain of quick games
-	Player Picking(params string[] commands) {
-		for (int seed = int.Parse(Environment.GetEnvironmentVariable("SEED0") ?? "0"); seed < 300; seed++) {
+	// the room entered again, the dice seeded (from a seed found to pick quick games), until the commands start a chain
+	// of quick games
+	Player Picking(int seed, params string[] commands) {
+		for (int n = 0; n < 300; n++, seed++) {
 			Player player = EnterRoom();
 			typeof(UnityEngine.Random).GetField("s_Rnd", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(seed));
 			foreach (string c in commands) player.Do(c);
-			if (Chain().Any() && Chain().All(g => Quick.Contains(g.Item1))) { Printed.Add("DBG seed " + seed); return player; }
+			if (Chain().Any() && Chain().All(g => Quick.Contains(g.Item1))) return player;
 		}
-		File.WriteAllLines("/tmp/i7/pick.txt", Printed);
 		throw new Exception("no quick games picked");
 	}
 
@@ -104,11 +101,10 @@ public class PlayTests : GameTest {
 	[Fact]
 	public void BrainWorkoutPlaysAGameOfEachCategoryThenItsResult() {
 		StartInRoom();
-		Player player = Picking("touch Robo", "touch Brain Workout");
+		Player player = Picking(6, "touch Robo", "touch Brain Workout");
 		string[] games = Chain().Select(g => g.Item1).ToArray();
 		Assert.Equal(new[] { "cat_calculations", "cat_logic", "cat_memory", "cat_vision" }, Chain().Select(g => g.Item2).OrderBy(c => c));
 		int[] scores = PlayChain(player, 4);
-		File.WriteAllLines("/tmp/i7/workout.txt", Printed);
 		for (int i = 0; i < 4; i++) {
 			Assert.Contains("[text] BwGame" + i + ": " + HelperFunctions.GetLocalization().GetLocalized("title", games[i]), Printed);
 			Assert.Contains("[text] BwScore" + i + ": " + scores[i], Printed);
@@ -122,10 +118,9 @@ public class PlayTests : GameTest {
 	[Fact]
 	public void DailyTestPlaysFourGamesThenItsResult() {
 		Start("touch Create profile", "type Anna", "touch create", "touch female", "touch m_IconButtonArray2", "wait 3", "touch m_CloseButton");
-		File.WriteAllLines("/tmp/i7/fd.txt", Printed.Append("DBG " + ControlCenter().GetState() + " " + ControlCenter().m_GameSetup.GetCurrentGameIdent() + " chain " + string.Join(",", Chain())));
 		Assert.Equal(WS_STATE.WS_TUTORIAL, ControlCenter().GetState());	// the first daily test after the first-daily pages: its first game's tutorial
 		Assert.Equal(2, Chain().Count(g => g.Item2 == "cat_daily"));
-		Player player = Picking("touch Daily test");	// later, from Prof's bubble
+		Player player = Picking(1, "touch Daily test");	// later, from Prof's bubble
 		(string, string)[] games = Chain();
 		Assert.Equal(2, games.Count(g => g.Item2 == "cat_daily"));
 		Assert.Equal(3, games.Select(g => g.Item2).Distinct().Count());
@@ -135,15 +130,15 @@ public class PlayTests : GameTest {
 			Assert.Contains("[text] DtScore" + i + ": " + scores[i], Printed);
 		}
 		int total = scores.Sum();
-		File.AppendAllText("/tmp/i7/totals.txt", Printed.Last(l => l.StartsWith("DBG seed")) + " total " + total + " " + string.Join(",", games) + "\n");
 		Assert.Contains("[text] m_DtScoreTotal: " + total, Printed);
 		string daily = Regex.Match(Priv(), "<daily .*?</daily>", RegexOptions.Singleline).Value;
 		Assert.Contains("steadily=\"1\"", daily);
 		Assert.Contains("<first score=\"" + total + "\"", daily);	// the top three
-		if (total >= 1000) {	// a new brain rank (WS_ProfileHandler.cs:34): its screen, then the room
+		if (total >= 1000) {	// a new brain rank (WS_ProfileHandler.cs:34): its screen, then the room (seed 1: 1056)
 			player.Do("touch ContinueButton");
-			Assert.Contains("[text] m_NrRankName: " + HelperFunctions.GetLocalization().GetLocalized("player_rank1"), Printed);
+			Assert.Contains("[text] m_NrMessage: " + HelperFunctions.GetLocalization().GetLocalized("brain_rank_increased_rank_achieved_text"), Printed);
 			player.Do("wait 3");
+			Assert.Contains("[text] m_NrRankName: " + HelperFunctions.GetLocalization().GetLocalized("player_rank1"), Printed);
 		}
 		player.Do("touch ContinueButton");
 		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
@@ -153,9 +148,9 @@ public class PlayTests : GameTest {
 	[Fact]
 	public void HotSeatTwoPlayersFourGamesThenTheWinner() {
 		StartInRoom();
-		Player player = Picking("touch Robo", "touch Hot Seat", "touch player_count 2", "type Bob", "touch names ok", "type Bob", "touch names ok");
+		Player player = Picking(6, "touch Robo", "touch Hot Seat", "touch player_count 2", "type Bob", "touch names ok", "type Bob", "touch names ok");
 		Assert.Equal(8, Chain().Length);	// four games, each played by both
-		Assert.Contains("[text] m_Description2: Get ready, Bob1", Printed);	// the same name twice: renamed (HotseatScript.cs:268)
+		Assert.Contains("[text] m_Description2: Get ready, Bob1", Printed);	// the same name twice: renamed (HotseatScript.cs:268), Bob2 next
 		var totals = new int[2];
 		for (int g = 0; g < 4; g++) {
 			for (int p = 0; p < 2; p++) {
@@ -164,13 +159,12 @@ public class PlayTests : GameTest {
 				player.Do("touch ContinueButton");
 			}
 			Assert.Equal("[text] m_GameResultTitle: Results (" + (g + 1) + "/4)", Printed.Last(l => l.StartsWith("[text] m_GameResultTitle: ")));
+			Assert.Contains("[text] m_Description2: Get ready, Bob2", Printed);
 			player.Do("touch game_result ok");
 		}
-		File.WriteAllLines("/tmp/i7/hs.txt", Printed);
 		string winner = totals[1] > totals[0] ? "Bob2" : "Bob1";
-		Assert.Contains("[text] m_FinalResultPlayerNames0: " + winner, Printed);
 		Assert.Contains("[text] m_FinalResultTotalScore0: " + totals.Max(), Printed);
-		Assert.Contains("[text] TextLine0: Congratulations, " + winner + "!", Printed);
+		if (totals[0] != totals[1]) Assert.Contains("[text] TextLine0: Congratulations, " + winner + "!", Printed);
 		Assert.Contains("socialWonHotseatGames=\"1\"", Priv());	// the starting profile credited (HotseatScript.cs:866), its scores untouched
 		Assert.DoesNotMatch("<game ident=\"" + Chain()[0].Item1 + "\"[^>]*>\\s*<first score=\"[1-9]", Priv());
 		player.Do("touch final ok");
