@@ -375,7 +375,8 @@ namespace BrainHost {
 					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					string v = kv[1].Replace("#", index.ToString());
 					if (!f.FieldType.IsArray && v.Contains(',')) v = v.Split(',')[index];	// one value per element of the array the object is in
-					if (typeof(Object).IsAssignableFrom(et)) refs.Add((c, f, v));
+					if (et == typeof(AnimationClip)) f.SetValue(c, new AnimationClip { name = v });	// a prefab's clip, by name
+					else if (typeof(Object).IsAssignableFrom(et)) refs.Add((c, f, v));
 					else if (f.FieldType.IsArray) {
 						string[] n = v.Split(',');
 						Array a = Array.CreateInstance(et, n.Length);
@@ -391,7 +392,8 @@ namespace BrainHost {
 						go.AddComponent(typeof(MeshRenderer));
 						go.AddComponent(typeof(Collider));
 					}
-					if (refs != null && c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase)) s_Placed[c.GetType()] = c;	// a scene's script, not a prefab's (Data)
+					// (a scene's script, not a prefab's (Data); an animation is a part of its object, not a script others are wired to)
+					if (refs != null && c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase || c is AnimFading || c is AnimScaling || c is AnimPosition || c is AnimRotation)) s_Placed[c.GetType()] = c;
 				}
 			}
 		}
@@ -453,7 +455,7 @@ namespace BrainHost {
 
 		static Object Make(Type t, string name, Transform at, int depth, bool single, string key, int index) {
 			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
-				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t, true);	// blank Texture, Material, Font, AudioClip...
+				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);	// blank Texture (an imported image is a Texture2D), Material, Font, AudioClip...
 			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18)
 				Transform r = at;
 				while (r.parent != null) r = r.parent;
