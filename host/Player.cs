@@ -151,10 +151,10 @@ namespace BrainHost {
 		// each text that appears or changes on a shown TextMesh (active in hierarchy, renderer enabled)
 		void ScanTexts() {
 			var seen = new HashSet<TextMesh>();
-			foreach (IGrouping<GameObject, Component> g in Shown()) {
-				Renderer r = g.OfType<Renderer>().FirstOrDefault();
-				if (r != null && !r.enabled) continue;
-				foreach (TextMesh tm in g.OfType<TextMesh>()) {
+			foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null))
+				foreach (TextMesh tm in root.GetComponentsInChildren(typeof(TextMesh))) {
+					Renderer r = Own<Renderer>(tm.gameObject);
+					if (r != null && !r.enabled) continue;
 					if (tm.transform.parent?.parent?.name == "KeyboardScaler") continue;	// the keys' letters ("buttons" lists them)
 					seen.Add(tm);
 					if (!m_Texts.TryGetValue(tm, out string old) || old != tm.text) {
@@ -170,7 +170,6 @@ namespace BrainHost {
 					m_Out.Add("[colour] " + tm.name + ": " + OneLine(tm.text) + " in " + ink);	// each, in the objects' order
 					Echo(m_Out.Last());
 				}
-			}
 			foreach (TextMesh tm in m_Texts.Keys.Where(k => !seen.Contains(k)).ToList()) { m_Texts.Remove(tm); m_Inks.Remove(tm); }
 		}
 

@@ -24,7 +24,42 @@ namespace BrainHost {
 			"WS_Managers: WS_StatisticsManager WS_BrainWorkout WS_DailyTest WS_HotSeat WS_CharacterManager m_CharacterList=Einstein,Robo WS_TutorialScript WSTutorialScript WS_TrophyRoom WS_InviteMenu WS_FontMaterialArrayAssigner ProfileQuitMenu",
 			"WS_Timer: WS_Timer",
 			"CountdownRoot: GameCountdownScript",
-			"ResultScreenRoot: ResultScreenScript",
+			// the result screens (ResultScreenScript.cs:19-22: game, workout, daily test, new rank), each with its texts and buttons
+			// (:566-595; pressable after the last answer blocked the answer buttons: GameLogicBase.cs:218, MouseScript.cs:229)
+			"ResultScreenRoot: ResultScreenScript m_Root=ResultGame,ResultWorkout,ResultDaily,ResultRank m_BwGameName=BwGame0,BwGame1,BwGame2,BwGame3 m_BwScore=BwScore0,BwScore1,BwScore2,BwScore3 m_DtGameName=DtGame0,DtGame1,DtGame2,DtGame3 m_DtScore=DtScore0,DtScore1,DtScore2,DtScore3",
+			"ResultScreenRoot/ResultGame/m_TitleText: TextMesh MeshRenderer @ResultScreenScript.m_TitleText",
+			"ResultScreenRoot/ResultGame/m_GameText: TextMesh MeshRenderer @ResultScreenScript.m_GameText",
+			"ResultScreenRoot/ResultGame/m_CategoryText: TextMesh MeshRenderer @ResultScreenScript.m_CategoryText",
+			"ResultScreenRoot/ResultGame/m_RightAnswersText: TextMesh MeshRenderer @ResultScreenScript.m_RightAnswersText",
+			"ResultScreenRoot/ResultGame/m_RightScoreText: TextMesh MeshRenderer @ResultScreenScript.m_RightScoreText",
+			"ResultScreenRoot/ResultGame/m_WrongAnswersText: TextMesh MeshRenderer @ResultScreenScript.m_WrongAnswersText",
+			"ResultScreenRoot/ResultGame/m_WrongScoreText: TextMesh MeshRenderer @ResultScreenScript.m_WrongScoreText",
+			"ResultScreenRoot/ResultGame/m_TimeText: TextMesh MeshRenderer @ResultScreenScript.m_TimeText",
+			"ResultScreenRoot/ResultGame/m_TimeScoreText: TextMesh MeshRenderer @ResultScreenScript.m_TimeScoreText",
+			"ResultScreenRoot/ResultGame/m_TotalScoreText: TextMesh MeshRenderer @ResultScreenScript.m_TotalScoreText",
+			"ResultScreenRoot/ResultGame/m_SpecialEvent/m_EventText: TextMesh MeshRenderer @ResultScreenScript.m_EventText",	// :540 turns its parent
+			"ResultScreenRoot/ResultGame/m_SpecialEvent: ToolTipScript @ResultScreenScript.m_SpecialEvent",	// :361
+			"ResultScreenRoot/ResultGame/ContinueButton: ButtonScript m_strIdent=ContinueButton m_bOverrideBlock=True",
+			"ResultScreenRoot/ResultGame/ReplayButton: ButtonScript m_strIdent=ReplayButton m_bOverrideBlock=True @ResultScreenScript.m_RepeatButton",
+			"ResultScreenRoot/ResultWorkout/m_BwTitle: TextMesh MeshRenderer @ResultScreenScript.m_BwTitle",
+			"ResultScreenRoot/ResultWorkout/BwGame0: TextMesh MeshRenderer", "ResultScreenRoot/ResultWorkout/BwScore0: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultWorkout/BwGame1: TextMesh MeshRenderer", "ResultScreenRoot/ResultWorkout/BwScore1: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultWorkout/BwGame2: TextMesh MeshRenderer", "ResultScreenRoot/ResultWorkout/BwScore2: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultWorkout/BwGame3: TextMesh MeshRenderer", "ResultScreenRoot/ResultWorkout/BwScore3: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultWorkout/ContinueButton: ButtonScript m_strIdent=ContinueButton m_bOverrideBlock=True",
+			"ResultScreenRoot/ResultDaily/m_DtTitle: TextMesh MeshRenderer @ResultScreenScript.m_DtTitle",
+			"ResultScreenRoot/ResultDaily/m_BrainFitnessText: TextMesh MeshRenderer @ResultScreenScript.m_BrainFitnessText",
+			"ResultScreenRoot/ResultDaily/m_DtScoreTotal: TextMesh MeshRenderer @ResultScreenScript.m_DtScoreTotal",
+			"ResultScreenRoot/ResultDaily/DtGame0: TextMesh MeshRenderer", "ResultScreenRoot/ResultDaily/DtScore0: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultDaily/DtGame1: TextMesh MeshRenderer", "ResultScreenRoot/ResultDaily/DtScore1: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultDaily/DtGame2: TextMesh MeshRenderer", "ResultScreenRoot/ResultDaily/DtScore2: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultDaily/DtGame3: TextMesh MeshRenderer", "ResultScreenRoot/ResultDaily/DtScore3: TextMesh MeshRenderer",
+			"ResultScreenRoot/ResultDaily/ContinueButton: ButtonScript m_strIdent=ContinueButton m_bOverrideBlock=True",
+			"ResultScreenRoot/ResultRank/m_NrTitle: TextMesh MeshRenderer @ResultScreenScript.m_NrTitle",
+			"ResultScreenRoot/ResultRank/m_NrMessage: TextMesh MeshRenderer @ResultScreenScript.m_NrMessage",
+			"ResultScreenRoot/ResultRank/m_NrRankName: TextMesh MeshRenderer @ResultScreenScript.m_NrRankName",
+			"ResultScreenRoot/ResultRank/m_NrRankNumber: TextMesh MeshRenderer @ResultScreenScript.m_NrRankNumber",
+			"ResultScreenRoot/ResultRank/ContinueButton: ButtonScript m_strIdent=ContinueButton m_bOverrideBlock=True @ResultScreenScript.m_NewRankButtonOK",
 			"PlayerAwarenessRoot: PlayerAwarenessScript",
 			"SequenceRoot: SequenceScript",
 			"TimerBubble",
@@ -72,8 +107,9 @@ namespace BrainHost {
 			"WS_EventMgr/Prof_CreateGender: EventCharTexChange", "WS_EventMgr/Prof_CreateIcon: EventCharTexChange",
 			"WS_EventMgr/Chars_Out2: EventCharTexChange m_strEventName=Chars_Out2 m_FollowUpEvent=Chars_Out2_Restart",	// ProfileDisplayScript.cs:2946 profile change
 			"WS_EventMgr/Chars_Out2_Restart: EventCharTexChange m_strCallbackFunction=RestartBrainGame",	// WS_ControlCenter.cs:3774, reached by name only
-			"WS_EventMgr/Prof_FirstDaily: EventSequenceAuto m_strEventName=Prof_FirstDaily m_Events=Prof_FirstDaily_Say m_Durations=60 m_strCallbackFunction=LeaveFirstDailyEvent",	// :2776, SequenceScript.cs:52-247 pages it, receiver :2920
-			"WS_EventMgr/Prof_FirstDaily_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_FirstDaily",
+			// (its second page opens the pager's buttons, SequenceScript.cs:52-60; the last page's close or forward ends it)
+			"WS_EventMgr/Prof_FirstDaily: EventSequenceAuto m_strEventName=Prof_FirstDaily m_Events=Prof_FirstDaily_Say,Prof_FirstDaily_Go m_Durations=3,60 m_strCallbackFunction=LeaveFirstDailyEvent",	// :2776, SequenceScript.cs:52-247 pages it, receiver :2920
+			"WS_EventMgr/Prof_FirstDaily_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Prof_FirstDaily", "WS_EventMgr/Prof_FirstDaily_Go: EventCharTexChange",
 			// the idle room: WS_ControlCenter.cs:3690-3733; thought bubbles call the character's ButtonDown with their ident (RoboControl.cs:19, EinsteinControl.cs:19)
 			"WS_EventMgr/Chars_WhiteSpace_First: EventParallel m_strEventName=Chars_WhiteSpace_First m_Events=Chars_WhiteSpace_First_Say,TB_GAMESLIST,TB_STATISTICS,TB_TROPHY,TB_INVITE,TB_OTHER_GAMES,TB_HELP_WS",
 			"WS_EventMgr/Chars_WhiteSpace_First_Say: EventSpeechBubble m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_WhiteSpace_First",
@@ -94,9 +130,6 @@ namespace BrainHost {
 			"WS_EventMgr/Chars_GamesList_Games_Say: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_GamesList_Games",
 			"WS_EventMgr/Chars_Game: EventParallel m_strEventName=Chars_Game m_Events=Chars_Game_Say,TB_HELP,TB_SCIENCE,TB_SCIENCE_SITE",	// with a game's help and science bubbles (EinsteinControl.cs:109-136)
 			"WS_EventMgr/Chars_Game_Say: EventSpeechBubble m_strCharIdent=Robo m_strBubbleLocaIdent=Chars_Game",
-			// a game's tutorial (WS_TutorialScript.cs:128, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
-			"WS_EventMgr/Tutorial_Start: EventCharTexChange m_strEventName=Tutorial_Start",
-			"WS_EventMgr/Tutorial_End: EventCharTexChange m_strEventName=Tutorial_End",
 			// the result screen's words (ResultScreenScript.cs:394-420, :706)
 			"WS_EventMgr/Chars_ResultFirst: EventSpeechBubble m_strEventName=Chars_ResultFirst m_strCharIdent=Prof m_strBubbleLocaIdent=Chars_ResultFirst",
 			"WS_EventMgr/Chars_Result: EventSequenceInput m_strEventName=Chars_Result m_Events=Chars_Result_0,Chars_Result_1,Chars_Result_2,Chars_Result_3",
@@ -130,7 +163,14 @@ namespace BrainHost {
 			["PlayerStatistics"] = new[] { "PlayerStatisticsLogic: PlayerStatistics" },
 			["TrophyRoom"] = new[] { "TrophyRoomRoot: TrophyRoomScript" },
 			["InviteMenu"] = new[] { "InviteMenuRoot: InviteScript" },
-			["hotseat"] = new[] { "HotseatRoot: HotseatScript", "HotseatRoot/PlayerCount/Header/Title: TextMesh MeshRenderer" },
+			["hotseat"] = new[] { "HotseatRoot: HotseatScript", "HotseatRoot/PlayerCount/Header/Title: TextMesh MeshRenderer",
+				// the player count, the round's and the final result's buttons (HotseatScript.cs:202-256)
+				"HotseatRoot/PlayerCount/Players2: ButtonScript m_strIdent=player_count m_strCallbackParam=2",
+				"HotseatRoot/PlayerCount/Players3: ButtonScript m_strIdent=player_count m_strCallbackParam=3",
+				"HotseatRoot/PlayerCount/Players4: ButtonScript m_strIdent=player_count m_strCallbackParam=4",
+				"HotseatRoot/GameResult/Continue: ButtonScript m_strIdent=game_result m_strCallbackParam=ok",
+				"HotseatRoot/FinalResult/Ok: ButtonScript m_strIdent=final m_strCallbackParam=ok",
+				"HotseatRoot/FinalResult/Again: ButtonScript m_strIdent=final m_strCallbackParam=again" },
 		};
 
 		// game ident (scene name) -> its GameLogicBase class (notes/games.md section 2)
@@ -178,13 +218,22 @@ namespace BrainHost {
 			["PlayerAwarenessScript.m_AnswerButtons"] = 4, ["WS_DailyTest.m_GameIcons"] = 4,
 			["AnimFading.m_FadeObjects"] = 1,	// AnimFading.cs:68 [0]
 			["GameCountdownScript.NumberTextureNames"] = 3,	// GameCountdownScript.cs:73, :188-200 "3, 2, 1"
-			["AnimScaling.m_ScalingObjects"] = 1,	// AnimScaling.cs:152-200 ends (and calls back) only in the loop over its objects
 			["ResultScreenScript.m_Root"] = 4, ["ResultScreenScript.m_ResultWindowsBG"] = 4, ["ResultScreenScript.m_ResultWindowsFG"] = 4,	// ResultScreenScript.cs:19-22 SCREEN_* 0..3
 			["ResultScreenScript.m_ResultTextureNamesBG"] = 4, ["ResultScreenScript.m_ResultTextureNamesFG"] = 4,
 			["PlayerStatistics.m_TextHighscorePositions"] = 11, ["PlayerStatistics.m_TextHighscoreNames"] = 11, ["PlayerStatistics.m_TextHighscoreValues"] = 11,	// PlayerStatistics.cs:695 [10]
 			["PlayerStatistics.m_DiagramAncors"] = 9, ["PlayerStatistics.m_CaldenderDays"] = 7, ["PlayerStatistics.m_CalendarBoxTex"] = 3,	// :997, :1097, :1139
 			["PlayerStatistics.m_CalendarAnchorX"] = 7, ["PlayerStatistics.m_CalendarAnchorY"] = 6,	// :1148 DayOfWeek, six week rows
-			["ResultScreenScript.m_TrophyTextures"] = 3, ["ResultScreenScript.m_PlayerRankIcons128"] = 16,
+			["ResultScreenScript.m_BwGameIcons"] = 4, ["ResultScreenScript.m_BwHighscoreStars"] = 4, ["ResultScreenScript.m_BwTransformInGames"] = 4, ["ResultScreenScript.m_BwScaleInScore"] = 4,	// :712-750
+			["ResultScreenScript.m_DtGameIcons"] = 4, ["ResultScreenScript.m_DtHighscoreStars"] = 4, ["ResultScreenScript.m_DtTransformInGames"] = 4, ["ResultScreenScript.m_DtScaleInScore"] = 4,	// :780-818
+			["ResultScreenScript.m_TrophyTextures"] = 3,
+			// the hot seat's five states (HotseatScript.cs:34-39), four windows, four players' lines, 4x4 scores (:840)
+			["HotseatScript.m_States"] = 5, ["HotseatScript.m_HotseatWindowsBG"] = 4, ["HotseatScript.m_HotseatWindowsFG"] = 4,
+			["HotseatScript.m_HotseatTextureNamesBG"] = 4, ["HotseatScript.m_HotseatTextureNamesFG"] = 4, ["HotseatScript.m_GameResultPlayerNames"] = 4,
+			["HotseatScript.m_GameResultScores"] = 4, ["HotseatScript.m_GameResultLines"] = 4, ["HotseatScript.m_FinalResultLines"] = 4,
+			["HotseatScript.m_IconGameResultScorestars"] = 4, ["HotseatScript.m_GameResultTransformInLines"] = 4, ["HotseatScript.m_FinalResultPlayerNames"] = 4,
+			["HotseatScript.m_FinalResultScores"] = 16, ["HotseatScript.m_FinalResultTotalScore"] = 4, ["HotseatScript.m_IconFinalResultGames"] = 4,
+			["HotseatScript.m_IconFinalResultScorestars"] = 4, ["HotseatScript.m_FinalResultFadeInScores"] = 4, ["HotseatScript.m_FinalResultScaleInScores"] = 4,
+			["HotseatScript.m_FinalResultTransformInLines"] = 4, ["ResultScreenScript.m_PlayerRankIcons128"] = 16,
 		};
 
 		// fields the code sets at run time, not in the scene
@@ -221,6 +270,10 @@ namespace BrainHost {
 			["ProfileDisplayScript.m_FemaleButton"] = "ButtonScript m_strIdent=gender m_strCallbackParam=female",	// :1121-1140
 			["ProfileDisplayScript.m_MaleButton"] = "ButtonScript m_strIdent=gender m_strCallbackParam=male",
 			["ProfileDisplayScript.m_IconButtonArray"] = "ButtonScript m_strIdent=icon m_strCallbackParam=#",	// :1142-1158
+			["HotseatScript.m_PlayerNameOkButton"] = "ButtonScript m_strIdent=names m_strCallbackParam=ok",	// HotseatScript.cs:216-241
+			["HotseatScript.m_PlayerNameClearButton"] = "ButtonScript m_strIdent=names m_strCallbackParam=clear",
+			["HotseatScript.m_PlayerNameBackButton"] = "ButtonScript m_strIdent=names m_strCallbackParam=back",
+			["HotseatScript.m_PlayerNameChooseProfile"] = "ButtonScript m_strIdent=names m_strCallbackParam=profile",
 			["GameSetupDisplay.m_GameSelectionButton/Button_SelectGame"] = "ButtonScript m_strIdent=GameButton",	// GameSetupDisplay.cs:1176-1184, :697
 			["GameSetupDisplay.m_GameSelectionButton/Button_Highscore"] = "ButtonScript m_strIdent=HighScore",	// :718
 			// (pressable while a tutorial blocks the answer buttons: WS_ControlCenter.cs:3747, MouseScript.cs:446)
@@ -232,8 +285,8 @@ namespace BrainHost {
 			["ProfileDisplayScript.m_QuitMenu/ButtonProfile"] = "ButtonScript m_strIdent=QuitMenuButton m_strCallbackParam=Profile",	// ProfileDisplayScript.cs:3158 profile change
 		};
 
-		// fields holding a prefab, not a scene object: the code instantiates it (ProfileDisplayScript.cs:760, :791)
-		static readonly HashSet<string> Prefabs = new HashSet<string> { "ProfileDisplayScript.m_SelectionButton", "ProfileDisplayScript.m_CreationButtonOriginal" };
+		// fields holding a prefab, not a scene object: the code instantiates it (ProfileDisplayScript.cs:760, :791, GameSetupDisplay.cs:821)
+		static readonly HashSet<string> Prefabs = new HashSet<string> { "ProfileDisplayScript.m_SelectionButton", "ProfileDisplayScript.m_CreationButtonOriginal", "GameSetupDisplay.m_GameSelectionButton" };
 
 		static readonly HashSet<string> s_SceneTypes = Loaded.Values.Select(t => t[0].Split(':')[1].Trim().Split(' ')[0])
 			.Concat(Games.Values).Append("GameMgr").ToHashSet();
@@ -242,8 +295,11 @@ namespace BrainHost {
 
 		public static void BuildMain() {
 			s_Placed.Clear();
-			Build(Main.Concat(ScreenLines).Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
-				.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
+			// a game's tutorial (WS_TutorialScript.cs:99, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
+			// (also for 03_daily_pos_neg_zero, a game of GameConfig.cs:36 whose scene is not in the repository)
+			IEnumerable<string> idents = Games.Keys.Append("03_daily_pos_neg_zero");
+			Build(Main.Concat(ScreenLines).Concat(idents.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
+				.Concat(idents.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
 			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
 			Engine.EndScene();
@@ -252,7 +308,8 @@ namespace BrainHost {
 		// a scene named by Application.LoadLevelAdditive; a name with no scene loads nothing, as in Unity
 		public static bool Load(string name) {
 			string[] table = Loaded.TryGetValue(name, out table) ? table
-				: Games.TryGetValue(name, out string logic) ? GameLines.GetValueOrDefault(name, new string[0]).Prepend("GameRoot: GameMgr " + logic).ToArray() : null;
+				: Games.TryGetValue(name, out string logic) ? GameLines.GetValueOrDefault(name, new string[0])
+					.Prepend("GameRoot/BG_Quit: ButtonScript m_strIdent=BG_Quit").Prepend("GameRoot: GameMgr " + logic).ToArray() : null;	// the game's leave button (LANBEVIAInterface.cs:55)
 			if (table == null) return false;
 			Build(table);
 			Engine.EndScene();
@@ -312,8 +369,9 @@ namespace BrainHost {
 					f.SetValue(owner, f.FieldType == typeof(GameObject) ? go : go.GetComponent(f.FieldType));
 				} else if (tok.Contains('=')) {
 					string[] kv = tok.Split('=');
-					Component c = mine.Last(x => x.GetType().GetField(kv[0]) != null);
+					Component c = mine.Last(x => x.GetType().GetField(kv[0]) != null || x.GetType().GetProperty(kv[0]) != null);
 					FieldInfo f = c.GetType().GetField(kv[0]);
+					if (f == null) { c.GetType().GetProperty(kv[0]).SetValue(c, kv[1]); continue; }	// a property of the engine's (TextMesh.text)
 					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					string v = kv[1].Replace("#", index.ToString());
 					if (!f.FieldType.IsArray && v.Contains(',')) v = v.Split(',')[index];	// one value per element of the array the object is in
@@ -334,8 +392,8 @@ namespace BrainHost {
 						go.AddComponent(typeof(MeshRenderer));
 						go.AddComponent(typeof(Collider));
 					}
-					// (an animation is a part of its object, not a script others are wired to)
-					if (c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase || c is AnimFading || c is AnimScaling || c is AnimPosition || c is AnimRotation)) s_Placed[c.GetType()] = c;
+					// (a scene's script, not a prefab's (Data); an animation is a part of its object, not a script others are wired to)
+					if (refs != null && c.GetType().Assembly == s_Game && !(c is ButtonScript || c is EventBase || c is AnimFading || c is AnimScaling || c is AnimPosition || c is AnimRotation)) s_Placed[c.GetType()] = c;
 				}
 			}
 		}

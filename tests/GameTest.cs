@@ -1,7 +1,8 @@
 // Base of the game tests, driving the program as a player does through BrainHost.Player (Printed: every line it printed).
-// StartInRoom(): a fresh profile "Anna", the first daily test left by quitting and starting again, then the idle room.
+// StartInRoom(): a fresh profile "Anna", the first daily test left by quitting and starting again, the room's tutorial closed (EnterRoom(): a start again).
 // OpenGame(ident): Robo, the category, the game (a daily game: Prof's daily test, started again until it picks that game first), the tutorial closed, the countdown, until the first challenge is on screen.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using BrainHost;
 using UnityEngine;
@@ -31,8 +32,16 @@ public abstract class GameTest : EngineTest {
 
 	protected Player StartInRoom() {
 		Start("touch Create profile", "type Anna", "touch create", "touch female", "touch m_IconButtonArray2", "quit");
+		return EnterRoom();
+	}
+
+	// a start selecting the saved profile; on the first visit the room's tutorial is closed
+	protected Player EnterRoom() {
 		Engine.Reset();
+		int from = Printed.Count;
 		Player player = Start("touch Anna");
+		if (Printed.Skip(from).Any(l => l.EndsWith(HelperFunctions.GetLocalization().GetLocalized("Chars_Dailytest_Aborted")))) player.Do("wait 3");	// Prof's words before the tour
+		if (ControlCenter().GetState() == WS_STATE.WS_TUTORIAL) player.Do("touch m_CloseButton");
 		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
 		return player;
 	}
@@ -45,8 +54,7 @@ public abstract class GameTest : EngineTest {
 				player.Do("touch Daily test");
 				if (setup.GetCurrentGameIdent() == ident) break;
 				Assert.True(i < 300, "the daily test never picked " + ident);
-				Engine.Reset();
-				player = Start("touch Anna");
+				player = EnterRoom();
 				setup = ControlCenter().m_GameSetup;
 			}
 		else {

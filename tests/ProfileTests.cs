@@ -52,7 +52,7 @@ public class ProfileTests : EngineTest {
 		Start(Create("Anna", "female", 2));
 		string sav = File.ReadAllText(Save("profiles.sav"));
 		File.WriteAllText(Save("profiles.sav"), sav.Replace("lastPlayedYear=\"" + System.DateTime.Now.Year, "lastPlayedYear=\"2001"));
-		List<string> lines = Start("touch Create profile", "type Anna", "touch create", "touch cancel", "touch Anna");
+		List<string> lines = Start("touch Create profile", "type Anna", "touch create", "touch cancel", "touch Anna", "touch m_CloseButton");	// the room's tutorial on the first visit
 		Assert.DoesNotContain("[text] m_GenderText: Are you female or male?", lines);	// taken: the name screen stays
 		Assert.Equal(WS_STATE.WS_IDLE, ControlCenter().GetState());
 		Assert.Equal("Anna", Handler().GetActiveProfile());
