@@ -27,7 +27,6 @@ public class PlayTests : GameTest {
 	}
 
 	string Entry(string ident) => Regex.Match(Priv(), "<game ident=\"" + ident + "\".*?</game>", RegexOptions.Singleline).Value;
-	static GameMgr Mgr() => ControlCenter().m_GameSetup.GetCurrentGameMgr();
 	int Total() => int.Parse(Printed.Last(l => l.StartsWith("[text] m_TotalScoreText: ")).Split(": ")[1]);
 
 	[Fact]
@@ -41,7 +40,7 @@ public class PlayTests : GameTest {
 		player.Do("touch Magic Dice");	// no tutorial the second time
 		for (int i = 0; i < 6 && Mgr() == null; i++) player.Do("wait 1");
 		for (int i = 0; i < 12 && !Mgr().IsHighscoreDisplay(); i++) {	// each right: the die the game marked correct
-			int right = (int)typeof(Logic_Magic_Dice).GetField("m_idxCorrectButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Mgr().m_GameLogic);
+			int right = F("m_idxCorrectButton");
 			player.Do("touch " + right + " " + right);
 		}
 		PlayToResult(player);
