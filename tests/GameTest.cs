@@ -11,7 +11,6 @@ using Xunit;
 public abstract class GameTest : EngineTest {
 	protected readonly List<string> Printed = new List<string>();
 
-	protected static WS_ControlCenter ControlCenter() => (WS_ControlCenter)GameObject.Find("WS_ControlCenter").GetComponent(typeof(WS_ControlCenter));
 
 	protected static GameMgr Mgr() => ControlCenter().m_GameSetup.GetCurrentGameMgr();
 

@@ -7,7 +7,6 @@ using UnityEngine;
 using Xunit;
 
 public class ProfileTests : EngineTest {
-	static WS_ControlCenter ControlCenter() => (WS_ControlCenter)GameObject.Find("WS_ControlCenter").GetComponent(typeof(WS_ControlCenter));
 	static WS_ProfileHandler Handler() => (WS_ProfileHandler)GameObject.Find("WS_ProfileHandler").GetComponent(typeof(WS_ProfileHandler));
 
 	string Save(params string[] path) => Path.Combine(new[] { m_strDataPath, "Save" }.Concat(path).ToArray());

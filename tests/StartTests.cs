@@ -6,7 +6,6 @@ using UnityEngine;
 using Xunit;
 
 public class StartTests : EngineTest {
-	static WS_ControlCenter ControlCenter() => (WS_ControlCenter)GameObject.Find("WS_ControlCenter").GetComponent(typeof(WS_ControlCenter));
 
 	List<string> Play(Player player, params string[] commands) {
 		List<string> lines = player.Start();

@@ -20,6 +20,8 @@ static class TestProcess {
 public abstract class EngineTest : IDisposable {
 	protected readonly string m_strDataPath = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 
+	protected static WS_ControlCenter ControlCenter() => (WS_ControlCenter)GameObject.Find("WS_ControlCenter").GetComponent(typeof(WS_ControlCenter));
+
 	protected EngineTest() {
 		if (Directory.Exists(m_strDataPath)) Directory.Delete(m_strDataPath, true);
 		Engine.Reset();
