@@ -176,6 +176,7 @@ namespace BrainHost {
 		// game ident (scene name) -> its GameLogicBase class (notes/games.md section 2)
 		static readonly Dictionary<string, string> Games = new Dictionary<string, string> {
 			["01_daily_stroop_test"] = "StroopTestGameLogic", ["02_daily_scales"] = "Logic_Scales",
+			["03_daily_pos_neg_zero"] = "Pos_Neg_Zero",
 			["04_daily_count_cubes"] = "Logic_count_cubes", ["05_daily_word_memorization"] = "WordMemorizationGameLogic",
 			["06_daily_counting_test"] = "Counting_Test", ["01_calc_simple_calc"] = "simple_calc",
 			["02_calc_nearest_neighbour"] = "NearestNeighbourGameLogic", ["03_calc_change"] = "Calc_Change",
@@ -296,8 +297,7 @@ namespace BrainHost {
 		public static void BuildMain() {
 			s_Placed.Clear();
 			// a game's tutorial (WS_TutorialScript.cs:99, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
-			// (also for 03_daily_pos_neg_zero, a game of GameConfig.cs:36 whose scene is not in the repository)
-			IEnumerable<string> idents = Games.Keys.Append("03_daily_pos_neg_zero");
+			IEnumerable<string> idents = Games.Keys;
 			Build(Main.Concat(ScreenLines).Concat(idents.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
 				.Concat(idents.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];

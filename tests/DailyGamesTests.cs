@@ -4,6 +4,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using BrainHost;
 using UnityEngine;
 using Xunit;
@@ -53,6 +54,34 @@ public class DailyGamesTests : GameTest {
 		Assert.Equal((1, 1), (Mgr().GetSuccesses(true), Mgr().GetSuccesses(false)));
 		bg_ScoreData s = Score();	// 20 challenges: times 14/20
 		Assert.Equal(((int)(60 * 0.7f), (int)(25 * 0.7f)), (s.iCorrectTaskPoints, s.iFailedTaskPenalty));
+		Assert.Equal(0, player.Errors);
+	}
+
+	// the answer to the sum last printed, or a wrong one
+	string Sign(bool right) {
+		string sum = Printed.Last(l => l.StartsWith("[text] m_SumText: ")).Substring(18);
+		int v = Regex.Matches(sum.Replace(" ", ""), @"[-+]?\d+").Sum(m => int.Parse(m.Value));
+		string s = v > 0 ? "Positive" : v < 0 ? "Negative" : "Zero";
+		return right ? s : s == "Zero" ? "Positive" : "Zero";
+	}
+
+	[Fact]
+	public void PosNegZeroJudgesTheSumsSign() {
+		Player player = OpenGame("03_daily_pos_neg_zero");
+		player.Do("touch " + Sign(true));
+		Assert.Equal(1, Mgr().GetSuccesses(true));
+		player.Do("wait 1");
+		player.Do("touch " + Sign(false));
+		Assert.Equal(1, Mgr().GetSuccesses(false));
+		bg_ScoreData s = Score();	// 7 challenges: times 14/7
+		Assert.Equal((120, 50), (s.iCorrectTaskPoints, s.iFailedTaskPenalty));
+		for (int i = 0; i < 5; i++) {
+			player.Do("wait 1");
+			player.Do("touch " + Sign(true));
+		}
+		int total = ProfileScore("03_daily_pos_neg_zero");
+		Assert.Contains("[text] m_TotalScoreText: " + total, Printed);
+		Assert.Equal(total, ControlCenter().m_DailyTest.GetAvgScore());	// the daily test's result holds its score (WS_DailyTest.cs:183-196)
 		Assert.Equal(0, player.Errors);
 	}
 

@@ -30,6 +30,12 @@ namespace BrainHost {
 			Data["Logic_Scales.m_ButtonPrefab"] = "ButtonScript";	// :1145
 			Prefabs.UnionWith(new[] { "Logic_Scales.m_ScaleObj", "Logic_Scales.m_ButtonPrefab", "Logic_count_cubes.m_Cube" });	// instantiated: :952-967, :1144; Logic_count_cubes.cs:191
 
+			// Positive, negative, zero (Assembly-CSharp/Pos_Neg_Zero.cs): a sum, three answer buttons told apart by their params
+			GameLines["03_daily_pos_neg_zero"] = new[] { "GameRoot: GameMgr m_strGameIdent=03_daily_pos_neg_zero", "GameRoot: Pos_Neg_Zero m_RootObj=GameRoot" };	// GameMgr.cs:105
+			Lengths["Pos_Neg_Zero.m_AnswerButtons"] = 3;	// positive, negative, zero
+			Data["Pos_Neg_Zero.m_AnswerButtons"] = "ButtonScript m_strCallbackParam=#";	// ButtonDown tells them by param, their index
+			Data["Pos_Neg_Zero.m_AnswerButtons/m_TextTransform"] = "TextMesh";	// ButtonScript.cs:346 the answer's word
+
 			// Count cubes (Assets/draletec/scripts/challenges/Logic_count_cubes.cs): digits typed on its numpad
 			GameLines["04_daily_count_cubes"] = new[] {
 				"GameRoot: GameMgr m_strGameIdent=04_daily_count_cubes",	// GameMgr.cs:105
