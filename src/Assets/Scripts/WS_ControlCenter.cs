@@ -1080,6 +1080,11 @@ public class WS_ControlCenter : MonoBehaviour
         FixAspectRatio();
         GenerateKeyboard();
         m_WSBackButton.gameObject.SetActive(false);
+        int iSoundState;
+        if (int.TryParse(WS_ProfileHandler.GetGeneralSetting("sound"), out iSoundState))
+            m_iSoundState = iSoundState;
+        SoundManager.SetSoundState(m_iSoundState);
+        SetSoundButton();
     }
 
     //Google Play Service submit calls
@@ -1555,7 +1560,7 @@ public class WS_ControlCenter : MonoBehaviour
                 if (dtP.Length == 10)
                 {
                     System.DateTime dtCompare = dtA.AddDays(1);
-                    if (dtToday.Day > dtCompare.Day || dtToday.Month > dtA.Month)
+                    if (dtToday.Date > dtCompare.Date)
                     {
                         eventLog.Note("add the PAQ event cause of 10 days played, but 2 days gap");
                         iFlagCount += PLAYER_AWARENESS_QUESTION_PRIORITY;
@@ -1567,7 +1572,7 @@ public class WS_ControlCenter : MonoBehaviour
                 }
                 else
                 {
-                    if (dtToday.Day > dtA.Day || dtToday.Month > dtA.Month)
+                    if (dtToday.Date > dtA.Date)
                     {
                         eventLog.Note("add the PAQ event cause of no more than 10 days played");
                         iFlagCount += PLAYER_AWARENESS_QUESTION_PRIORITY;

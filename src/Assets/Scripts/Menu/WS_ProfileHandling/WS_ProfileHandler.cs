@@ -1190,7 +1190,7 @@ public class WS_ProfileHandler : MonoBehaviour
 		foreach(AwarenessQuestion aq in m_Profile.m_awarenessQuestions)
 		{
 			if(DateTime.Now.CompareTo(aq.askNextTime) > 0  &&
-			   m_Profile.m_lastAwarenessQuestionAskedIdx != aq.idx &&
+			   m_Profile.m_lastAwarenessQuestionAskedIdx != aq.idx + 1 &&
 			   aq.idx != 0 &&		// exclude special question
                 aq.idx != 14 && // exclude special question
                 aq.idx != 17)		// exclude special question

@@ -1115,7 +1115,7 @@ public class GameLogicCarRace : GameLogicBase
         else
         {
             ChallengeCompleted(false, true);
-            m_NumpadScript.SetBlock(true, 3);
+            m_NumpadScript.SetBlock(true, 2);
             m_NumpadScript.SetCorrectResult(m_iCorrectAnswer, 2);
             SetRightAnswer(m_iCorrectAnswer.ToString());
         }

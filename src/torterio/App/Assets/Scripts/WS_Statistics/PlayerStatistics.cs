@@ -914,6 +914,7 @@ public class PlayerStatistics : LANBEVIAInterface
 		if( newLine == null ) { Debug.LogError( "linerenderer is null" ); return; }
 		m_Graphs[1] = new StatisticsGraph( newLine, m_GraphTexture[1], anchor, current, recent, cont, m_GraphDot, true, m_GraphLabelAncors, m_GraphYLabel, m_GraphXLabelLeft, m_GraphXLabelRight, m_GraphYLabelDotTexture, m_ProfileHandler.GetUserData( "create_date" ) );		
 		m_Graphs[1].ShowCurrentGraph();
+		m_BuddyName_Development.text = strBuddyName;
 	}
 	
 	private void ShowCurrentGraphs()
@@ -1072,6 +1073,7 @@ public class PlayerStatistics : LANBEVIAInterface
 		Transform newPlane = (Transform) Instantiate( m_DiagramPlane, m_DiagramAncors[8].position, m_DiagramPlane.rotation );
 		newPlane.parent = m_Root;		
 		m_Diagrams[1] = new StatisticsDiagram( newPlane, m_DiagramTexture[1], m_DiagramAncors, current, cont, m_DiagramDot, m_DiagramDotTexture[1], m_DiagramOutline );
+		m_BuddyName_Capacity.text = strBuddyName;
 		
 		if( m_eTimeDiagramState == TimeDiagramState.TL_DISPLAY_CURRENT ) {
 			m_Diagrams[1].ShowCurrentDiagram();
