@@ -22,6 +22,7 @@ public class ScreenTests : EngineTest {
 	// a start of the program (finding the saves of the last), then the commands typed
 	void Start(params string[] commands) {
 		Engine.Reset();
+		NewProcess();
 		m_Player = new Player { Echo = m_Printed.Add };
 		m_Player.Start();
 		Do(commands);
@@ -48,11 +49,13 @@ public class ScreenTests : EngineTest {
 		Do("touch Einstein", "wait 2", "touch Brain capacity", "wait 2", "touch Best");
 		Assert.Contains("[text] m_PlayerStatisticsTitle: Brain capacity", m_Printed);
 		Assert.Contains("[text] m_CapacityHeader: Best", m_Printed);
+		Do("touch CompareButton 0", "touch Bob", "wait 1");
+		Assert.Contains("[text] m_BuddyName_Capacity: Bob", m_Printed);
 		Do("touch Back", "wait 2", "touch Brain development", "wait 2", "touch Last 4 weeks", "touch All time");
 		Assert.Contains("[text] m_GraphXLabelRight: This week", m_Printed);
 		Assert.Contains("[text] m_GraphPeriod: All time", m_Printed);
 		Do("touch CompareButton 0", "touch Bob", "wait 1");	// Bob's graph beside Anna's, Anna stays the player
-		Assert.Contains("[text] m_TextTransform: Bob", m_Printed);
+		Assert.Contains("[text] m_BuddyName_Development: Bob", m_Printed);
 		Assert.Equal("Anna", CC().m_ProfileHandler.GetActiveProfile());
 		DateTime last = DateTime.Now.AddMonths(-1);
 		Do("touch Back", "wait 2", "touch Calendar", "wait 2", "touch m_CalendarBack");
@@ -129,6 +132,19 @@ public class ScreenTests : EngineTest {
 		Assert.Equal(paq.GetAwarenessQuestionIndex() + 1, p.m_lastAwarenessQuestionAskedIdx);
 		Assert.Equal(3, p.m_awarenessQuestionsCorrectCnt);
 		Assert.Equal(1, CC().m_ProfileHandler.getAchievedGameTrophy("achievementAwarenessQuestions"));	// bronze at three
+		Do("quit");	// the next question day, across New Year: played 29, 30 and 31 December (asked on the 31st), then today
+		p = WS_ProfileIO.LoadProfile("Anna");
+		int year = DateTime.Now.Year - 1;
+		p.m_GamePlayed = new List<DateTime> { new DateTime(year, 12, 29), new DateTime(year, 12, 30), new DateTime(year, 12, 31) };
+		p.m_PAQAsked = new DateTime(year, 12, 31);
+		WS_ProfileIO.WriteSingleProfile(p);
+		Start("touch Anna", "wait 4");
+		Assert.Equal(WS_STATE.WS_FEEDBACK, CC().GetState());
+		paq = (PlayerAwarenessScript)GameObject.Find("PlayerAwarenessRoot").GetComponent(typeof(PlayerAwarenessScript));
+		right = (int)typeof(PlayerAwarenessScript).GetField("correctAnswerIdOfButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(paq);
+		Do("touch m_AnswerButtons" + (right + 1) % 3, "wait 4");
+		Assert.Contains("[text] TextLine0: Sorry, that was wrong.", m_Printed);
+		Assert.DoesNotContain(paq.GetAwarenessQuestionIndex(), CC().m_ProfileHandler.GetPossibleAwarenessQuestions());	// not asked next
 	}
 
 	[Fact]
@@ -139,6 +155,11 @@ public class ScreenTests : EngineTest {
 			Assert.Contains("<setting ident=\"sound\" value=\"" + state + "\" />", File.ReadAllText(Save("settings.xml")));
 			Assert.Equal(state, SoundManager.SoundState().ToString());
 		}
+		Do("touch SOUND", "quit");	// effects only, read back by the next start
+		Start("touch Anna", "wait 3");
+		Assert.Equal(1, SoundManager.SoundState());
+		Do("touch SOUND");
+		Assert.Contains("<setting ident=\"sound\" value=\"0\" />", File.ReadAllText(Save("settings.xml")));
 	}
 
 	[Fact]

@@ -25,7 +25,13 @@ public abstract class EngineTest : IDisposable {
 	protected EngineTest() {
 		if (Directory.Exists(m_strDataPath)) Directory.Delete(m_strDataPath, true);
 		Engine.Reset();
+		NewProcess();
+	}
+
+	// what a new process starts without: the settings cache, a sound state other than SoundManager.cs:21's
+	protected static void NewProcess() {
 		typeof(WS_ProfileHandler).GetField("m_GeneralSettings", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		typeof(SoundManager).GetField("m_iSoundState", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 2);
 	}
 
 	public void Dispose() {

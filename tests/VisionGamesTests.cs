@@ -51,6 +51,7 @@ public class VisionGamesTests : GameTest {
 		place = Field<int>(game, "m_iCorrectAnswer");
 		Answer(false, "type " + (place % 9 + 1));
 		Assert.Contains("[text] m_RightAnswerText: " + place, Printed);
+		Assert.Contains("[colour] m_NumpadDisplay: " + (place % 9 + 1) + " in 1,0,0", Printed);	// the wrong place in red
 		Scored();
 	}
 
