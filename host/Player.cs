@@ -10,13 +10,14 @@ using UnityEngine;
 namespace BrainHost {
 	public class Player {
 		public const float STEP = 1f / 30f, SETTLE = 1f;
-		public const string HELP = "commands: touch <name, path, shown text, button param or character>, type <text>, key <KeyCode>, wait <seconds>, buttons, quit";
+		public const string HELP = "commands: touch <name, path, shown text, button param or character>, type <text>, key <KeyCode>, wait <seconds>, buttons, look, quit";
 		public bool Quit;
 		public int Errors;	// exceptions thrown by the project's code
 		public Action<string> Echo = s => { };
 		List<string> m_Out = new List<string>();
 		Dictionary<TextMesh, string> m_Texts = new Dictionary<TextMesh, string>();
 		Dictionary<TextMesh, string> m_Inks = new Dictionary<TextMesh, string>();
+		HashSet<(object, string)> m_Printed = new HashSet<(object, string)>();	// this command's lines, by the object that printed them
 
 		public Player() {
 			Engine.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -53,12 +54,18 @@ namespace BrainHost {
 					if (Enum.TryParse(arg, true, out KeyCode key)) Key(key); else Print("no key " + arg);
 					break;
 				case "wait": Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
-				case "buttons": foreach (GameObject g in Touchables()) Print("[button] " + PathOf(g) + Label(g)); break;
+				case "buttons": foreach (GameObject g in Touchables()) Print("[button] " + PathOf(g) + Label(g) + Drawn(g, true), g); break;
+				// what the game window and the result screen draw: each shown renderer as the code last set it
+				case "look":
+					foreach (GameObject g in Shown().Select(x => x.Key).Where(g => Root(g).name == "GameRoot" || Root(g).name == "ResultScreenRoot"))
+						if (Own<Renderer>(g)?.enabled == true && Own<TextMesh>(g)?.text != "") Print("[look] " + PathOf(g) + Drawn(g, false) + Place(g.transform) + Playing(g), g);
+					break;
+				case "roots": foreach (GameObject g in Engine.AllObjects().Where(g => g.transform.parent == null && g.activeInHierarchy)) Print("[root] " + g.name + " " + g.layer); break;	// DEBUG
 				case "quit": Quit = true; break;
 				case "": break;
 				default: Print(HELP); break;
 			}
-			if (p[0] != "wait" && p[0] != "buttons") Run(SETTLE);
+			if (p[0] != "wait" && p[0] != "buttons" && p[0] != "look") Run(SETTLE);
 			if (Quit) Frame(Engine.SendQuit);
 			return Flush();
 		}
@@ -146,6 +153,24 @@ namespace BrainHost {
 		static bool Matches(GameObject go, string arg) => go.name == arg || ("/" + PathOf(go)).EndsWith("/" + arg)
 			|| TextsUnder(go).Append((Ident(go) ?? "").Split(' ').Last()).Append(Ident(go) ?? "").Any(t => string.Equals(OneLine(t), arg, StringComparison.OrdinalIgnoreCase));
 
+		// the pictures drawn on it (a button: also on its parts, e.g. its icon), their colour where not plain, its text
+		static string Drawn(GameObject go, bool parts) {
+			var drawn = (parts ? go.GetComponentsInChildren(typeof(Renderer)).Cast<Renderer>().Where(r => r.enabled && Own<TextMesh>(r.gameObject) == null) : new[] { Own<Renderer>(go) })
+				.Select(r => r.material).Where(m => m != null).Select(m => (m.mainTexture != null ? m.mainTexture.name : m.name) + (m.color.Equals(Color.white) ? "" : " in " + Num(m.color.r, m.color.g, m.color.b, m.color.a)))
+				.Where(d => d != "").Distinct();
+			string text = parts ? "" : string.Concat(TextsUnder(go).Take(1).Select(t => " \"" + OneLine(t) + "\""));
+			return (drawn.Any() ? " {" + string.Join(", ", drawn) + "}" : "") + text;
+		}
+
+		// position, size and turn, the latter two where not plain
+		static string Place(Transform t) => " at " + Num(t.position.x, t.position.y, t.position.z) + (t.localScale == Vector3.one ? "" : " size " + Num(t.localScale.x, t.localScale.y, t.localScale.z))
+			+ (t.localRotation.Equals(Quaternion.identity) ? "" : " turn " + Num(t.localEulerAngles.x, t.localEulerAngles.y, t.localEulerAngles.z));
+
+		// the clips of the missing art that play on it (a movement the art would show)
+		static string Playing(GameObject go) => Own<Animation>(go) is Animation an ? string.Concat(an.Cast<AnimationState>().Where(a => an.IsPlaying(a.name)).Select(a => " playing " + a.name)) : "";
+
+		static string Num(params float[] f) => string.Join(",", f.Select(x => x.ToString("0.##", CultureInfo.InvariantCulture)));
+
 		static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
 
 		// each text that appears or changes on a shown TextMesh (active in hierarchy, renderer enabled)
@@ -159,11 +184,12 @@ namespace BrainHost {
 					seen.Add(tm);
 					if (!m_Texts.TryGetValue(tm, out string old) || old != tm.text) {
 						m_Texts[tm] = tm.text;
-						if (!string.IsNullOrEmpty(tm.text)) Print("[text] " + tm.name + ": " + OneLine(tm.text));
+						if (!string.IsNullOrEmpty(tm.text)) Print("[text] " + tm.name + ": " + OneLine(tm.text), tm);
 					}
 					// in a game, a text's colour can be the challenge (StroopTestGameLogic.cs:578) or the judgement (NumpadScript.cs:221)
 					Color c = r == null || !PathOf(tm.gameObject).StartsWith("GameRoot/") ? Color.white : r.material.color;
 					string ink = c.r == c.g && c.g == c.b && (c.r == 1f || c.r == 0f) ? "" : string.Format(CultureInfo.InvariantCulture, "{0:0.##},{1:0.##},{2:0.##}", c.r, c.g, c.b);
+					if (tm.text == "") m_Inks.Remove(tm);	// a new text's ink is reported anew
 					if (tm.text == "" || m_Inks.GetValueOrDefault(tm, "") == ink) continue;
 					m_Inks[tm] = ink;
 					if (ink == "") continue;
@@ -173,8 +199,9 @@ namespace BrainHost {
 			foreach (TextMesh tm in m_Texts.Keys.Where(k => !seen.Contains(k)).ToList()) { m_Texts.Remove(tm); m_Inks.Remove(tm); }
 		}
 
-		void Print(string line) {
-			if (m_Out.Contains(line)) return;
+		// a repeat is dropped only when the same object printed it
+		void Print(string line, object by = null) {
+			if (!m_Printed.Add((by, line))) return;
 			m_Out.Add(line);
 			Echo(line);
 		}
@@ -182,6 +209,7 @@ namespace BrainHost {
 		List<string> Flush() {
 			List<string> lines = m_Out;
 			m_Out = new List<string>();
+			m_Printed.Clear();
 			return lines;
 		}
 	}

@@ -455,7 +455,12 @@ namespace BrainHost {
 
 		static Object Make(Type t, string name, Transform at, int depth, bool single, string key, int index) {
 			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
-				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);	// blank Texture (an imported image is a Texture2D), Material, Font, AudioClip...
+			{	// blank Texture (an imported image is a Texture2D), Material, Font, AudioClip..., named after the field it fills
+				if (t.IsAbstract) return null;
+				Object o = (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);
+				o.name = single ? key : key + "[" + index + "]";
+				return o;
+			}
 			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18)
 				Transform r = at;
 				while (r.parent != null) r = r.parent;

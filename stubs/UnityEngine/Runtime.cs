@@ -87,7 +87,7 @@ namespace UnityEngine {
 				else if (type == typeof(Texture)) type = typeof(Texture2D);
 				o = (Object)Activator.CreateInstance(type, true);
 			}
-			o.name = file;
+			o.name = o is TextAsset || o is GameObject ? file : path;	// missing art: named after its path
 			return s_Cache[path] = o;
 		}
 		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
