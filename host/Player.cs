@@ -58,9 +58,10 @@ namespace BrainHost {
 				// what the game window and the result screen draw: each shown renderer as the code last set it
 				case "look":
 					foreach (GameObject g in Shown().Select(x => x.Key).Where(g => Root(g).name == "GameRoot" || Root(g).name == "ResultScreenRoot"))
-						if (Own<Renderer>(g)?.enabled == true && Own<TextMesh>(g)?.text != "") Print("[look] " + PathOf(g) + Drawn(g, false) + Place(g.transform) + Playing(g), g);
+						if (Own<Renderer>(g)?.enabled == true && (Own<TextMesh>(g)?.text != "" || Drawn(g, false) != "")) Print("[look] " + PathOf(g) + Drawn(g, false) + Place(g.transform) + Playing(g), g);
 					break;
 				case "roots": foreach (GameObject g in Engine.AllObjects().Where(g => g.transform.parent == null && g.activeInHierarchy)) Print("[root] " + g.name + " " + g.layer); break;	// DEBUG
+				case "tree": foreach (Transform t in Engine.AllObjects().Where(g => PathOf(g).Contains(arg)).Select(g => g.transform)) Print("[tree] " + PathOf(t.gameObject) + " act=" + t.gameObject.activeSelf + " r=" + (Own<Renderer>(t.gameObject)?.enabled) + " ph=" + Engine.IsPlaceholder(t.gameObject) + " d=" + (Own<Renderer>(t.gameObject) != null ? Drawn(t.gameObject, false) : "") + " L=" + t.gameObject.layer + " root=" + Root(t.gameObject).name + " shown=" + Shown().Contains(t.gameObject), t); break;	// DEBUG
 				case "quit": Quit = true; break;
 				case "": break;
 				default: Print(HELP); break;
@@ -155,12 +156,14 @@ namespace BrainHost {
 
 		// the pictures drawn on it (a button: also on its parts, e.g. its icon), their colour where not plain, its text
 		static string Drawn(GameObject go, bool parts) {
-			var drawn = (parts ? go.GetComponentsInChildren(typeof(Renderer)).Cast<Renderer>().Where(r => r.enabled && Own<TextMesh>(r.gameObject) == null) : new[] { Own<Renderer>(go) })
-				.Select(r => r.material).Where(m => m != null).Select(m => (m.mainTexture != null ? m.mainTexture.name : m.name) + (m.color.Equals(Color.white) ? "" : " in " + Num(m.color.r, m.color.g, m.color.b, m.color.a)))
-				.Where(d => d != "").Distinct();
+			var drawn = (parts ? go.GetComponentsInChildren(typeof(Renderer)).Cast<Renderer>().Where(r => r.enabled) : new[] { Own<Renderer>(go) })
+				.Select(r => r.material).Where(m => m != null && (!parts || Picture(m) != ""))
+				.Select(m => Picture(m) + (m.color.Equals(Color.white) ? "" : " in " + Num(m.color.r, m.color.g, m.color.b, m.color.a))).Where(d => d != "");
 			string text = parts ? "" : string.Concat(TextsUnder(go).Take(1).Select(t => " \"" + OneLine(t) + "\""));
 			return (drawn.Any() ? " {" + string.Join(", ", drawn) + "}" : "") + text;
 		}
+
+		static string Picture(Material m) => m.mainTexture != null ? m.mainTexture.name : m.name;
 
 		// position, size and turn, the latter two where not plain
 		static string Place(Transform t) => " at " + Num(t.position.x, t.position.y, t.position.z) + (t.localScale == Vector3.one ? "" : " size " + Num(t.localScale.x, t.localScale.y, t.localScale.z))
