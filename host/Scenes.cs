@@ -415,7 +415,11 @@ namespace BrainHost {
 			return go;
 		}
 
-		public static void Fill(Component c) => Fill(c, 0);
+		// (a prefab's animation has its default clip, Animation.Play() plays it: the art's, blank)
+		public static void Fill(Component c) {
+			if (c is Animation a) a.clip = new AnimationClip { name = c.name };
+			Fill(c, 0);
+		}
 
 		// each public field of a script still null gets what the scene held: "" for strings (Unity's serializer),
 		// a placeholder for a Unity object, arrays of the length the code implies
