@@ -169,8 +169,9 @@ namespace BrainHost {
 		static string Place(Transform t) => " at " + Num(t.position.x, t.position.y, t.position.z) + (t.localScale == Vector3.one ? "" : " size " + Num(t.localScale.x, t.localScale.y, t.localScale.z))
 			+ (t.localRotation.Equals(Quaternion.identity) ? "" : " turn " + Num(t.localEulerAngles.x, t.localEulerAngles.y, t.localEulerAngles.z));
 
-		// the clips of the missing art that play on it (a movement the art would show)
-		static string Playing(GameObject go) => Own<Animation>(go) is Animation an ? string.Concat(an.Cast<AnimationState>().Where(a => an.IsPlaying(a.name)).Select(a => " playing " + a.name)) : "";
+		// the clips of the missing art played on it last (a movement or a pose the art would show), and whether they still play
+		static string Playing(GameObject go) => Own<Animation>(go) is Animation an
+			? string.Concat(an.Cast<AnimationState>().Where(a => a.enabled).Select(a => (an.IsPlaying(a.name) ? " playing " : " played ") + a.name)) : "";
 
 		static string Num(params float[] f) => string.Join(",", f.Select(x => x.ToString("0.##", CultureInfo.InvariantCulture)));
 

@@ -36,7 +36,7 @@ namespace BrainHost {
 				"GameRoot: Logic_count_cubes m_RootObj=GameRoot",
 				"GameRoot/m_Numpad: NumpadScript m_CallbackTarget=GameRoot @Logic_count_cubes.m_Numpad",	// NumpadScript.cs:252 sends NumpadInputHandling to the game (:154)
 			};
-			Data["Logic_count_cubes.m_Cube"] = "AnimPosition";	// :99 a cube drops in: BroadcastMessage("StartAnimation")
+			Data["Logic_count_cubes.m_Cube"] = "AnimPosition MeshRenderer";	// :99 a cube drops in: BroadcastMessage("StartAnimation"); it is drawn
 
 			// Word memorization (MitaRo_Db/.../WordMemorizationGameLogic.cs): the words typed on the control centre's keyboard
 			GameLines["05_daily_word_memorization"] = new[] {
