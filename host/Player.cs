@@ -60,8 +60,6 @@ namespace BrainHost {
 					foreach (GameObject g in Shown().Select(x => x.Key).Where(g => Root(g).name == "GameRoot" || Root(g).name == "ResultScreenRoot"))
 						if (Own<Renderer>(g)?.enabled == true && (Own<TextMesh>(g)?.text != "" || Drawn(g, false) != "")) Print("[look] " + PathOf(g) + Drawn(g, false) + Place(g.transform) + Playing(g), g);
 					break;
-				case "roots": foreach (GameObject g in Engine.AllObjects().Where(g => g.transform.parent == null && g.activeInHierarchy)) Print("[root] " + g.name + " " + g.layer); break;	// DEBUG
-				case "tree": foreach (Transform t in Engine.AllObjects().Where(g => PathOf(g).Contains(arg)).Select(g => g.transform)) Print("[tree] " + PathOf(t.gameObject) + " act=" + t.gameObject.activeSelf + " r=" + (Own<Renderer>(t.gameObject)?.enabled) + " ph=" + Engine.IsPlaceholder(t.gameObject) + " d=" + (Own<Renderer>(t.gameObject) != null ? Drawn(t.gameObject, false) : "") + " L=" + t.gameObject.layer + " root=" + Root(t.gameObject).name + " shown=" + Shown().Contains(t.gameObject), t); break;	// DEBUG
 				case "quit": Quit = true; break;
 				case "": break;
 				default: Print(HELP); break;
