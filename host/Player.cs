@@ -58,7 +58,8 @@ namespace BrainHost {
 				// what the game window and the result screen draw: each shown renderer as the code last set it
 				case "look":
 					foreach (GameObject g in Shown().Select(x => x.Key).Where(g => Root(g).name == "GameRoot" || Root(g).name == "ResultScreenRoot"))
-						if (Own<Renderer>(g)?.enabled == true && (Own<TextMesh>(g)?.text != "" || Drawn(g, false) != "")) Print("[look] " + PathOf(g) + Drawn(g, false) + Place(g.transform) + Playing(g), g);
+						if (Own<Renderer>(g)?.enabled == true && (Own<TextMesh>(g)?.text != "" || Drawn(g, false) != "") || Own<Renderer>(g) == null && Playing(g) != "")	// (a camera's walk)
+							Print("[look] " + PathOf(g) + (Own<Renderer>(g) == null ? "" : Drawn(g, false)) + Place(g.transform) + Playing(g), g);
 					break;
 				case "quit": Quit = true; break;
 				case "": break;
