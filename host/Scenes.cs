@@ -415,7 +415,11 @@ namespace BrainHost {
 			return go;
 		}
 
-		public static void Fill(Component c) => Fill(c, 0);
+		// (a prefab's animation has its default clip, Animation.Play() plays it: the art's, blank)
+		public static void Fill(Component c) {
+			if (c is Animation a) a.clip = new AnimationClip { name = c.name };
+			Fill(c, 0);
+		}
 
 		// each public field of a script still null gets what the scene held: "" for strings (Unity's serializer),
 		// a placeholder for a Unity object, arrays of the length the code implies
@@ -454,8 +458,11 @@ namespace BrainHost {
 		}
 
 		static Object Make(Type t, string name, Transform at, int depth, bool single, string key, int index) {
-			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
-				return t.IsAbstract ? null : (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);	// blank Texture (an imported image is a Texture2D), Material, Font, AudioClip...
+			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) {	// blank Texture (an imported image is a Texture2D), Material, Font, AudioClip...
+				Object o = t.IsAbstract ? null : (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);
+				if (o != null) o.name = single ? key : key + "[" + index + "]";	// named after the field (and index) it fills
+				return o;
+			}
 			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18)
 				Transform r = at;
 				while (r.parent != null) r = r.parent;
