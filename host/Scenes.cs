@@ -86,7 +86,7 @@ namespace BrainHost {
 			"WhiteSpaceRoot/Robo/ch_robo_body01: SkinnedMeshRenderer",	// WS_CharacterManager.cs:61
 			"WhiteSpaceRoot/Robo/Collider: Collider @RoboControl.m_CharacterCollider",
 			// buttons of the room (WS_ControlCenterGui.cs:12-20 tells them apart by param)
-			"WS_ControlCenter/ButtonQuit: ButtonScript m_strCallbackParam=QUIT @WS_ControlCenter.m_QuitMenuButton",
+			"WS_ControlCenter/ButtonQuit: ButtonScript m_strCallbackParam=QUIT m_bOverrideBlock=True @WS_ControlCenter.m_QuitMenuButton",	// ends the credits, whose show blocks the buttons (ProfileDisplayScript.cs:3229, :2571-2574)
 			"WS_ControlCenter/ButtonSound: ButtonScript m_strCallbackParam=SOUND @WS_ControlCenter.m_SoundButton",
 			"WS_ControlCenter/ButtonWSBack: ButtonScript m_strCallbackParam=WS_BACK @WS_ControlCenter.m_WSBackButton",
 			// the on-screen keyboard: GenerateKeyboard (WS_ControlCenter.cs:475) clones KeyboardButton; WS_ControlCenterGui.cs:28-44
@@ -223,6 +223,7 @@ namespace BrainHost {
 			["PlayerStatistics.m_TextHighscorePositions"] = 11, ["PlayerStatistics.m_TextHighscoreNames"] = 11, ["PlayerStatistics.m_TextHighscoreValues"] = 11,	// PlayerStatistics.cs:695 [10]
 			["PlayerStatistics.m_DiagramAncors"] = 9, ["PlayerStatistics.m_CaldenderDays"] = 7, ["PlayerStatistics.m_CalendarBoxTex"] = 3,	// :997, :1097, :1139
 			["PlayerStatistics.m_CalendarAnchorX"] = 7, ["PlayerStatistics.m_CalendarAnchorY"] = 6,	// :1148 DayOfWeek, six week rows
+			["PlayerStatistics.m_TrophyTexArray"] = 3,	// :1208-1218 bronze, silver, gold [i-1]
 			["ResultScreenScript.m_BwGameIcons"] = 4, ["ResultScreenScript.m_BwHighscoreStars"] = 4, ["ResultScreenScript.m_BwTransformInGames"] = 4, ["ResultScreenScript.m_BwScaleInScore"] = 4,	// :712-750
 			["ResultScreenScript.m_DtGameIcons"] = 4, ["ResultScreenScript.m_DtHighscoreStars"] = 4, ["ResultScreenScript.m_DtTransformInGames"] = 4, ["ResultScreenScript.m_DtScaleInScore"] = 4,	// :780-818
 			["ResultScreenScript.m_TrophyTextures"] = 3,
@@ -298,7 +299,7 @@ namespace BrainHost {
 			// a game's tutorial (WS_TutorialScript.cs:99, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
 			// (also for 03_daily_pos_neg_zero, a game of GameConfig.cs:36 whose scene is not in the repository)
 			IEnumerable<string> idents = Games.Keys.Append("03_daily_pos_neg_zero");
-			Build(Main.Concat(ScreenLines).Concat(idents.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page"))
+			Build(Main.Concat(ScreenLines).Concat(idents.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page,Tutorial_LastPage"))	// then the closing page (SequenceScript.cs:214-222, :186)
 				.Concat(idents.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
 			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
@@ -309,7 +310,7 @@ namespace BrainHost {
 		public static bool Load(string name) {
 			string[] table = Loaded.TryGetValue(name, out table) ? table
 				: Games.TryGetValue(name, out string logic) ? GameLines.GetValueOrDefault(name, new string[0])
-					.Prepend("GameRoot/BG_Quit: ButtonScript m_strIdent=BG_Quit").Prepend("GameRoot: GameMgr " + logic).ToArray() : null;	// the game's leave button (LANBEVIAInterface.cs:55)
+					.Prepend("GameRoot/BG_Quit: ButtonScript m_strIdent=BG_Quit").Prepend("GameRoot: GameMgr " + logic + " m_RootObj=GameRoot").ToArray() : null;	// the game's leave button (LANBEVIAInterface.cs:55); GameLogicBase.cs:477 destroys the root
 			if (table == null) return false;
 			Build(table);
 			Engine.EndScene();
@@ -483,6 +484,8 @@ namespace BrainHost {
 				GameObject dgo = d.Key == key ? go : go.transform.Find(d.Key.Substring(key.Length + 1)).gameObject;
 				Apply(dgo, d.Value, index, made, null);
 			}
+			// a panel whose buttons the table gives: Unity makes no script on a lookup there (MouseScript.cs:235-238 asks a button's parent)
+			if (Data.Keys.Any(k => k.StartsWith(key + "/"))) Engine.MarkPlaceholder(go, true);
 			if (Shapes.TryGetValue(key, out Action<GameObject> shape)) shape(go);
 			foreach (Component m in made) Fill(m, depth + 1);
 			if (Prefabs.Contains(key)) { go.transform.parent = null; Engine.MakeAsset(go); }

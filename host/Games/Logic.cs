@@ -12,10 +12,10 @@ namespace BrainHost {
 			};
 			// form_counting_game_logic.cs:304 the numpad answers (NumpadScript.cs:252 calls back the game), under the root that
 			// GameLogicBase.cs:195 blocks; :183-204 six object prefabs; :595 a texture per shape*4+colour
-			GameLines["02_logic_form_counting"] = Enumerable.Range(0, 10).Select(i => "GameRoot/m_RootObj/Numpad/Button" + i + ": ButtonScript m_strIdent=NumberButton m_strCallbackParam=" + i)
-				.Prepend("GameRoot/m_RootObj/Numpad: NumpadScript m_CallbackTarget=GameRoot m_Buttons=" + string.Join(",", Enumerable.Range(0, 10).Select(i => "Button" + i)) + ",ButtonClear")
-				.Prepend("GameRoot: form_counting_game_logic m_RootObj=m_RootObj numpad_script=Numpad")
-				.Append("GameRoot/m_RootObj/Numpad/ButtonClear: ButtonScript m_strIdent=ClearButton").ToArray();
+			GameLines["02_logic_form_counting"] = Enumerable.Range(0, 10).Select(i => "GameRoot/Numpad/Button" + i + ": ButtonScript m_strIdent=NumberButton m_strCallbackParam=" + i)
+				.Prepend("GameRoot/Numpad: NumpadScript m_CallbackTarget=GameRoot m_Buttons=" + string.Join(",", Enumerable.Range(0, 10).Select(i => "Button" + i)) + ",ButtonClear")
+				.Prepend("GameRoot: form_counting_game_logic numpad_script=Numpad")
+				.Append("GameRoot/Numpad/ButtonClear: ButtonScript m_strIdent=ClearButton").ToArray();
 			Lengths["form_counting_game_logic.m_ObjectReference"] = 6; Lengths["form_counting_game_logic.m_TextureArray"] = 16;
 			// Logic_Cogwheel_Trails.cs:327-393 slot textures up to 6*3 profiles, :256-264 a trail texture per slot number;
 			// :451-487 anchors up to [4]
@@ -30,6 +30,7 @@ namespace BrainHost {
 			// Logic_Magic_Dice.cs:202-219 six die sides, the rest false symbols: three (:481 [0..2], :518 wraps at their count);
 			// :290-317 anchors up to [4]
 			Lengths["Logic_Magic_Dice.m_DiceSideTex"] = 9;
+			GameLines["06_logic_magic_dice"] = new[] { "GameRoot/ParentButtonDice/AllButtonDices" };	// :259 the answer dice's parent under the root
 			foreach (string f in new[] { "m_AnchorBottom", "m_AnchorMiddle", "m_AnchorTop" }) Lengths["Logic_Magic_Dice." + f] = 5;
 			// prefabs the games instantiate (Logic_Cogwheel_Trails.cs:134,306, GameLogic.cs:40,144, DisplayRenderer.cs:264,
 			// RuneRiddleGameLogic.cs:64,156, Logic_Magic_Dice.cs:228,258, form_counting_game_logic.cs:183-204)

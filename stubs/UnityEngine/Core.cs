@@ -60,6 +60,7 @@ namespace UnityEngine {
 			go.layer = src.layer;
 			go.tag = src.tag;
 			go.m_bPlaceholder = src.m_bPlaceholder;
+			go.m_bStated = src.m_bStated;
 			map[src] = go;
 			foreach (Component c in src.m_Components) {
 				Component cc = (Component)c.Clone();
@@ -98,7 +99,7 @@ namespace UnityEngine {
 
 	public sealed class GameObject : Object {
 		internal List<Component> m_Components = new List<Component>();
-		internal bool m_bActive = true, m_bPlaceholder, m_bAsset;
+		internal bool m_bActive = true, m_bPlaceholder, m_bAsset, m_bStated;
 		public int layer;
 		public string tag = "Untagged";
 
@@ -145,15 +146,18 @@ namespace UnityEngine {
 
 		public Component GetComponent(Type type) {
 			foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) return c;
-			return m_bPlaceholder && !type.IsAbstract && typeof(Component).IsAssignableFrom(type) ? AddPlaceholderComponent(type) : null;
+			return m_bPlaceholder && Blank(type) ? AddPlaceholderComponent(type) : null;
 		}
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
 		public Component GetComponent(string type) {
 			foreach (Component c in m_Components)
 				for (Type t = c.GetType(); t != typeof(Object); t = t.BaseType) if (t.Name == type) return c;
 			Type found = m_bPlaceholder ? Engine.ComponentType(type) : null;
-			return found != null ? AddPlaceholderComponent(found) : null;
+			return found != null && Blank(found) ? AddPlaceholderComponent(found) : null;
 		}
+		// a placeholder's missing part comes blank (prefab content); where the host's table stated the scripts, a script
+		// looked up is not there, as Unity makes none on a lookup (its renderer, text... still come blank)
+		bool Blank(Type type) => !type.IsAbstract && typeof(Component).IsAssignableFrom(type) && (!m_bStated || type.Assembly == typeof(GameObject).Assembly);
 		Component AddPlaceholderComponent(Type type) {
 			Component c = AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
 			if (c is Renderer r) r.m_Materials = Enumerable.Range(0, 4).Select(i => new Material { mainTexture = new Texture() }).ToArray();	// the prefab's art: a blank texture

@@ -56,7 +56,7 @@ namespace UnityEngine {
 				foreach (Component c in go.m_Components.ToArray()) if (c is MonoBehaviour b) Send(b, "OnApplicationQuit", false);
 		}
 
-		public static void MarkPlaceholder(GameObject go) { go.m_bPlaceholder = true; }
+		public static void MarkPlaceholder(GameObject go, bool stated = false) { go.m_bPlaceholder = true; go.m_bStated = stated; }
 		public static bool IsPlaceholder(GameObject go) => go.m_bPlaceholder;
 		// a prefab the scene refers to: kept out of the scene (not found, drawn or touched); Instantiate gives scene copies
 		public static void MakeAsset(GameObject go) {
