@@ -108,9 +108,17 @@ namespace BrainHost {
 		GameObject KbdKey(string param, bool ignoreCase) => Touchables().FirstOrDefault(g => Own<ButtonScript>(g) is ButtonScript b
 			&& b.m_strIdent == "WS_KEYBOARD" && string.Equals(b.m_strCallbackParam, param, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
 
-		// components of the shown objects (active in hierarchy), by object
+		// components of the shown objects, by object
 		static ILookup<GameObject, Component> Shown() => Engine.AllObjects().Where(g => g.transform.parent == null)
-			.SelectMany(g => g.GetComponentsInChildren(typeof(Component))).ToLookup(c => c.gameObject);
+			.SelectMany(g => g.GetComponentsInChildren(typeof(Component))).Where(c => InView(c.gameObject)).ToLookup(c => c.gameObject);
+
+		// what the camera shows of an object active in hierarchy: its renderer (if any) enabled, and within the view; the code
+		// moves what it hides out of it (ProfileDisplayScript.cs:1251, :2880-2892, PlayerAwarenessScript.cs:116, GameMgr.cs:373)
+		public const float VIEW = 100f;
+		static bool InView(GameObject go) {
+			Vector3 p = go.transform.position;
+			return Math.Abs(p.x) < VIEW && Math.Abs(p.y) < VIEW && Own<Renderer>(go)?.enabled != false;
+		}
 
 		// what MouseScript acts on: a collider (a placeholder makes one when hit) with a ButtonScript on it or its
 		// parent, or a CharacterControl on its parent (MouseScript.cs:382-440)
@@ -133,7 +141,7 @@ namespace BrainHost {
 		static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
 		// the texts shown on it (ButtonScript.SetVisible hides a button's text with its collider)
-		static IEnumerable<string> TextsUnder(GameObject go) => go.GetComponentsInChildren(typeof(TextMesh)).Where(t => Own<Renderer>(t.gameObject)?.enabled != false)
+		static IEnumerable<string> TextsUnder(GameObject go) => go.GetComponentsInChildren(typeof(TextMesh)).Where(t => InView(t.gameObject))
 			.Select(t => ((TextMesh)t).text).Where(t => t != "");
 
 		// a button's ident and param, or a character's ident
@@ -148,13 +156,13 @@ namespace BrainHost {
 
 		static string OneLine(string s) => s.Replace("\r", "").Replace("\n", " / ");
 
-		// each text that appears or changes on a shown TextMesh (active in hierarchy, renderer enabled)
+		// each text that appears or changes on a shown TextMesh (again when it comes back into view)
 		void ScanTexts() {
 			var seen = new HashSet<TextMesh>();
 			foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null))
 				foreach (TextMesh tm in root.GetComponentsInChildren(typeof(TextMesh))) {
+					if (!InView(tm.gameObject)) continue;
 					Renderer r = Own<Renderer>(tm.gameObject);
-					if (r != null && !r.enabled) continue;
 					if (tm.transform.parent?.parent?.name == "KeyboardScaler") continue;	// the keys' letters ("buttons" lists them)
 					seen.Add(tm);
 					if (!m_Texts.TryGetValue(tm, out string old) || old != tm.text) {

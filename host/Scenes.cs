@@ -27,6 +27,8 @@ namespace BrainHost {
 			// the result screens (ResultScreenScript.cs:19-22: game, workout, daily test, new rank), each with its texts and buttons
 			// (:566-595; pressable after the last answer blocked the answer buttons: GameLogicBase.cs:218, MouseScript.cs:229)
 			"ResultScreenRoot: ResultScreenScript m_Root=ResultGame,ResultWorkout,ResultDaily,ResultRank m_BwGameName=BwGame0,BwGame1,BwGame2,BwGame3 m_BwScore=BwScore0,BwScore1,BwScore2,BwScore3 m_DtGameName=DtGame0,DtGame1,DtGame2,DtGame3 m_DtScore=DtScore0,DtScore1,DtScore2,DtScore3",
+			// beside the view until shown (:703, :770, :862); the game's is moved away at each game's start (:640) and in at its end (:662)
+			"ResultScreenRoot/ResultWorkout: Transform localPosition=100;0;0", "ResultScreenRoot/ResultDaily: Transform localPosition=100;0;0", "ResultScreenRoot/ResultRank: Transform localPosition=100;0;0",
 			"ResultScreenRoot/ResultGame/m_TitleText: TextMesh MeshRenderer @ResultScreenScript.m_TitleText",
 			"ResultScreenRoot/ResultGame/m_GameText: TextMesh MeshRenderer @ResultScreenScript.m_GameText",
 			"ResultScreenRoot/ResultGame/m_CategoryText: TextMesh MeshRenderer @ResultScreenScript.m_CategoryText",
@@ -93,9 +95,14 @@ namespace BrainHost {
 			"WS_ControlCenter/KeyboardScaler",
 			"WS_ControlCenter/KeyboardScaler/KeyboardButton: ButtonScript m_strIdent=WS_KEYBOARD",
 			"WS_ControlCenter/KeyboardScaler/KeyboardButton/LetterPlane: TextMesh MeshRenderer",
-			"WS_ControlCenter/KeyboardScaler/KeyboardButton_DEL: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=DEL",
-			"WS_ControlCenter/KeyboardScaler/KeyboardButton_OK: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=OK",
-			"WS_ControlCenter/KeyboardScaler/KeyboardButton_UP: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=UP",
+			"WS_ControlCenter/KeyboardScaler/KeyboardButton_DEL: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=DEL Transform localPosition=3500;-90;0",
+			"WS_ControlCenter/KeyboardScaler/KeyboardButton_OK: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=OK Transform localPosition=3500;-90;0",
+			"WS_ControlCenter/KeyboardScaler/KeyboardButton_UP: ButtonScript m_strIdent=WS_KEYBOARD m_strCallbackParam=UP Transform localPosition=3500;-90;0",
+			// the keyboard lies beside the room, its keys at x 3500, y -83 to -109 (:565-597, its own camera's); ShowKbd and HideKbd (:994,
+			// :1008) move it into the view and out
+			"WS_ControlCenter/KbdAway", "WS_ControlCenter/KbdShown: Transform localPosition=-3500;50;0",
+			"WS_ControlCenter/KbdIn: AnimPosition m_fDuration=0.25 m_AnimationObject=KeyboardScaler m_StartPos=KbdAway m_EndPos=KbdShown @WS_ControlCenter.m_KbdIn",
+			"WS_ControlCenter/KbdOut: AnimPosition m_fDuration=0.25 m_AnimationObject=KeyboardScaler m_StartPos=KbdShown m_EndPos=KbdAway @WS_ControlCenter.m_KbdOut",
 			// the room's events (WS_EventMgr.cs:160 finds them by m_strEventName)
 			"WS_EventMgr: WS_EventMgr",
 			// (a speech bubble says the text of the loca key of the event's name; EventCharTexChange with no texture does nothing)
@@ -252,7 +259,10 @@ namespace BrainHost {
 			"ProfileDisplayScript.m_CreationGenderPlane!: m_GenderTitle m_GenderText m_FemaleButton m_MaleButton m_GenderBG m_GenderFG",	// :1779
 			"ProfileDisplayScript.m_CreationPlayerIconPlane!: m_IconTitle m_IconText m_IconButtonArray m_IconBG m_IconFG",	// :1838
 			"GameSetupDisplay.m_CategorySelectionPlane: m_BrainworkText m_OnlinePlayText m_CalcText m_VisionText m_LogicText m_MemoryText m_CategoriesText",	// GameSetupDisplay.cs:295
-			"GameSetupDisplay.m_GameSelectionPlane: m_TrainingGameTitle", "GameSetupDisplay.m_HighscoreScreen: m_HighscoreTitle",
+			"GameSetupDisplay.m_GameSelectionPlane: m_TrainingGameTitle m_ButtonAncorUp m_ButtonAncorDown m_CategoryIcon m_CategoryName",	// :815 the games' buttons at the anchor
+			"GameSetupDisplay.m_HighscoreScreen: m_HighscoreTitle m_HighscoreWindowBG m_HighscoreWindowFG m_HSGameIdent m_HSGameCategory m_HSGameIcon m_HSCategoryIcon m_HSHighscoreLine m_HSHighscoreAncors3 m_HSHighscoreAncors4 m_CompareButtonHighscore m_Graph m_GraphDot m_GraphBottomRightAncor m_GraphTopLeftAncor m_GraphLabelAncors m_GraphYLabel m_GraphXLabelLeft m_GraphXLabelRight m_GraphPeriod",	// :611, :925-954
+			"GameSetupDisplay.m_MultiplayerSelectionPlane: m_MultiplayerButton m_TrainingButton m_MultiplayerOnlineButton m_MultiplayerHeader m_MultiplayerOnlineSession m_MultiplayerHotseat",	// :422
+			"GameSetupDisplay.m_CasualSelectionPlane: m_CasualButton m_SudokuButton m_BrainstormButton",	// never shown
 			"PlayerStatistics.m_SectionOverview!: m_CalendarText m_PlayerDataText m_BrainCapacityText m_BrainDevelopmentText",	// PlayerStatistics.cs:249-254, :763 shows the overview
 			"PlayerStatistics.m_SectionBrainCapacity: m_CapacityHeader", "PlayerStatistics.m_SectionCalender: m_CalendarPlayerScore",
 			"PlayerStatistics.m_ProfileCardTransform: m_PlayerRankName",
@@ -372,7 +382,8 @@ namespace BrainHost {
 					string[] kv = tok.Split('=');
 					Component c = mine.Last(x => x.GetType().GetField(kv[0]) != null || x.GetType().GetProperty(kv[0]) != null);
 					FieldInfo f = c.GetType().GetField(kv[0]);
-					if (f == null) { c.GetType().GetProperty(kv[0]).SetValue(c, kv[1]); continue; }	// a property of the engine's (TextMesh.text)
+					PropertyInfo pi = c.GetType().GetProperty(kv[0]);
+					if (f == null) { pi.SetValue(c, Value(kv[1], pi.PropertyType)); continue; }	// a property of the engine's (TextMesh.text, Transform.localPosition)
 					Type et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 					string v = kv[1].Replace("#", index.ToString());
 					if (!f.FieldType.IsArray && v.Contains(',')) v = v.Split(',')[index];	// one value per element of the array the object is in
@@ -399,7 +410,7 @@ namespace BrainHost {
 			}
 		}
 
-		static object Value(string v, Type t) => t.IsEnum ? Enum.Parse(t, v) : t == typeof(Color) ? Activator.CreateInstance(t, v.Split(';').Select(f => Value(f, typeof(float))).ToArray())	// "r;g;b;a"
+		static object Value(string v, Type t) => t.IsEnum ? Enum.Parse(t, v) : t == typeof(Color) || t == typeof(Vector3) ? Activator.CreateInstance(t, v.Split(';').Select(f => Value(f, typeof(float))).ToArray())	// "r;g;b;a", "x;y;z"
 			: Convert.ChangeType(v, t, System.Globalization.CultureInfo.InvariantCulture);
 
 		static GameObject Path(List<GameObject> roots, string path) {
@@ -408,7 +419,7 @@ namespace BrainHost {
 				Transform t = go == null ? roots.FirstOrDefault(r => r.name == name)?.transform : go.transform.Find(name);
 				if (t == null) {
 					GameObject n = new GameObject(name);
-					if (go == null) roots.Add(n); else n.transform.parent = go.transform;
+					if (go == null) roots.Add(n); else { n.transform.parent = go.transform; n.transform.localPosition = Vector3.zero; }
 					t = n.transform;
 				}
 				go = t.gameObject;
@@ -472,6 +483,7 @@ namespace BrainHost {
 			GameObject go = new GameObject(name);
 			Engine.MarkPlaceholder(go);
 			go.transform.parent = at;
+			go.transform.localPosition = Vector3.zero;	// at its parent's place
 			go.layer = at.gameObject.layer;
 			Component c = t == typeof(GameObject) ? go.transform : t == typeof(Transform) ? go.transform : go.AddComponent(t == typeof(Renderer) ? typeof(MeshRenderer) : t);
 			if (c is Camera cam && name == "m_RenderCam") {	// the game window's world lies apart from the room (MouseScript.cs:13, GameSetupDisplay.cs:360)

@@ -81,6 +81,10 @@ namespace BrainHost {
 			Data["WS_ControlCenter.m_ScaleOutWindow"] = "AnimScaling m_fDuration=0.25";
 			// each screen's back button in the top left (LANBEVIAInterface.cs:54: ident BG_Quit leaves through Exit)
 			Data["PlayerStatistics.m_StatisticsHeader/BG_Quit"] = "ButtonScript m_strIdent=BG_Quit";
+			// its sections wait beside the view until the code moves them in (PlayerStatistics.cs:748-766, :783 ..., out again :567-620)
+			foreach (string f in new[] { "m_StatisticsBG", "m_StatisticsFG", "m_SectionOverview", "m_SectionBrainCapacity", "m_SectionBrainDevelopment", "m_SectionCalender", "m_SectionUserData" })
+				Data["PlayerStatistics." + f] = "Transform localPosition=100;0;0";
+			foreach (string f in new[] { "m_StatisticsHeader", "m_ProfileCardTransform", "m_PlayerDataHeader" }) Data["PlayerStatistics." + f] = "Transform localPosition=-100;0;0";
 			foreach (string scene in new[] { "TrophyRoom", "InviteMenu" }) Loaded[scene] = Loaded[scene].Append(scene + "Root/BG_Quit: ButtonScript m_strIdent=BG_Quit").ToArray();
 			// the statistics (PlayerStatistics.cs:320-415: every button but playerData has a number as param): the overview's
 			// texts are its mode buttons, each section holds its buttons and texts
@@ -109,6 +113,8 @@ namespace BrainHost {
 			// the highscores (GameSetupDisplay.cs:718-985): a line for each of the top three, and the way back
 			Lengths["GameSetupDisplay.m_HSHighscoreAncors3"] = 3;
 			Data["GameSetupDisplay.m_HighscoreScreen/Back"] = "ButtonScript m_strIdent=BackButton";
+			// the screens the game list moves in (GameSetupDisplay.cs:611, :422; the casual games' never) wait beside the view
+			foreach (string f in new[] { "m_HighscoreScreen", "m_MultiplayerSelectionPlane", "m_CasualSelectionPlane" }) Data["GameSetupDisplay." + f] = "Transform localPosition=100;0;0";
 			// the trophy room (TrophyRoomScript.cs:125-139): the overview's texts are its category buttons
 			Lengths["TrophyRoomScript.m_States"] = 2; Lengths["TrophyRoomScript.m_OverviewCategoryText"] = 8; Lengths["TrophyRoomScript.m_OverviewTrophyCategoryCount"] = 8;
 			foreach (string f in new[] { "Slots", "Icons", "GoldTrophies", "SilverTrophies", "BronzeTrophies" }) Lengths["TrophyRoomScript.m_TrophyCategory" + f] = 6;
@@ -127,6 +133,17 @@ namespace BrainHost {
 			// the quit menu's buttons (ProfileDisplayScript.cs:3126-3192 tells them apart by ident and param)
 			foreach (string b in new[] { "Quit", "Credits", "Legal", "Close" }) Data["ProfileDisplayScript.m_QuitMenu/" + b] = "ButtonScript m_strIdent=QuitMenuButton m_strCallbackParam=" + b;
 			foreach (string b in new[] { "Ok", "Close" }) Data["ProfileDisplayScript.m_QuitWarning/" + b] = "ButtonScript m_strIdent=QuitWarningButton m_strCallbackParam=" + b;
+			// the profile screen's planes, the quit menu, its warning and the credits wait beside the view until the code moves them in
+			// (ProfileDisplayScript.cs:1543, :1633, :1781, :1840, :2880, :2892, :2906; out again :1346-1394, :3013, :3107, :2825), with their texts
+			foreach (string f in new[] { "m_CreationNamePlane", "m_CreationGenderPlane", "m_CreationPlayerIconPlane", "m_DeletionPlane", "m_QuitMenu", "m_QuitWarning", "m_Credits" })
+				Data["ProfileDisplayScript." + f] = "Transform localPosition=100;0;0";
+			foreach (string f in new[] { "m_TextCredits", "m_TextProfiles", "m_TextLegal", "m_TextHeader", "m_QuitMenuBG" }) s_Under["ProfileDisplayScript." + f] = "m_QuitMenu";
+			foreach (string f in new[] { "m_WarningText", "m_QuitWarningBG" }) s_Under["ProfileDisplayScript." + f] = "m_QuitWarning";
+			// the awareness question's window, moved away at its start and in for a question (PlayerAwarenessScript.cs:116, :623)
+			foreach (string f in new[] { "m_AnswerButtons", "m_TextHeader", "m_WindowBG" }) s_Under["PlayerAwarenessScript." + f] = "m_Root";
+			// the pager's buttons, beside the view until a sequence pages (SequenceScript.cs:100 moves them in, :269 out)
+			Data["SequenceScript.m_Root"] = "Transform localPosition=20000;0;0";
+			foreach (string f in new[] { "m_BackButton", "m_ForwardButton", "m_CloseButton" }) s_Under["SequenceScript." + f] = "m_Root";
 		}
 	}
 }
