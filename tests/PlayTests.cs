@@ -33,8 +33,9 @@ public class PlayTests : GameTest {
 	public void SingleGameToResultSavesTheScore() {
 		const string DICE = "06_logic_magic_dice";
 		Player player = OpenGame(DICE);
-		player.Do("touch BG_Quit");	// leaving the game: the category list again, nothing scored
+		player.Do("touch BG_Quit");	// leaving the game: the category list again, nothing scored, nothing of the game left
 		Assert.Equal(WS_STATE.WS_DISPLAY_CAT, ControlCenter().GetState());
+		Assert.DoesNotContain(Engine.AllObjects(), g => g.name == "GameRoot");
 		Assert.Contains("<first score=\"0\"", Entry(DICE));
 		player.Do("touch Logic");
 		player.Do("touch Magic Dice");	// no tutorial the second time
@@ -54,6 +55,7 @@ public class PlayTests : GameTest {
 		Assert.Matches("<game_trophy ident=\"06_logic_magic_dice\" value=\"" + (score >= 2000 ? 3 : score >= 1500 ? 2 : 1), Priv());
 		player.Do("touch ContinueButton");
 		Assert.Equal(WS_STATE.WS_DISPLAY_CAT, ControlCenter().GetState());
+		Assert.DoesNotContain(Engine.AllObjects(), g => g.name == "GameRoot");
 		Assert.Contains("dynamicDA=\"" + da + "\"", Entry(DICE));	// the difficulty reached
 		player.Do("touch Logic");
 		player.Do("touch Magic Dice");

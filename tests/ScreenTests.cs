@@ -55,6 +55,7 @@ public class ScreenTests : EngineTest {
 		Assert.Contains("[text] m_TextTransform: Bob", m_Printed);
 		Assert.Equal("Anna", CC().m_ProfileHandler.GetActiveProfile());
 		DateTime last = DateTime.Now.AddMonths(-1);
+		CC().m_ProfileHandler.SetAchievedTrophy("01_calc_simple_calc", 1, true);	// a trophy this month: its day shows it (PlayerStatistics.cs:1218)
 		Do("touch Back", "wait 2", "touch Calendar", "wait 2", "touch m_CalendarBack");
 		Assert.Contains("[text] m_MonthText: " + HelperFunctions.GetLocalization().GetLocalized("Month" + last.Month) + "  " + last.Year, m_Printed);
 		Do("touch Back", "wait 2", "touch Leaderboard");
@@ -107,6 +108,10 @@ public class ScreenTests : EngineTest {
 		Do("touch m_ForwardButton", "touch m_ForwardButton", "wait 2");	// the last page closes
 		Assert.Contains("[text] TextLine0: That's all. Tap the arrow to go / back.", m_Printed);
 		Assert.Equal(WS_STATE.WS_STATISTICS, CC().GetState());
+		Do("touch BG_Quit", "wait 2", "touch Robo", "touch Logic", "touch Magic Dice", "wait 2");	// a game's first time: its tutorial
+		Assert.Equal(WS_STATE.WS_TUTORIAL, CC().GetState());
+		Do("touch m_ForwardButton", "touch m_ForwardButton", "wait 5");	// its page, the closing page, then the game
+		Assert.True(CC().m_GameSetup.GetCurrentGameMgr().IsGameStarted());
 	}
 
 	[Fact]
@@ -158,7 +163,7 @@ public class ScreenTests : EngineTest {
 		Do("touch ButtonQuit", "touch Credits", "wait 7");
 		Assert.Contains("[text] m_CreditTextHeader(Clone): Einstein™ Brain Trainer", m_Printed);
 		Assert.Contains("[text] m_CreditTextSubHeader(Clone): Windows® & Mac® version", m_Printed);	// the next page
-		Do("wait 40", "touch Legal", "touch WS_BACK", "touch QuitMenuButton Close");
+		Do("touch ButtonQuit", "touch Legal", "touch WS_BACK", "touch QuitMenuButton Close");	// the power button ends the credits
 		Assert.Contains("[webview] Legal notes", m_Console.ToString());
 		Assert.Equal(WS_STATE.WS_IDLE, CC().GetState());
 		Do("touch ButtonQuit", "touch QuitMenuButton Quit", "touch QuitWarningButton Close", "touch QuitMenuButton Quit");
