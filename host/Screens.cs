@@ -81,10 +81,11 @@ namespace BrainHost {
 			Data["WS_ControlCenter.m_ScaleOutWindow"] = "AnimScaling m_fDuration=0.25";
 			// each screen's back button in the top left (LANBEVIAInterface.cs:54: ident BG_Quit leaves through Exit)
 			Data["PlayerStatistics.m_StatisticsHeader/BG_Quit"] = "ButtonScript m_strIdent=BG_Quit";
-			// its sections wait beside the view until the code moves them in (PlayerStatistics.cs:748-766, :783 ..., out again :567-620)
-			foreach (string f in new[] { "m_StatisticsBG", "m_StatisticsFG", "m_SectionOverview", "m_SectionBrainCapacity", "m_SectionBrainDevelopment", "m_SectionCalender", "m_SectionUserData" })
+			// its sections and the profile card wait beside the view until the code moves them in (PlayerStatistics.cs:734-735, :765-766,
+			// :783-784 ..., out again :574-620), as the header and background, moved in as the statistics open (:567-569)
+			foreach (string f in new[] { "m_SectionOverview", "m_SectionBrainCapacity", "m_SectionBrainDevelopment", "m_SectionCalender", "m_SectionUserData", "m_StatisticsHeader" })
 				Data["PlayerStatistics." + f] = "Transform localPosition=100;0;0";
-			foreach (string f in new[] { "m_StatisticsHeader", "m_ProfileCardTransform", "m_PlayerDataHeader" }) Data["PlayerStatistics." + f] = "Transform localPosition=-100;0;0";
+			foreach (string f in new[] { "m_ProfileCardTransform", "m_PlayerDataHeader", "m_StatisticsBG", "m_StatisticsFG" }) Data["PlayerStatistics." + f] = "Transform localPosition=-100;0;0";
 			foreach (string scene in new[] { "TrophyRoom", "InviteMenu" }) Loaded[scene] = Loaded[scene].Append(scene + "Root/BG_Quit: ButtonScript m_strIdent=BG_Quit").ToArray();
 			// the statistics (PlayerStatistics.cs:320-415: every button but playerData has a number as param): the overview's
 			// texts are its mode buttons, each section holds its buttons and texts
@@ -139,6 +140,12 @@ namespace BrainHost {
 				Data["ProfileDisplayScript." + f] = "Transform localPosition=100;0;0";
 			foreach (string f in new[] { "m_TextCredits", "m_TextProfiles", "m_TextLegal", "m_TextHeader", "m_QuitMenuBG" }) s_Under["ProfileDisplayScript." + f] = "m_QuitMenu";
 			foreach (string f in new[] { "m_WarningText", "m_QuitWarningBG" }) s_Under["ProfileDisplayScript." + f] = "m_QuitWarning";
+			// the player data questions' planes, never moved in on this start (:1251-1299 moves them out)
+			foreach (string f in new[] { "m_CreationBirthdayPlane", "m_CreationFoodPlane", "m_CreationCountryPlane", "m_ChangeCountryPlane", "m_PatchPlane" }) Data["ProfileDisplayScript." + f] = "Transform localPosition=100;0;0";
+			foreach (string f in new[] { "m_BirthdayOkButton", "m_DropDownDay", "m_DropDownMonth", "m_DropDownYear" }) s_Under["ProfileDisplayScript." + f] = "m_CreationBirthdayPlane";
+			s_Under["ProfileDisplayScript.m_FoodButton"] = s_Under["ProfileDisplayScript.m_FoodButtonClear"] = "m_CreationFoodPlane";
+			s_Under["ProfileDisplayScript.m_DropDownCountry"] = "m_CreationCountryPlane"; s_Under["ProfileDisplayScript.m_DropDownChangeCountry"] = "m_ChangeCountryPlane";
+			s_Under["ProfileDisplayScript.m_PatchOkBtn"] = "m_PatchPlane";
 			// the awareness question's window, moved away at its start and in for a question (PlayerAwarenessScript.cs:116, :623)
 			foreach (string f in new[] { "m_AnswerButtons", "m_TextHeader", "m_WindowBG" }) s_Under["PlayerAwarenessScript." + f] = "m_Root";
 			// the pager's buttons, beside the view until a sequence pages (SequenceScript.cs:100 moves them in, :269 out)
