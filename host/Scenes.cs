@@ -274,6 +274,8 @@ namespace BrainHost {
 		// what the prefab behind a field held ("Type.field[/child]": tokens as in the tables)
 		static readonly Dictionary<string, string> Data = new Dictionary<string, string> {
 			["ProfileDisplayScript.m_CreationButtonOriginal"] = "ButtonScript m_strIdent=ProfileCreationButton",	// ProfileDisplayScript.cs:1035
+			// the bubbles' originals lie beside the view; their copies go to the character's bubble start (CharacterControl.cs:709, :165)
+			["WS_CharacterManager.m_ThoughtBubbleLeft"] = "Transform localPosition=0;100;0", ["WS_CharacterManager.m_ThoughtBubbleRight"] = "Transform localPosition=0;100;0",
 			["ProfileDisplayScript.m_SelectionButton"] = "ButtonScript",	// :800, ident and param set there
 			["ProfileDisplayScript.m_SelectionButton/Button_Delete"] = "ButtonScript m_strIdent=ProfileDeletionButton",	// :835, :1060
 			["ProfileDisplayScript.m_InputContinueButton"] = "ButtonScript m_strIdent=create m_strCallbackParam=create",	// :1039-1058
