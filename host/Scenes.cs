@@ -310,9 +310,8 @@ namespace BrainHost {
 		public static void BuildMain() {
 			s_Placed.Clear();
 			// a game's tutorial (WS_TutorialScript.cs:99, SequenceScript.cs:276): a page per game ident, its picture Tutorial/<lang>/<ident>
-			IEnumerable<string> idents = Games.Keys;
-			Build(Main.Concat(ScreenLines).Concat(idents.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page,Tutorial_LastPage"))	// then the closing page (SequenceScript.cs:214-222, :186)
-				.Concat(idents.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
+			Build(Main.Concat(ScreenLines).Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + ": EventSequenceInput m_strEventName=" + g + " m_Events=" + g + "_Page,Tutorial_LastPage"))	// then the closing page (SequenceScript.cs:214-222, :186)
+				.Concat(Games.Keys.Select(g => "WS_EventMgr/" + g + "_Page: EventWinChange m_TexName=" + g)).ToArray());
 			WS_EventMgr mgr = (WS_EventMgr)s_Placed[typeof(WS_EventMgr)];
 			mgr.m_EventList = mgr.GetComponentsInChildren(typeof(EventBase)).Cast<EventBase>().ToArray();
 			Engine.EndScene();

@@ -7,7 +7,6 @@ namespace BrainHost {
 		static void AddVisionGames() {
 			// 01_vis_car_race (GameLogicCarRace.cs)
 			var race = new List<string> {
-				"GameRoot: @GameLogicCarRace.m_RootObj",	// the scene's root (GameLogicBase.cs:477 destroys it on leaving); :219 finds the GameMgr on "GameRoot"
 				"GameRoot/Abort: ButtonScript m_strIdent=abort @GameLogicCarRace.m_BtnAbort",	// :1145 ButtonDown("abort")
 				// the numpad (:1107-:1131 its callbacks on the game; :212 hidden until the race is over)
 				"GameRoot/Numpad: NumpadScript m_CallbackTarget=GameRoot m_Buttons=" + string.Join(",", Enumerable.Range(0, 10).Select(d => "Number" + d)) + ",Clear @GameLogicCarRace.m_Numpad @GameLogicCarRace.m_NumpadScript",
@@ -26,7 +25,6 @@ namespace BrainHost {
 
 			// 06_vis_gordian_knot (Vis_Guardian_Knot.cs)
 			GameLines["06_vis_gordian_knot"] = new[] {
-				"GameRoot: @Vis_Guardian_Knot.m_RootObj",	// the scene's root (GameLogicBase.cs:477)
 				"GameRoot/Strings",	// :212 the ropes go under it
 			};
 			Prefabs.Add("Vis_Guardian_Knot.m_ButtonPrefab");	// :407 instantiated
@@ -40,13 +38,12 @@ namespace BrainHost {
 			}
 
 			// 04_vis_colordots (Vision_Colordots, Renvinex/LogicBlackBox.cs)
-			GameLines["04_vis_colordots"] = new[] { "GameRoot: @Vision_Colordots.m_RootObj" };	// the scene's root (GameLogicBase.cs:477)
 			Prefabs.Add("Vision_Colordots.m_Dot"); Prefabs.Add("Vision_Colordots.m_Button");	// :353, :381 instantiated
 			Lengths["Vision_Colordots.m_ButtonPos"] = 7;	// :392 [i], i < MAX_BUTTONS
 
 			// 05_vis_point_of_view (Point_Of_View, PointOfView/Point_Of_View/LogicBlackBox.cs)
 			GameLines["05_vis_point_of_view"] = new[] {
-				"GameRoot: @Point_Of_View.m_RootObj Point_Of_View m_Buttons=North,NorthEast,East,SouthEast,South,SouthWest,West,NorthWest",	// :357 param = direction
+				"GameRoot: Point_Of_View m_Buttons=North,NorthEast,East,SouthEast,South,SouthWest,West,NorthWest",	// :357 param = direction
 				"GameRoot/North: ButtonScript m_strCallbackParam=0 AnimScaling", "GameRoot/NorthEast: ButtonScript m_strCallbackParam=1 AnimScaling",
 				"GameRoot/East: ButtonScript m_strCallbackParam=2 AnimScaling", "GameRoot/SouthEast: ButtonScript m_strCallbackParam=3 AnimScaling",
 				"GameRoot/South: ButtonScript m_strCallbackParam=4 AnimScaling", "GameRoot/SouthWest: ButtonScript m_strCallbackParam=5 AnimScaling",
@@ -59,13 +56,12 @@ namespace BrainHost {
 			// 02_vis_multiples (MultiplesLogic.cs, renderer MultiplesDisplayRenderer.cs)
 			GameLines["02_vis_multiples"] = new[] {
 				// MultiplesLogic.cs:53 the renderer beside the logic; MultiplesDisplayRenderer.cs:166 the buttons go under its root
-				"GameRoot: @MultiplesLogic.m_RootObj MultiplesDisplayRenderer m_RootObj=GameRoot",
+				"GameRoot: MultiplesDisplayRenderer m_RootObj=GameRoot",
 			};
 			Prefabs.Add("MultiplesDisplayRenderer.m_InstanzeButton");	// :164 instantiated
 			Lengths["MultiplesDisplayRenderer.m_arTextures"] = 60;	// MultiplesLogic.cs:236 pictures 0..59 index it (renderer :175)
 
 			// 03_vis_gents_club (GentsClubGameLogic.cs)
-			GameLines["03_vis_gents_club"] = new[] { "GameRoot: @GentsClubGameLogic.m_RootObj" };	// the scene's root (GameLogicBase.cs:477)
 			Prefabs.Add("GentsClubGameLogic.m_goReference");	// :492 instantiated
 			for (int n = 2; n <= 6; n++) Lengths["GentsClubGameLogic.m_AncorGents" + n] = n;	// :492-:516 [i], i < NumGents n
 			Lengths["GentsClubGameLogic.AnimationInArray"] = 6; Lengths["GentsClubGameLogic.AnimationOutArray"] = 6;	// :276, :633 [position-1], positions 1..6
