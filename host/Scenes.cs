@@ -438,6 +438,9 @@ namespace BrainHost {
 		// a placeholder for a Unity object, arrays of the length the code implies
 		static void Fill(Component c, int depth) {
 			if (depth > 6) return;
+			// a scaling, fade or turn takes a moment in each scene; one of no duration divides by zero (AnimScaling.cs:302,
+			// AnimFading.cs:215, AnimRotation.cs:167) and leaves its objects at size, alpha or turn NaN
+			if ((c is AnimScaling || c is AnimFading || c is AnimRotation) && c.GetType().GetField("m_fDuration") is FieldInfo d && (float)d.GetValue(c) == 0f) d.SetValue(c, 0.25f);
 			for (Type t = c.GetType(); t.Assembly == s_Game; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
 					string key = t.Name + "." + f.Name;

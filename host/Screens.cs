@@ -78,7 +78,6 @@ namespace BrainHost {
 			// the window's scale-out takes a moment and calls back from its objects' loop (AnimScaling.cs:152-198): its end shows
 			// the next screen, whose scene loaded meanwhile has started (WS_ControlCenter.cs:2612-2622, TrophyRoomScript.cs:88)
 			Lengths["AnimScaling.m_ScalingObjects"] = 1;
-			Data["WS_ControlCenter.m_ScaleOutWindow"] = "AnimScaling m_fDuration=0.25";
 			// each screen's back button in the top left (LANBEVIAInterface.cs:54: ident BG_Quit leaves through Exit)
 			Data["PlayerStatistics.m_StatisticsHeader/BG_Quit"] = "ButtonScript m_strIdent=BG_Quit";
 			// its sections and the profile card wait beside the view until the code moves them in (PlayerStatistics.cs:734-735, :765-766,

@@ -52,7 +52,6 @@ namespace BrainHost {
 			Lengths["WordMemorizationGameLogic.m_BGTex"] = 4;	// :612-630 [0..3]
 			Lengths["WordMemorizationGameLogic.m_InactiveTex"] = Lengths["WordMemorizationGameLogic.m_ActiveTex"] = 4;	// :685-700, :589
 			Lengths["WordMemorizationGameLogic.InputAnchors"] = 3;	// :601-651 [0..2]
-			Data["WordMemorizationGameLogic.m_BoxesScaleInScript"] = Data["WordMemorizationGameLogic.m_BoxesScaleOutScript"] = "AnimScaling m_fDuration=0.25";	// the words' boxes (:570-573): a scaling of no duration scales to NaN
 			Data["WordMemorizationGameLogic.m_btnDone"] = "ButtonScript m_strCallbackParam=done";	// ButtonDown :1034-1049 tells the buttons by param
 			Data["WordMemorizationGameLogic.m_btnKeyboard"] = "ButtonScript m_strCallbackParam=keyboard";
 			Data["WordMemorizationGameLogic.m_ButtonFinish"] = "ButtonScript m_strCallbackParam=finish";
