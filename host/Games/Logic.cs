@@ -21,6 +21,7 @@ namespace BrainHost {
 			// :451-487 anchors up to [4]
 			foreach (string f in new[] { "m_Slot1Tex", "m_Slot2Tex", "m_Slot3Tex", "m_TrailTex" }) Lengths["Logic_Cogwheel_Trails." + f] = 18;
 			foreach (string f in new[] { "m_AnchorBottom", "m_AnchorMiddle", "m_AnchorTop" }) Lengths["Logic_Cogwheel_Trails." + f] = 5;
+			Data["Logic_Cogwheel_Trails.m_Trail"] = "Transform localPosition=100;0;0";	// :275-277 the trail goes to the template's x - 100: among the wheels
 			// GameLogic.cs:125 its renderer on the same object
 			GameLines["04_logic_evolution_revolution"] = new[] { "GameRoot: DisplayRenderer" };
 			// RuneRiddleGameLogic.cs:125,156,436,454 arrays by difficulty [DA-1]; :565 button slots [answers+3]; :445 a material
