@@ -10,9 +10,11 @@ using UnityEngine;
 using Xunit;
 
 public class LogicGamesTests : GameTest {
-	// a right answer, then (on the next challenge) a wrong one: judged so, and scored at the start difficulty 2
-	void Judge(string ident, Func<string> right, Func<string> wrong) {
+	// a right answer, then (on the next challenge) a wrong one: judged so, and scored at the start difficulty 2; at the
+	// question, `look` shows the picture the challenge is read from (shown), not at size NaN
+	void Judge(string ident, Func<string> right, Func<string> wrong, string shown = null) {
 		Player player = OpenGame(ident);
+		if (shown != null) Assert.Contains(player.Do("look"), l => l.Contains(shown) && !l.Contains("NaN"));
 		player.Do(right());
 		Assert.Equal(1, Mgr().GetSuccesses(true));
 		player.Do("wait 1");
@@ -51,10 +53,12 @@ public class LogicGamesTests : GameTest {
 	}
 
 	[Fact]
-	public void FormCounting() => Judge("02_logic_form_counting", () => "type " + FormCount(), () => "type " + (FormCount() + 1) % 10);
+	public void FormCounting() => Judge("02_logic_form_counting", () => "type " + FormCount(), () => "type " + (FormCount() + 1) % 10,
+		"GameRoot/m_ObjectReference0(Clone) {form_counting_game_logic.m_TextureArray[");
 
 	[Fact]
-	public void CogwheelTrails() => Judge("03_logic_cogwheel_trails", () => "touch " + F("m_iCorrectTrail"), () => "touch " + (F("m_iCorrectTrail") + 1) % 3);
+	public void CogwheelTrails() => Judge("03_logic_cogwheel_trails", () => "touch " + F("m_iCorrectTrail"), () => "touch " + (F("m_iCorrectTrail") + 1) % 3,
+		"GameRoot/m_Trail(Clone)/Trail1 {Logic_Cogwheel_Trails.m_TrailTex[");
 
 	// the child button whose animal has each part from the father or the mother (the first two animals)
 	static string Child(bool right) {
@@ -66,7 +70,8 @@ public class LogicGamesTests : GameTest {
 	}
 
 	[Fact]
-	public void EvolutionRevolution() => Judge("04_logic_evolution_revolution", () => Child(true), () => Child(false));
+	public void EvolutionRevolution() => Judge("04_logic_evolution_revolution", () => Child(true), () => Child(false),
+		"GameRoot/m_Root/m_InstanceAnimal(Clone)/m_Head {DisplayRenderer.m_Heads[");
 
 	// the answer row that can be laid column by column from the rune rows, row r used at most its number + 1 times
 	static string Runes(bool right) {
@@ -86,5 +91,6 @@ public class LogicGamesTests : GameTest {
 	public void RuneRiddle() => Judge("05_logic_rune_riddle", () => Runes(true), () => Runes(false));
 
 	[Fact]
-	public void MagicDice() => Judge("06_logic_magic_dice", () => "touch " + F("m_idxCorrectButton"), () => "touch " + (F("m_idxCorrectButton") + 1) % 3);
+	public void MagicDice() => Judge("06_logic_magic_dice", () => "touch " + F("m_idxCorrectButton"), () => "touch " + (F("m_idxCorrectButton") + 1) % 3,
+		"GameRoot/m_PrefabDice(Clone)/Dice/Symbol_1 {Logic_Magic_Dice.m_DiceSideTex[");
 }
