@@ -58,7 +58,7 @@ namespace BrainHost {
 				// what the game window and the result screen draw: each shown renderer as the code last set it
 				case "look":
 					foreach (GameObject g in Shown().Select(x => x.Key).Where(g => Root(g).name == "GameRoot" || Root(g).name == "ResultScreenRoot"))
-						if (Own<Renderer>(g)?.enabled == true && (Own<TextMesh>(g)?.text != "" || Drawn(g, false) != "") || Own<Renderer>(g) == null && Playing(g) != "")	// (a camera's walk)
+						if (Own<Renderer>(g)?.enabled == true && (Own<TextMesh>(g)?.text != "" || Drawn(g, false) != "") || Own<Renderer>(g) == null && (Playing(g) != "" || Own<Camera>(g) != null))	// (a camera's walk, place and turn)
 							Print("[look] " + PathOf(g) + (Own<Renderer>(g) == null ? "" : Drawn(g, false)) + Place(g.transform) + Playing(g), g);
 					break;
 				case "quit": Quit = true; break;

@@ -101,6 +101,8 @@ public class VisionGamesTests : GameTest {
 	public void PointOfViewWantsTheDirection() {
 		var game = Open<Point_Of_View>("05_vis_point_of_view");
 		string[] directions = { "North", "NorthEast", "East", "SouthEast", "South", "SouthWest", "West", "NorthWest" };
+		var look = m_Player.Do("look");	// the camera's place and turn, and the landmarks apart
+		Assert.True(look.Any(l => l.StartsWith("[look] GameRoot/m_PanoramaCam at ")) && look.Where(l => l.Contains("/Landmark {")).Select(l => l.Split(" at ")[1]).Distinct().Count() > 1, string.Join("\n", look));
 		Answer(true, "touch " + directions[Field<int>(game, "m_iCorrectAnswer")]);
 		Answer(false, "touch " + directions[(Field<int>(game, "m_iCorrectAnswer") + 4) % 8]);	// the opposite button is shown with it
 		Scored();

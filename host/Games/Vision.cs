@@ -52,6 +52,8 @@ namespace BrainHost {
 			Prefabs.Add("Point_Of_View.m_Objects");	// :334 instantiated
 			Data["Point_Of_View.m_Objects"] = "AnimScaling";	// :337 and (buttons) :207 BroadcastMessage("StartAnimation")
 			Lengths["Point_Of_View.m_Objects"] = 6; Lengths["Point_Of_View.m_ColorTex"] = 6;	// :42 MAX_OBJECTS landmarks, one colour each
+			// :453 the landmarks' grid spacing, a quarter of the anchors' distance (:466-467): landmarks 10 apart, within the view
+			Data["Point_Of_View.m_AncorLeft"] = "Transform localPosition=-20;0;0"; Data["Point_Of_View.m_AncorRight"] = "Transform localPosition=20;0;0";
 
 			// 02_vis_multiples (MultiplesLogic.cs, renderer MultiplesDisplayRenderer.cs)
 			GameLines["02_vis_multiples"] = new[] {
