@@ -52,7 +52,7 @@ public class MemoryGamesTests : GameTest {
 
 	[Fact]
 	public void PeopleTakesTheWantedName() {
-		Play("02_mem_people_people", "m_bTimerDisp", () => Do("touch " + Game<int>("m_iPersonWanted")), () => {
+		Play("02_mem_people_people", "m_bTimerDisp", () => Do("touch " + Game<ButtonScript[]>("m_Buttons")[Game<int>("m_iPersonWanted")].GetButtonText()), () => {	// the wanted name, as shown
 			ButtonScript[] buttons = Game<ButtonScript[]>("m_Buttons");
 			ButtonScript other = buttons.First(b => b.m_strCallbackParam != Game<int>("m_iPersonWanted").ToString()
 				&& b.GetComponentsInChildren(typeof(TextMesh)).Any(t => ((TextMesh)t).text != ""));
