@@ -91,6 +91,7 @@ public class CalcGamesTests : GameTest {
 
 	[Fact]
 	public void EmptyEquations() => Judge("05_calc_empty_equations", p => {
+		Assert.Contains("[text] Number: " + (int)F("m_iCorrectAnswer"), Printed);	// the result shows before the answer
 		p.Do("touch 1");
 		p.Do("touch m_DeleteButton");	// Calc_Empty_Equations.cs:445-447 takes the number back
 		Addends(p, true);

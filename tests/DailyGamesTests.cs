@@ -2,6 +2,7 @@
 // scene: the right and the wrong answer are read from what the game set for the challenge. Then the rules of
 // GameLogicBase these games rest on: the time bonus along curve_start and the timer, the difficulty within 1..5.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -26,6 +27,7 @@ public class DailyGamesTests : GameTest {
 		Player player = OpenGame("01_daily_stroop_test");
 		var g = (StroopTestGameLogic)Mgr().m_GameLogic;
 		player.Do("wait 1");	// the buttons take input once the words have faded in (:184-213)
+		Assert.Contains(player.Do("look"), l => Regex.IsMatch(l, @"/Word \{ in [01],[01],[01],1\} "".+"" at [-\d.]+,[-\d.]+,-0\.9$"));	// the active word stands forward in its ink
 		player.Do("touch " + Ink(g, true));
 		Assert.Same(g.m_RightWrongTex[0], g.m_RightWrongDisplay.renderer.material.mainTexture);
 		player.Do("touch " + Ink(g, false));
@@ -54,8 +56,18 @@ public class DailyGamesTests : GameTest {
 		Assert.Equal((1, 1), (Mgr().GetSuccesses(true), Mgr().GetSuccesses(false)));
 		bg_ScoreData s = Score();	// 20 challenges: times 14/20
 		Assert.Equal(((int)(60 * 0.7f), (int)(25 * 0.7f)), (s.iCorrectTaskPoints, s.iFailedTaskPenalty));
+		// three challenges a level: each object on a button stands on a scale (:247, :300-420); not DA 4, whose four scales
+		// retry from a pool not refilled (:536-550) and leave an object off about once in 40 challenges
+		foreach (int d in new[] { 1, 1, 1, 2, 2, 2, 3, 3, 3, 5, 5, 5 }) {
+			g.SetDifficulty(d, d);
+			g.m_iGameSuccesses = 0;
+			AnswerScales(player, true);	// the next challenge comes at d
+			Assert.Equal(Objects(player.Do("buttons"), "ButtonTexObj"), Objects(player.Do("look"), "TexObj"));
+		}
 		Assert.Equal(0, player.Errors);
 	}
+
+	static string[] Objects(List<string> lines, string field) => lines.SelectMany(l => Regex.Matches(l, @"\.m_" + field + @"(\d)")).Select(m => m.Groups[1].Value).Distinct().Order().ToArray();
 
 	// the answer to the sum last printed, or a wrong one
 	string Sign(bool right) {
@@ -109,7 +121,7 @@ public class DailyGamesTests : GameTest {
 		string[] words = (string[])Get(g, "m_strWordArray");
 		string[] grid = ((int[])Get(g, "m_iPlayWordList")).Take(g.GetGridSize()).Select(i => words[i]).ToArray();
 		player.Do("touch done");	// the words go, the keyboard comes (:1036, :870)
-		player.Do("type " + grid[3]);
+		Assert.Contains("[text] Word: " + grid[3], player.Do("type " + grid[3]));	// found, it shows in its box again
 		Assert.True(((bool[])Get(g, "m_bWordFlags"))[3]);
 		Assert.Contains("[text] m_FeedbackMsg: Wrong word!", player.Do("type " + words.First(w => !grid.Contains(w))));
 		player.Do("touch WS_KEYBOARD OK");	// the keyboard goes, the buttons come back (:148-155)
