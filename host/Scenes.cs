@@ -475,8 +475,9 @@ namespace BrainHost {
 
 		static Object Make(Type t, string name, Transform at, int depth, bool single, string key, int index) {
 			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) {	// blank Texture (an imported image is a Texture2D), Material, Font, AudioClip...
-				Object o = t.IsAbstract ? null : (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);
-				if (o != null) o.name = single ? key : key + "[" + index + "]";	// named after the field (and index) it fills
+				if (t.IsAbstract) return null;
+				Object o = (Object)Activator.CreateInstance(t == typeof(Texture) ? typeof(Texture2D) : t, true);
+				o.name = single ? key : key + "[" + index + "]";	// named after the field (and index) it fills
 				return o;
 			}
 			if (t == typeof(GameObject) && (name == "m_Root" || name == "m_SceneRoot")) {	// the scene's root (ProfileDisplayScript.cs:761, LANBEVIAInterface.cs:18)
