@@ -69,7 +69,11 @@ public class MemoryGamesTests : GameTest {
 
 	[Fact]
 	public void CatchMeTakesTheRobotsPath() {
-		Play("04_mem_catch_me_if_you_can", "m_bInputEnabled", () => TouchTiles(RobotPath()), () => {
+		Play("04_mem_catch_me_if_you_can", "m_bInputEnabled", () => {
+			// each lit tile is back to default within the level's Tile_HighLight_Time, before Robo has left (issue 25)
+			Assert.DoesNotContain(Game<GameObject[][]>("m_Tiles").SelectMany(row => row), tile => Param(tile).EndsWith("highlighted100"));
+			TouchTiles(RobotPath());
+		}, () => {
 			// the same way with a detour of two tiles beside one step
 			List<(int x, int y)> path = RobotPath();
 			var blocked = ((System.Collections.IEnumerable)Game<object>("m_Obstacles")).Cast<object>().Select(XY).ToList();
@@ -93,10 +97,12 @@ public class MemoryGamesTests : GameTest {
 	List<(int x, int y)> RobotPath() => ((System.Collections.IEnumerable)Game<object>("m_Path")).Cast<object>().Select(XY).ToList();
 
 	// a tile's button param: row, column and the tile's state (TileScript.cs:227)
+	static string Param(GameObject tile) => ((ButtonScript)((TileScript)tile.GetComponent(typeof(TileScript))).m_TileMesh.GetComponent(typeof(ButtonScript))).m_strCallbackParam;
+
 	void TouchTiles(List<(int x, int y)> fields) {
 		GameObject[][] tiles = Game<GameObject[][]>("m_Tiles");
 		foreach ((int x, int y) in fields)
-			Do("touch " + ((ButtonScript)((TileScript)tiles[y][x].GetComponent(typeof(TileScript))).m_TileMesh.GetComponent(typeof(ButtonScript))).m_strCallbackParam);
+			Do("touch " + Param(tiles[y][x]));
 	}
 
 	// plays on to the result screen, whose total the profile then holds

@@ -278,6 +278,7 @@ public class GameLogicCatchMeIfYouCan : GameLogicBase
 				
 				TileScript Comp2 = (TileScript)Tile.GetComponent("TileScript");
 				Comp2.SetOwner(this);
+				Comp2.SetHighlightTime(m_CurrentDifficultyLevel.m_fTileHighlightTime);
 				Comp2.OfferCoords();
 				Comp2.SetState("default");
 				Comp2.StartAnimationInField();
