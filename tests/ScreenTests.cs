@@ -184,8 +184,15 @@ public class ScreenTests : EngineTest {
 		Do("touch ButtonQuit", "touch Credits", "wait 7");
 		Assert.Contains("[text] m_CreditTextHeader(Clone): Einstein™ Brain Trainer", m_Printed);
 		Assert.Contains("[text] m_CreditTextSubHeader(Clone): Windows® & Mac® version", m_Printed);	// the next page
-		Do("touch ButtonQuit", "touch Legal", "touch WS_BACK", "touch QuitMenuButton Close");	// the power button ends the credits
+		Do("touch ButtonQuit", "touch Legal", "touch WS_BACK", "touch Legal", "key Escape");	// the power button ends the credits; the back key closes a page
 		Assert.Contains("[webview] Legal notes", m_Console.ToString());
+		Assert.Equal(2, m_Console.ToString().Split("[webview] closed").Length - 1);
+		Do("touch QuitMenuButton Close");
+		Assert.Equal(WS_STATE.WS_IDLE, CC().GetState());
+		int from = m_Printed.Count;
+		Do("key Escape");	// in the room the back key brings the quit warning alone, not the menu
+		Assert.Equal(new[] { "[text] m_WarningText: Do you really want to / quit the game?" }, m_Printed.Skip(from).Where(l => l.StartsWith("[text]")));
+		Do("touch QuitWarningButton Close");
 		Assert.Equal(WS_STATE.WS_IDLE, CC().GetState());
 		Do("touch ButtonQuit", "touch QuitMenuButton Quit", "touch QuitWarningButton Close", "touch QuitMenuButton Quit");
 		Assert.False(m_Player.Quit);

@@ -1103,6 +1103,9 @@ public class WS_ControlCenter : MonoBehaviour
 
     void Update()
     {
+        if (Input.GetKeyDown(KeyCode.Escape))
+            EscapeMenu();
+
         if (m_EscapeMenu)
         {
             m_EscapeMenu = false;
