@@ -128,6 +128,9 @@ public class SoundManager : MonoBehaviour
 			m_AudioSrc[m_iFadeInIdx].Stop();
 		if(m_iFadeOutIdx >= 0)
 			m_AudioSrc[m_iFadeOutIdx].Stop();
+		m_iFadeInIdx = -1;
+		m_iFadeOutIdx = -1;
+		m_bMusicPlaying = false;
 	}
 	public static void PlayMusic(string strIdent)
 	{
