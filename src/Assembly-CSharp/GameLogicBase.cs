@@ -183,7 +183,9 @@ public abstract class GameLogicBase : LANBEVIAInterface {
 			}
 		}
 		if(m_bExitGame) {
-			m_TimerScript.FadeTimerOut();
+			if(m_TimerScript != null) {
+				m_TimerScript.FadeTimerOut();
+			}
 			Exit(true);
 			return;
 		}
@@ -572,7 +574,9 @@ public abstract class GameLogicBase : LANBEVIAInterface {
             m_TimerScript.StartTimer();
 			m_bTimerDisp = true;
 		}
-        m_fCurveDuration = m_fTimerStartValue;
+		if(m_fTimerStartValue > 0) {
+			m_fCurveDuration = m_fTimerStartValue;
+		}
 		m_fChallengeTime = 0f;
     }
 	public void ShowRightWrongTimerClock(bool flag) {
