@@ -296,6 +296,7 @@ public class Number_Order : GameLogicBase
 		float fFactor = 1f + (1f / (m_iNumBubbles - 1)); // through the factor we have the chance to get random number which are very small or very large between the difference number
 		
 		m_aNumbers = new int[m_iNumBubbles];
+		m_NumStringNumber = new int[m_iNumBubbles];
 		
 		if(m_iDifficulty < 3) // first and second difficulty
 		{
