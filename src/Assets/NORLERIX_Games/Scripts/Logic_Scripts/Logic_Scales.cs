@@ -395,6 +395,11 @@ public class Logic_Scales : GameLogicBase
         {
           do
           {
+            aPool.Clear();
+            for (int i = 0; i < m_iNumObjects; i++)
+            {
+              aPool.Add(i);
+            }
             bBalanced = (HelperFunctions.GetRandomNumber(0, 2) ==  1);//50% probability of balanced scale
             if (bBalanced)
             {
@@ -890,7 +895,7 @@ public class Logic_Scales : GameLogicBase
         break;
       }
     }
-    if (iObj1Weight == -1 || iObj1Weight == iObjIdx)
+    if (iObj1Weight == -1 || iObj1Weight == iObj0Weight)
     {
       aReuseIdx = new int[1];
       aReuseIdx[0] = iObjIdx;
@@ -1220,7 +1225,7 @@ public class Logic_Scales : GameLogicBase
         btn = (ButtonScript)m_arrButtons[m_iHeaviestObjIdx].GetComponent("ButtonScript"); //unique objects (at least different weights)
         btn.SetTrueFalseTex(true);
     }
-    else
+    else if (m_bFailure)
     {
         btn = (ButtonScript)m_arrButtons[Convert.ToInt32(strCallback)].GetComponent("ButtonScript");
         btn.SetTrueFalseTex(false);
