@@ -314,7 +314,7 @@ public class WS_EventMgr : MonoBehaviour
 		if(bAutoStart)
 		{
 			Debug.Log("Autostartevent: " + strEvent);
-			if(TriggerEvent(CurrentEvent,true))
+			if(CurrentEvent != null && TriggerEvent(CurrentEvent,true))
 			{
 				m_bSequenceRunning = true;
 				m_iSequenceStep = 0;
@@ -361,7 +361,7 @@ public class WS_EventMgr : MonoBehaviour
 		if(m_bSequenceRunning)
 		{
 			bool bStep = true;
-			if(bForward && m_iSequenceStep < m_iMaxSteps)
+			if(bForward && m_iSequenceStep < m_iMaxSteps - 1)
 			{
 				m_iSequenceStep++;
 			}
