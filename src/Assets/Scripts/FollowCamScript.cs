@@ -87,7 +87,7 @@ public class FollowCamScript : MonoBehaviour {
 				if (m_vRotate == m_vRotateRight || m_vRotate == m_vRotateDown )
 				{	
 					// Dot product to stop rotation when we reached the max point
-					if (Vector3.Dot(m_CamTransform.position, m_vMaxRotate) < 0.0f)
+					if (Vector3.Dot(m_vMaxRotate, m_vRotate) <= 0.0f)
 					{
 						m_bRotate = false;
 						m_CallbackComponent.SendMessage("PositionReached");
@@ -106,7 +106,7 @@ public class FollowCamScript : MonoBehaviour {
 				else if (m_vRotate == m_vRotateLeft || m_vRotate == m_vRotateUp )
 				{
 					// Dot product to stop rotation when we reached the max point
-					if (Vector3.Dot(m_CamTransform.position, m_vMaxRotate) > 0.0f)
+					if (Vector3.Dot(m_vMaxRotate, m_vRotate) <= 0.0f)
 					{
 						m_bRotate = false;
 						m_CallbackComponent.SendMessage("PositionReached");
@@ -142,6 +142,12 @@ public class FollowCamScript : MonoBehaviour {
 	
 	public void SetMoveDirection (int iDirection)
 	{
+		if (m_bInitialize == false)
+		{
+			SetVel();
+			m_bInitialize = true;
+		}
+		
 		switch (iDirection)
 		{
 			// Forward
@@ -175,6 +181,12 @@ public class FollowCamScript : MonoBehaviour {
 	
 	public void SetRotateDirection (int iDirection)
 	{
+		if (m_bInitialize == false)
+		{
+			SetVel();
+			m_bInitialize = true;
+		}
+		
 		// Set direction vectors and max rotations
 		switch (iDirection)
 		{
