@@ -471,6 +471,7 @@ public class GameSetupDisplay : LANBEVIAInterface
     public void SetGameSetupState(int iState, int iOldCat)
     {
         SetState((GameSetupState)iState);
+        m_iChosenCat = iOldCat;
         DisplayGameslist(m_Categories[iOldCat]);
     }
 
@@ -583,6 +584,10 @@ public class GameSetupDisplay : LANBEVIAInterface
                         }
                         else
                         {
+                            if (m_eState == GameSetupState.IDLE)
+                            {
+                                m_GameSelectionPlane.Translate(-TRANSLATE_DISTANCE, 0, 0);
+                            }
 
                             HelperFunctions.ActivateRecursively(m_GameSelectionPlane, true); 
 
