@@ -118,7 +118,12 @@ public class Localization {
 		
 		Debug.LogError(filename + " is being checked");
 		
-		TextAsset xmlFile = (TextAsset)GameObject.Instantiate(Resources.Load(filename));		
+		UnityEngine.Object res = Resources.Load(filename);
+		if(res == null) {
+			Debug.LogError(filename + " not found");
+			return false;
+		}
+		TextAsset xmlFile = (TextAsset)GameObject.Instantiate(res);		
 		MemoryStream stream = new MemoryStream(xmlFile.bytes);				
 		XmlDocument doc = new XmlDocument();
 		doc.XmlResolver = null;
