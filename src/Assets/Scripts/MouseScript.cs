@@ -154,7 +154,7 @@ public class MouseScript : MonoBehaviour
 		}
 		
 		
-		if(!Input.GetMouseButton(0)) {
+		if(!Input.GetMouseButton(0) && !m_bLastMouseDown) {
 			m_bLastMouseDown = false;						
 			
 			// doesnt hurt, disable on mouse stuck
