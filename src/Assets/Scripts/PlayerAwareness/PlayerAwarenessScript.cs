@@ -281,15 +281,15 @@ public class PlayerAwarenessScript : LANBEVIAInterface
 			int iCalc = capacityStats[2];
 			int iLogic = capacityStats[3];
 			
-			if(iAttention > iMemory && iAttention > iCalc && iAttention > iLogic) 
+			if(iAttention >= iMemory && iAttention >= iCalc && iAttention >= iLogic) 
 			{
 				m_iCorrectAnswer = 0;
 			}
-			else if(iMemory > iAttention && iMemory > iCalc && iMemory > iLogic) 
+			else if(iMemory >= iAttention && iMemory >= iCalc && iMemory >= iLogic) 
 			{
 				m_iCorrectAnswer = 1;
 			}
-			else if(iCalc > iMemory && iCalc > iAttention && iCalc > iLogic)
+			else if(iCalc >= iMemory && iCalc >= iAttention && iCalc >= iLogic)
 			{
 				m_iCorrectAnswer = 2;
 			}
@@ -351,7 +351,7 @@ public class PlayerAwarenessScript : LANBEVIAInterface
 			
 			m_QuestionTextures[0] = GetGameIconByIdent(strGameIdent2);
 			
-			int[] gameRandHelper = new int[3];
+			int[] gameRandHelper = new int[3] {-1, -1, -1};
 			int iOtherCat = 0;
 			for(int i = 0; i < 3; ++i)
 			{
@@ -404,7 +404,7 @@ public class PlayerAwarenessScript : LANBEVIAInterface
 			
 			m_QuestionTextures[0] = GetGameIconByIdent(strGameIdent3);
 			
-			int[] gameRandHelper2 = new int[3];
+			int[] gameRandHelper2 = new int[3] {-1, -1, -1};
 			
 			int iOtherCat2 = HelperFunctions.GetRandomNumber(0,4);
 			while(iOtherCat2 == iRandomCat3)
@@ -636,7 +636,7 @@ public class PlayerAwarenessScript : LANBEVIAInterface
 			// set the correct answer
 			int iCorrectIndex = m_iCorrectAnswer;
 			// init random button
-			correctAnswerIdOfButton = HelperFunctions.GetRandomNumber(0,3);
+			correctAnswerIdOfButton = HelperFunctions.GetRandomNumber(0,4);
 			m_AnswerButtons[correctAnswerIdOfButton].SetButtonIconTex(m_QuestionTextures[iCorrectIndex]);
 			
 			// Fill textures array (shuffel)
@@ -669,7 +669,7 @@ public class PlayerAwarenessScript : LANBEVIAInterface
 			// set the correct answer
 			int iCorrectIndex = m_iCorrectAnswer;
 			// init random button
-			correctAnswerIdOfButton = HelperFunctions.GetRandomNumber(0,3);
+			correctAnswerIdOfButton = HelperFunctions.GetRandomNumber(0,4);
 			m_AnswerButtons[correctAnswerIdOfButton].SetButtonText(iCorrectIndex.ToString());
 			
 			// Fill numbers array
@@ -735,7 +735,7 @@ public class PlayerAwarenessScript : LANBEVIAInterface
 			// set the correct answer
 			int iCorrectIndex = m_iCorrectAnswer;
 			// init random button
-			correctAnswerIdOfButton = HelperFunctions.GetRandomNumber(0,3);
+			correctAnswerIdOfButton = HelperFunctions.GetRandomNumber(0,4);
 			m_AnswerButtons[correctAnswerIdOfButton].SetButtonIconTex(m_QuestionTextures[iCorrectIndex]);
 			
 			// Fill textures array (shuffel)
