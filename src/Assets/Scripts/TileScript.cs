@@ -292,6 +292,7 @@ public class TileScript : MonoBehaviour {
 		{	
 			if (m_iNextHLTex < m_TexHighlighted.Length)
 			{
+				m_TileMesh.transform.Find("IconPlane").transform.renderer.material.SetTexture("_MainTex", m_TexHighlighted[m_iNextHLTex]);
 				StartFadeOutIcon();
 				m_fTimeNextHLTex = m_fHLTime;
 				++m_iNextHLTex;
