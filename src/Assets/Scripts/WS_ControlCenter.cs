@@ -1274,14 +1274,22 @@ public class WS_ControlCenter : MonoBehaviour
                     }
                     else if (iChallg == 1)
                     {
-                        if (m_ScreenDotDisplay != 2 || m_ScreenDot != m_CamPos)
+                        if (m_CamPos == 2)
+                        {
+                            CenterSwishCam();
+                        }
+                        else if (m_ScreenDotDisplay != 2 || m_ScreenDot != m_CamPos)
                         {
                             ShowScreenDots2(m_CamPos);
                         }
                     }
                     else
                     {
-                        if (m_ScreenDotDisplay != 2 || m_ScreenDot != m_CamPos - 1)
+                        if (m_CamPos == 0)
+                        {
+                            CenterSwishCam();
+                        }
+                        else if (m_ScreenDotDisplay != 2 || m_ScreenDot != m_CamPos - 1)
                         {
                             ShowScreenDots2(m_CamPos - 1);
                         }
