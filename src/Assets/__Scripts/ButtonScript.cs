@@ -335,7 +335,7 @@ public class ButtonScript : MonoBehaviour {
 		m_TexHover			=	texHover;
 		m_TexPressed		=	texPressed;
 
-		m_IconPlane.renderer.material.SetTexture("_MainTex", m_TexInactiv);
+		renderer.material.SetTexture("_MainTex", m_TexInactiv);
         OnMouseEnter();
 	}
 
