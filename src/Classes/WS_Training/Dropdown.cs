@@ -385,7 +385,7 @@ public class DropdownScript : LANBEVIAInterface
         m_ListEntrys[m_ListEntrys.Count - 1].SetVisible(false, false);
 
         // calculate new slider bar step size
-        m_fSliderBarStepSize = (m_fSliderBarDistance / (m_ListEntrys.Count - 8));
+        m_fSliderBarStepSize = (m_fSliderBarDistance / (m_ListEntrys.Count == 8 ? 1 : m_ListEntrys.Count - 8));
         // set the new text step size
         m_fTextStepSize = m_StepSize.y;
         
