@@ -126,11 +126,11 @@ public class EventSequenceAuto : EventBase
         // only useful while sequence is running
         if (m_bSequenceRunning)
         {
-            m_fCurrentDuration = 0.0f;
-            
             // beginning of sequence?
             if (m_iCurrentEvent == 0)
                 return -1;
+            
+            m_fCurrentDuration = 0.0f;
             
             // decrement step
             m_iCurrentEvent--;
@@ -167,6 +167,11 @@ public class EventSequenceAuto : EventBase
                     if (m_fCurrentDuration == 0.0f && m_Durations[m_iCurrentEvent - 1] == 0.0f)
                         return PrevStep(true);
                 }
+            }
+            else
+            {
+                // trigger event
+                m_EventMgr.TriggerEvent(m_Events[m_iCurrentEvent], false);
             }
             return m_iCurrentEvent;
         }
