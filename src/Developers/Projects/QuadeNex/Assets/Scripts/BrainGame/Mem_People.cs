@@ -506,7 +506,7 @@ public class Mem_People : GameLogicBase
                 break;
 
             iAsked++;
-            if(iAsked > 5)
+            if(iAsked > m_iNumAttribs)
                 iAsked = 1;
         }
 
