@@ -45,7 +45,7 @@ public class Mem_Smallest_Tallest : GameLogicBase
 
     void Update()
     {
-        m_fVanishTime -= Time.deltaTime;
+        m_fVanishTime -= m_bIsPaused ? 0.0f : Time.deltaTime;
 
         if (!m_bIsPaused && m_fVanishTime <= 0.0f && m_bPicsVanished == false && m_Fields != null)
         {
@@ -88,7 +88,7 @@ public class Mem_Smallest_Tallest : GameLogicBase
         }
         m_bIsPaused = false;
 
-        if (m_Fields != null && !m_bIsTimerStarted)
+        if (m_Fields != null && m_bPicsVanished && !m_bIsTimerStarted)
         {
             for (int i = 0; i < m_Fields.Length; i++)
             {
