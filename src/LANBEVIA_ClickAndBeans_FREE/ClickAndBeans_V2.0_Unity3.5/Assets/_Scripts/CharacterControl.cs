@@ -45,6 +45,7 @@ public abstract class CharacterControl : LANBEVIAInterface
 	
 #region Movement and Rotation variables
 	private float m_fEndRotationAngle;
+	private int m_iRotationMoveScript;
 #endregion
 	
 #region Bubbles for Chatting
@@ -907,6 +908,7 @@ public abstract class CharacterControl : LANBEVIAInterface
 				m_CharacterRotationScript.m_fStartAngle = 0;
 				m_CharacterRotationScript.m_fEndAngle = fEndRotationAngle;
 				m_fEndRotationAngle = fEndRotationAngle * -1f;
+				m_iRotationMoveScript = 0;
 				// Start movement script
 				m_CharacterMovementScript.m_StartPos = startPosition;
 				m_CharacterMovementScript.m_EndPos = endPosition;
@@ -925,6 +927,7 @@ public abstract class CharacterControl : LANBEVIAInterface
 				m_CharacterRotationScript.m_fStartAngle = 0;
 				m_CharacterRotationScript.m_fEndAngle = fEndRotationAngle;
 				m_fEndRotationAngle = fEndRotationAngle * -1;
+				m_iRotationMoveScript = 1;
 				// Start movement script
 				m_CharacterMovementScriptAccelerated.m_StartPos = startPosition;
 				m_CharacterMovementScriptAccelerated.m_EndPos = endPosition;
@@ -939,11 +942,12 @@ public abstract class CharacterControl : LANBEVIAInterface
 	
 	public void CharacterRotationEnd()
 	{
-		m_CharacterMovementScript.m_CallbackScript = this;
-		m_CharacterMovementScript.m_strCallbackIdent = "CharacterRotateToCam";
-		m_CharacterMovementScript.m_strCallbackParam = string.Empty;
+		AnimPosition moveScript = ( m_iRotationMoveScript == 1 ) ? m_CharacterMovementScriptAccelerated : m_CharacterMovementScript;
+		moveScript.m_CallbackScript = this;
+		moveScript.m_strCallbackIdent = "CharacterRotateToCam";
+		moveScript.m_strCallbackParam = string.Empty;
 		
-		m_CharacterMovementScript.StartAnimation();
+		moveScript.StartAnimation();
 	}
 	
 	public void CharacterRotateToCam()
