@@ -857,6 +857,7 @@ public class WordMemorizationGameLogic : GameLogicBase
 
                 if(m_bMemoPhase)
                 {
+                    m_fTimeLeft = -1f;
                     FadeOutMemoScene();
                 }
                 else if(m_bDisplayPhase)
