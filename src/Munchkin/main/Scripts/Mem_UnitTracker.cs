@@ -63,9 +63,7 @@ public class Mem_Unit_Tracker : GameLogicBase
 
         m_NumpadScript = (NumpadScript)m_NumPad.GetComponent("NumpadScript");
 
-        m_qBasket.x = 16f;
-        m_qBasket.y = 180f;
-        m_qBasket.z = 10f;
+        m_qBasket = Quaternion.Euler(16f, 180f, 10f);
 
         NextChallenge();
     }
