@@ -139,6 +139,7 @@ public class Mem_Way_Home : GameLogicBase
 	public UnityEngine.Transform m_Root;
 	public static string s_bird8 = "5BYfu";
 	bool m_bWalkSound;
+	private bool m_bMovingBeforePause;
 	
 	
 	void Update()
@@ -155,6 +156,7 @@ public class Mem_Way_Home : GameLogicBase
 		{
 			state.speed = 0.0f;
 		}
+		m_bMovingBeforePause = m_bMoving;
 		m_bMoving = false;
 		SoundManager.StopSound ("bg_sfx_30_tg_walk");
 		m_bWalkSound = false;
@@ -168,7 +170,7 @@ public class Mem_Way_Home : GameLogicBase
 		{
 			state.speed = m_fAnimationVelocity;
 		}
-		m_bMoving = true;
+		m_bMoving = m_bMovingBeforePause;
 		if(m_TimerScript != null && m_bTimerRunning)
 		m_TimerScript.ResumeTimer ();
 	}
@@ -335,7 +337,7 @@ public class Mem_Way_Home : GameLogicBase
 				iSaveGuard++;
 				if(iSaveGuard > 1000) //save guard
 				{
-					return;
+					break;
 				}
 			}
 			m_iOldRandTexture = iRandomColorTex;
@@ -393,6 +395,7 @@ public class Mem_Way_Home : GameLogicBase
 						obstacleTex = m_SimilarTextureList[iRandomColorTex];
 						QuestionTex = m_SimilarQuestionTextureList[iRandomColorTex];
 						m_SimilarTextureList.RemoveAt(iRandomColorTex);
+						m_SimilarQuestionTextureList.RemoveAt(iRandomColorTex);
 					}
 				}
 				else
@@ -401,6 +404,7 @@ public class Mem_Way_Home : GameLogicBase
 					obstacleTex = m_SimilarTextureList[iRandomColorTex];
 					QuestionTex = m_SimilarQuestionTextureList[iRandomColorTex];
 					m_SimilarTextureList.RemoveAt(iRandomColorTex);
+					m_SimilarQuestionTextureList.RemoveAt(iRandomColorTex);
 				}
 			}
 		}
