@@ -114,6 +114,12 @@ public class MemoryGamesTests : GameTest {
 		for (int i = 2; i < m_Mgr.GetQuantity(); i++) {
 			Do("wait 1.5");
 			WaitFor("m_bTimerRunning");
+			string asked = m_Player.Do("look").Single(l => l.StartsWith("[look] GameRoot/m_QuestionObject {"));
+			for (int pause = 0; i == 2 && pause < 4; pause++) {	// a pause at the question asks the same landmark after it (Mem_Way_Home.cs:173)
+				Do("key Escape");
+				Do("touch QuitWarningButton Close");
+				Assert.Equal(asked, m_Player.Do("look").Single(l => l.StartsWith("[look] GameRoot/m_QuestionObject {")));
+			}
 			Do("touch " + buttons[Game<int>("m_iCorrectAnswer")]);
 		}
 		Do("wait 2");
@@ -129,5 +135,11 @@ public class MemoryGamesTests : GameTest {
 		Play("06_mem_smallest_tallest", "m_bIsInputPossible",
 			() => { foreach (int size in Sizes()) Do("touch " + size); },
 			() => Do("touch " + Sizes().Last()));
+		// a pause while the next pictures are shown keeps them for the rest of their 3 s (Mem_Smallest_Tallest.cs:48, :91)
+		for (int i = 0; i < 40 && Game<bool>("m_bPicsVanished"); i++) Do("wait 0.1");
+		Do("key Escape");
+		Do("wait 4");
+		Do("touch QuitWarningButton Close");
+		Assert.False(Game<bool>("m_bPicsVanished"));
 	}
 }
