@@ -1,4 +1,4 @@
-// The room's other screens (issue 8): statistics, highscores, trophy room, tutorials, awareness questions, invite
+// The room's other screens: statistics, highscores, trophy room, tutorials, awareness questions, invite
 // and the quit menu: what their scenes and prefabs held beside the fields the code fills itself.
 using System;
 using System.Collections.Generic;

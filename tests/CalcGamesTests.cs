@@ -1,4 +1,4 @@
-// Issue 10: each calculations game, opened from the category list, judges a right and a wrong answer given as a player
+// Each calculations game, opened from the category list, judges a right and a wrong answer given as a player
 // gives it (typing the digits, touching the buttons) and scores them. The right answer is worked out from the fields
 // the game set for the challenge. Number Series is played on to its result screen, whose total the profile then holds.
 using System;

@@ -1,4 +1,4 @@
-// Issue 9: the daily games, each opened as a player opens it (GameTest.OpenGame) and answered through the host's
+// The daily games, each opened as a player opens it (GameTest.OpenGame) and answered through the host's
 // scene: the right and the wrong answer are read from what the game set for the challenge. Then the rules of
 // GameLogicBase these games rest on: the time bonus along curve_start and the timer, the difficulty within 1..5.
 using System;

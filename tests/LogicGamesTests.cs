@@ -1,4 +1,4 @@
-// Issue 13: each logic game, opened from the category list, judges a right and a wrong answer given as a player gives
+// Each logic game, opened from the category list, judges a right and a wrong answer given as a player gives
 // it (touching the button, typing the digits) and scores them. The right answer is worked out from the fields the game
 // set for the challenge.
 using System;

@@ -1,4 +1,4 @@
-// Issue 12: each memory game, chosen from the category list, judges a challenge answered right and the next answered
+// Each memory game, chosen from the category list, judges a challenge answered right and the next answered
 // wrong, as the host's scene holds the game, and scores both (GameLogicBase.CalculateTaskScore). The answers are read
 // from the game's own state and given as a player gives them (typed digits, touched buttons and tiles).
 using System;
@@ -70,7 +70,7 @@ public class MemoryGamesTests : GameTest {
 	[Fact]
 	public void CatchMeTakesTheRobotsPath() {
 		Play("04_mem_catch_me_if_you_can", "m_bInputEnabled", () => {
-			// each lit tile is back to default within the level's Tile_HighLight_Time, before Robo has left (issue 25)
+			// each lit tile is back to default within the level's Tile_HighLight_Time, before Robo has left
 			Assert.DoesNotContain(Game<GameObject[][]>("m_Tiles").SelectMany(row => row), tile => Param(tile).EndsWith("highlighted100"));
 			TouchTiles(RobotPath());
 		}, () => {

@@ -1,4 +1,4 @@
-// Issue 7: playing from the room: a single game to its result screen, the brain workout, the daily test, the hot seat.
+// Playing from the room: a single game to its result screen, the brain workout, the daily test, the hot seat.
 // Where the job is the chain, not the game, the games are played as a hasty player plays them: the game's buttons
 // touched in turn (or digits typed) until its result screen.
 using System;

@@ -1,4 +1,4 @@
-// Issue 6: profiles created, selected, deleted and switched from the screens, saved and loaded on the next start.
+// Profiles created, selected, deleted and switched from the screens, saved and loaded on the next start.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

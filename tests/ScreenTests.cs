@@ -1,4 +1,4 @@
-// Issue 8: the room's other screens, each run from the start as a player would: statistics, highscores, trophy room,
+// The room's other screens, each run from the start as a player would: statistics, highscores, trophy room,
 // tutorials, awareness question, sound, invite and other apps, quit menu.
 using System;
 using System.Collections.Generic;

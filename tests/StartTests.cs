@@ -1,4 +1,4 @@
-// Issue 5: the program, started as the host starts it, reaches the profile screen, and the profile screen works.
+// The program, started as the host starts it, reaches the profile screen, and the profile screen works.
 using System.Collections.Generic;
 using System.IO;
 using BrainHost;

@@ -1,4 +1,4 @@
-// Issue 11: each vision game, opened from the category list, judges a challenge answered right and one answered wrong
+// Each vision game, opened from the category list, judges a challenge answered right and one answered wrong
 // as a player answers (the answer read from the fields the game set for the challenge), and GameLogicBase scores them.
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// The scenes of the logic games: what each game's unwritten scene and prefabs held (issue 13).
+// The scenes of the logic games: what each game's unwritten scene and prefabs held.
 using System.Linq;
 
 namespace BrainHost {

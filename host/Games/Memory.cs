@@ -1,4 +1,4 @@
-// The scenes of the memory games: what each game's unwritten scene and prefabs held (issue 12).
+// The scenes of the memory games: what each game's unwritten scene and prefabs held.
 namespace BrainHost {
 	static partial class Scenes {
 		static void AddMemoryGames() {

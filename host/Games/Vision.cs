@@ -1,4 +1,4 @@
-// The scenes of the vision games: what each game's unwritten scene and prefabs held (issue 11).
+// The scenes of the vision games: what each game's unwritten scene and prefabs held.
 using System.Collections.Generic;
 using System.Linq;
 
