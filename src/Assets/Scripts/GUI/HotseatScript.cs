@@ -394,7 +394,7 @@ public class HotseatScript : LANBEVIAInterface {
         m_iCurrentPlayer = 0;
         m_iCurrentGame++;
 
-        if(m_iCurrentGame < 4){
+        if(m_iCurrentGame < HOTSEAT_GAME_CNT){
             m_ControlCenter.GameWindowRotate(this, "SwitchStates", "4");
         }
         else{
