@@ -341,7 +341,7 @@ public class MultiplesLogic : GameLogicBase
 		int iMaxPairs           = Convert.ToInt32( HelperFunctions.GetGameplayParam(m_strGameIdent, m_iDifficulty, "max_pairs") );
 		m_iGridRows             = Convert.ToInt32( HelperFunctions.GetGameplayParam(m_strGameIdent, m_iDifficulty, "grid_rows") );
 		m_iGridCols				= Convert.ToInt32( HelperFunctions.GetGameplayParam(m_strGameIdent, m_iDifficulty, "grid_cols") );
-        m_iSimilarity = Convert.ToInt32(HelperFunctions.GetGameplayParam(m_strGameIdent, m_iDifficulty, "grid_cols"));
+        m_iSimilarity = Convert.ToInt32(HelperFunctions.GetGameplayParam(m_strGameIdent, m_iDifficulty, "similarity"));
 
 		//1.Paarzahl bestimmen
 		if (iMinPairs == iMaxPairs)

@@ -138,7 +138,7 @@ public class SoundManager : MonoBehaviour
 	}
 	public static void PlayMusic(string strIdent, float fVolume, float fFadeTime)
 	{
-		if(m_iSoundState < 2)
+		if(m_iSoundState < 2 || !m_bSoundActive)
 		{
 			fVolume = 0.0F;
 			if(m_iFadeInIdx >= 0)
@@ -248,7 +248,7 @@ public class SoundManager : MonoBehaviour
 	
 	public static void Play(AudioClip CurClip, bool bLoop, float fVolume)
 	{
-		if(m_iSoundState <= 0)
+		if(m_iSoundState <= 0 || !m_bSoundActive)
 			return;
 			
 		int iCurPos = GetNextFreeAudioSource();

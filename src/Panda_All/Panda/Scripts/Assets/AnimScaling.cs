@@ -130,9 +130,6 @@ public class AnimScaling : MonoBehaviour
 	
 		if(m_bPlayAnim)
 		{
-			// Increase the counter
-			m_fDurationPassed += UnityEngine.Time.deltaTime;
-
 			m_fSoundTime += UnityEngine.Time.deltaTime;
 
 			// Delay for the start
@@ -141,6 +138,9 @@ public class AnimScaling : MonoBehaviour
 				m_fInternDelay -= UnityEngine.Time.deltaTime;
 				return;
 			}
+
+			// Increase the counter
+			m_fDurationPassed += UnityEngine.Time.deltaTime;
 
 			// Starting sound
 			if(!m_bSoundPlayed && m_strStartingSound != null && m_strStartingSound != string.Empty)
